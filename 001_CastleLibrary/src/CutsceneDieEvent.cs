@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CutsceneDieEvent : Event {
+	protected override void Activate() {
+		GlobalHub.Instance.Die();
+	}
+}

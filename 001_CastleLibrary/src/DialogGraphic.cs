@@ -1,0 +1,38 @@
+using UnityEngine;
+
+/// <summary>
+/// Scales a dialog up or down toward a target scale, starting hidden.
+/// </summary>
+public class DialogGraphic : MonoBehaviour
+{
+	private readonly Vector3 scale = new Vector3(1, 1, 1);
+
+	private Vector3 targetScale;
+
+	public AudioSource appear;
+	public AudioSource disappear;
+
+	private void Start()
+	{
+		targetScale = new Vector3(0, 0, 1);
+	}
+
+	// Update is called once per frame
+	void Update()
+	{
+		// Eases about a tenth of the remaining gap per frame at 1 unit of deltaTime, so it slows
+		// near the target.
+		GetComponent<RectTransform>().localScale = Vector3.Lerp(GetComponent<RectTransform>().localScale, targetScale, 10 * Time.deltaTime);
+	}
+
+	public void Open()
+	{
+		appear.Play();
+		targetScale = scale;
+	}
+
+	public void Close()
+	{
+		targetScale = new Vector3(0, 0, 1);
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class FakeStars : MonoBehaviour {
+	// Start is called before the first frame update
+    void Start(){
+    }
+
+    // Update is called once per frame
+    void Update() {
+    }
+}

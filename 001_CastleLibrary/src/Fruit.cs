@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Fruit : MonoBehaviour
+{
+    /// <summary>
+    /// Freeing position lets gravity take the fruit.
+    /// </summary>
+    public void Drop()
+    {
+        GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks what kind of death a hazard causes.
+/// </summary>
+public class Kill : MonoBehaviour
+{
+    public enum KillType { FALL, WOUND, DROWN};
+    public KillType type;
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class NoteHolder : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+    void Update()
+    {
+        
+    }
+}

@@ -1,0 +1,60 @@
+using UnityEngine;
+public class ScaleBasedOnProximity : MonoBehaviour
+{
+    /// <summary>
+    /// Zero leaves the scale at zero; at 1 or more, 1 is added so the object never shrinks below
+    /// normal size.
+    /// </summary>
+    public float scaleMul; //0 = default
+    public enum PositionType
+    {
+        X, Y, Z
+    }
+
+    public PositionType positionType = PositionType.Z;
+
+    public float distStart = 8f;
+    public float dist2 = 8f;
+
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        float pos;
+        switch(positionType)
+        {
+            case PositionType.X:
+                pos = GlobalHub.Instance.player.transform.position.x;
+                break;
+            case PositionType.Y:
+                pos = GlobalHub.Instance.player.transform.position.y;
+                break;
+            case PositionType.Z:
+                pos = GlobalHub.Instance.player.transform.position.z;
+                break;
+            default:
+                pos = 0;
+                break;
+        }
+
+        // The player's chosen axis is always compared against this object's x position, whichever
+        // axis was picked.
+        float distX = pos - transform.position.x - dist2;
+
+        // The scale reaches 1 when distX is 0 or less and falls to 0 when distX equals distStart;
+        // with the defaults that is a player 8 to 16 units past this object.
+        float scaleMod = Mathf.Clamp(((distStart - distX) / distStart), 0, 1);
+        scaleMod = CastleLibrary.EaseInAndOut(scaleMod);
+        scaleMod *= scaleMul;
+
+        if(scaleMul >= 1)
+        {
+            scaleMod++;
+        }
+
+        transform.localScale = new Vector3(scaleMod, scaleMod, scaleMod);
+    }
+}

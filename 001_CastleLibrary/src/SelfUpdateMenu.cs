@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// A menu that opens itself whenever enabled and runs its own update each frame.
+/// </summary>
+public class SelfUpdateMenu : Menu
+{
+    private void OnEnable()
+    {
+        Open();
+    }
+
+    void Update()
+    {
+        MenuUpdate();
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty; does nothing on wake.
+/// </summary>
+public class Startup : MonoBehaviour
+{
+    private void Awake()
+    {
+        
+    }
+}
