@@ -3,7 +3,6 @@ using UnityEngine;
 
 using Cinemachine;
 using UnityEngine.InputSystem;
-using CastleLibrary;
 
 
 
@@ -149,7 +148,7 @@ public class CameraHandler : MonoBehaviour
             // Speed on X plus Z is mapped so 10 gives no boost and 20 or more gives full boost; at
             // 15 the raw value is 0.5.
             velocity = Mathf.Clamp((velocity - 10f) / 10f, 0, 1);
-            velocity = CastleLibrary.CastleLibrary.EaseInAndOut(velocity);
+            velocity = CastleLibrary.EaseInAndOut(velocity);
             // Eases toward the target FOV a bit each frame instead of snapping; during cutscenes
             // the base or special FOV is set directly.
             fov = Mathf.Lerp(standardCam.GetComponent<CinemachineFreeLook>().m_Lens.FieldOfView, fov + velocity * fovBoost, Time.deltaTime * 2);

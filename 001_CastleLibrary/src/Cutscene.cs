@@ -124,7 +124,7 @@ public class Cutscene : MonoBehaviour
 			Destroy (gameObject);
 	}
 
-	public void Reset(bool start, bool init)
+	public void Reset(bool start, bool init = true)
 	{
 		// The timer is rebuilt from the summed duration, so it matches the events collected in
 		// Awake.

@@ -39,7 +39,7 @@ public class FileRow : MonoBehaviour {
         // The all-cards badge needs exactly 36 cards.
         spriteAllCards.SetActive(setSweet == 36);
         
-        Destroy(save);
+        Destroy(save.gameObject);
     }
     public bool IsNewFile() {
         return isNewFile;

@@ -393,7 +393,7 @@ public class GlobalHub : MonoBehaviour {
     /// <summary>
     /// save.AddCollectible runs first, so every count read below already includes this pickup.
     /// </summary>
-    public void Collect(int amount, Collectible.CollectibleType type, GameObject model, Cutscene cutscene) {
+    public void Collect(int amount, Collectible.CollectibleType type, GameObject model = null, Cutscene cutscene = null) {
         UIController.Instance.SetModelVisible(type);
         save.AddCollectible(type, amount);
         if (type == Collectible.CollectibleType.FELLA) {

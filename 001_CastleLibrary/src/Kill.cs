@@ -5,6 +5,6 @@ using UnityEngine;
 /// </summary>
 public class Kill : MonoBehaviour
 {
-    public enum KillType { FALL, WOUND, DROWN};
+    public enum KillType { FALL, WOUND, DROWN, NORMAL = WOUND};
     public KillType type;
 }

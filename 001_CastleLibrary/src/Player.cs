@@ -1814,7 +1814,7 @@ public class Player : MonoBehaviour
                         // Three indices per triangle, so triangle n starts at index 3n of the
                         // index list.
                         int hitTriIndex = hit.triangleIndex * 3; //each tri has three vertices: adjust to accomodate for vertex iteration
-                        var colors = mesh.colors32;
+                        Color32 colors;
                         int subMeshIndex = 0;
                         // Converts the global index of the hit triangle into an index local to its
                         // submesh. The outcome is the submesh whose material names the footstep.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameStates;
 
 public class UIElementFade : MonoBehaviour
 {

@@ -10,7 +10,7 @@ public abstract class Whackable : MonoBehaviour {
         /// The gaps in the numbers keep groups apart; types outside the main ones only match the
         /// single specialWhackType.
         /// </summary>
-        PAINTING_ITEM_MONSTER = 21, PAINTING_ITEM_PRINCESS = 22, PAINTING_ITEM_SAGE = 23, CUTSCENE = 30 }; // Specific so can't whack all at once
+        PAINTING_ITEM_MONSTER = 21, PAINTING_ITEM_PRINCESS = 22, PAINTING_ITEM_SAGE = 23, CUTSCENE = 30, NORMAL = ATTACK }; // Specific so can't whack all at once
 
     public bool attackWorks = true;
     public bool rollWorks = true;

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using CastleLibrary;
 
 
-namespace CastleLibrary
-{
     public class CastleLibrary
     {
 
@@ -183,4 +180,3 @@ namespace CastleLibrary
         }
 
     }
-}
