@@ -49,6 +49,7 @@ public class MenuScreen : MonoBehaviour
 		float scaleChange = (scalingUp ? 1 : -1) * MENU_SCALE_SPEED * Time.fixedUnscaledDeltaTime;
 		scaleCurrent += scaleChange;
 		scaleCurrent = Mathf.Clamp(scaleCurrent, 0, 1);
+		transform.localScale = Vector3.one * scaleCurrent;
 	}
 
 	public virtual void MenuUpdate()

@@ -17,6 +17,7 @@ public class ProjectorSquishNStretch : SquishNStretch
     void Update()
     {
         base.Update();
+        expandTimer.Update();
         // While the timer runs, the projector's size grows toward double and its far clip plane
         // shrinks toward zero; afterwards both return to base.
         float expandMod = expandTimer.Active() ? 1 + expandTimer.GetPercent() : 1;

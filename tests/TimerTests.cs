@@ -1,0 +1,75 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The Timer rules that nearly every job rests on: ticks count up, end once, and follow game time.
+/// </summary>
+public class TimerTests
+{
+    [Fact]
+    public void JustDeactivatedOnTheCrossingUpdateOnly()
+    {
+        Time.timeScale = 1;
+        Timer timer = new Timer(2);
+        Assert.True(timer.Active());
+        timer.Update();
+        Assert.False(timer.JustDeactivated());
+        timer.Update();
+        Assert.False(timer.Active());
+        Assert.True(timer.JustDeactivated());
+        timer.Update();
+        Assert.False(timer.JustDeactivated());
+
+        // Ending at once is not a crossing; ending on warp also drops a pending one.
+        timer.Reset();
+        timer.End();
+        Assert.False(timer.Active());
+        Assert.False(timer.JustDeactivated());
+        timer.Reset(1);
+        timer.Update();
+        timer.EndAndDeactivate();
+        Assert.False(timer.JustDeactivated());
+    }
+
+    [Fact]
+    public void GameTimeFreezesWhilePausedButMenusTick()
+    {
+        Timer game = new Timer(10);
+        Timer menu = new Timer(10);
+        try
+        {
+            Time.timeScale = 0;
+            game.Update();
+            menu.UpdateFixed();
+            Assert.Equal(0, game.GetCounter());
+            Assert.Equal(1, menu.GetCounter());
+
+            // Hitlag slows game time; a multiplier speeds a single timer.
+            Time.timeScale = 0.05f;
+            game.Update(2);
+            Assert.Equal(0.1f, game.GetCounter(), 4);
+        }
+        finally
+        {
+            Time.timeScale = 1;
+        }
+    }
+
+    [Fact]
+    public void PercentKeepsCountingPastMax()
+    {
+        Timer timer = new Timer(4);
+        for (int i = 0; i < 6; i++)
+        {
+            timer.Update();
+        }
+        Assert.Equal(1.5f, timer.GetPercent(), 4);
+        Assert.Equal(1, new Timer(0).GetPercent());
+
+        // EndAfter shows the end state on the next update and still crosses max.
+        timer.EndAfter(1);
+        timer.Update();
+        Assert.Equal(1, timer.GetPercent(), 4);
+        Assert.True(timer.JustDeactivated());
+    }
+}
