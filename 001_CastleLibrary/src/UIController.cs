@@ -152,13 +152,14 @@ public class UIController : MonoBehaviour
         // A missing speaker name hides the name plate and clears its old text.
         if (speakerName != null)
         {
-            dialogName.GetComponentInChildren<TextMeshProUGUI>().text = speakerName;
-            dialogName.GetComponentInChildren<TextMeshProUGUI>().color = setting.color;
+            // The plate may be hidden by the last dialog, so its text is looked up inactive too.
+            dialogName.GetComponentInChildren<TextMeshProUGUI>(true).text = speakerName;
+            dialogName.GetComponentInChildren<TextMeshProUGUI>(true).color = setting.color;
             dialogName.SetActive(true);
         }
         else
         {
-            dialogName.GetComponentInChildren<TextMeshProUGUI>().text = "";
+            dialogName.GetComponentInChildren<TextMeshProUGUI>(true).text = "";
             dialogName.SetActive(false);
         }
 
