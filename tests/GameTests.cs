@@ -10,33 +10,6 @@ using Xunit;
 /// </summary>
 public class GameTests
 {
-    // Frames from the scene's start until the player has control (hitlag, landing fade, hurt pose).
-    const string Settle = "x150";
-
-    static void NoExceptions()
-    {
-        Assert.DoesNotContain(Debug.lines, l => l.StartsWith("Exception:"));
-    }
-
-    // Writes a save to the slot as the game does.
-    static void WriteSave(int num, Action<Save> fill)
-    {
-        Save save = new GameObject("TestSave", typeof(Save)).GetComponent<Save>();
-        save.Initialize();
-        fill(save);
-        SaveHandler.SaveFile(save, num);
-        UnityEngine.Object.Destroy(save.gameObject);
-    }
-
-    // Opens the game on a slot, as the menu's load does, and waits until the player can move.
-    static Player StartGame(int num)
-    {
-        GlobalHub.numSaveFile = num;
-        Engine.Load("Game");
-        Engine.Frames(Settle);
-        return GlobalHub.Instance.player;
-    }
-
     [Fact]
     public void LoadingAnEmptiedSlotFromTheMenuStartsANewFile()
     {
@@ -53,7 +26,7 @@ public class GameTests
         Assert.Same(hub.areaStartNewFile, hub.GetArea());
         Assert.Equal(hub.positionStartNewFile.transform.position, hub.player.transform.position);
         Assert.True(hub.musicHandler.GetComponent<AudioSource>().isPlaying);
-        NoExceptions();
+        Engine.NoExceptions();
     }
 
     [Fact]
@@ -61,27 +34,27 @@ public class GameTests
     {
         Engine.Fresh();
         Engine.Load("MainMenu");
-        WriteSave(1, s => { });
-        WriteSave(2, s => s.SetFlag(NPC.FLAG_CORRUPT, true));
-        WriteSave(3, s => { s.SetFlag(NPC.FLAG_CORRUPT, true); s.SetFlag(NPC.FLAG_POSTGAME, true); });
+        Engine.WriteSave(1, s => { });
+        Engine.WriteSave(2, s => s.SetFlag(NPC.FLAG_CORRUPT, true));
+        Engine.WriteSave(3, s => { s.SetFlag(NPC.FLAG_CORRUPT, true); s.SetFlag(NPC.FLAG_POSTGAME, true); });
 
         // A saved file starts at the normal position.
-        Player player = StartGame(1);
+        Player player = Engine.StartGame(1);
         Assert.Contains("Existing file, placing player in regular position", Debug.lines);
         Assert.Equal(GlobalHub.Instance.positionStartNormal.transform.position, player.transform.position);
 
         // Corrupt and not yet postgame: the final boss position.
-        player = StartGame(2);
+        player = Engine.StartGame(2);
         Assert.Contains("Existing file, placing player in final boss position", Debug.lines);
         Assert.Same(GlobalHub.Instance.areaStartCorrupt, GlobalHub.Instance.GetArea());
         Assert.Equal(GlobalHub.Instance.positionStartCorrupt.transform.position, player.transform.position);
 
         // Postgame ends the corrupt start.
         Debug.lines.Clear();
-        player = StartGame(3);
+        player = Engine.StartGame(3);
         Assert.Contains("Existing file, placing player in regular position", Debug.lines);
         Assert.Equal(GlobalHub.Instance.positionStartNormal.transform.position, player.transform.position);
-        NoExceptions();
+        Engine.NoExceptions();
     }
 
     [Fact]
@@ -89,7 +62,7 @@ public class GameTests
     {
         Engine.Fresh();
         Engine.Load("MainMenu");
-        Player player = StartGame(1);
+        Player player = Engine.StartGame(1);
         Vector3 start = player.transform.position;
 
         Engine.Frames("x60 Move=0,1");
@@ -98,7 +71,7 @@ public class GameTests
         Assert.Equal(start.x, end.x, 3);
         Assert.Equal(start.y, end.y, 3);
         Assert.Equal("Run", player.GetModel().GetComponent<Animator>().CurrentState);
-        NoExceptions();
+        Engine.NoExceptions();
     }
 
     [Fact]
@@ -106,13 +79,13 @@ public class GameTests
     {
         Engine.Fresh();
         Engine.Load("MainMenu");
-        WriteSave(1, s =>
+        Engine.WriteSave(1, s =>
         {
             s.AddCollectible(Collectible.CollectibleType.FELLA, 3);
             s.AddCollectible(Collectible.CollectibleType.NOTE, 7);
             s.AddCollectible(Collectible.CollectibleType.GRATITUDE, 2);
         });
-        Player player = StartGame(1);
+        Player player = Engine.StartGame(1);
         PauseMenu pause = (PauseMenu)MenuHandler.Instance.pauseMenu;
 
         // Pause: time stops, the player stays put under input, the totals are the save's.
@@ -137,7 +110,7 @@ public class GameTests
         Engine.Frames("Pause", "");
         Assert.True(hub.WarpActive());
         Assert.False(MenuHandler.Instance.IsMenuActive());
-        NoExceptions();
+        Engine.NoExceptions();
     }
 
     [Fact]
@@ -145,7 +118,7 @@ public class GameTests
     {
         string path = Engine.Fresh();
         Engine.Load("MainMenu");
-        StartGame(1);
+        Engine.StartGame(1);
         string file = System.IO.Path.Combine(path, "save1.json");
         File.SetLastWriteTimeUtc(file, new DateTime(2000, 1, 1));
 
@@ -154,7 +127,7 @@ public class GameTests
         Assert.True(File.GetLastWriteTimeUtc(file).Year > 2000);
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
         Assert.Null(UnityEngine.Object.FindObjectOfType<GlobalHub>());
-        NoExceptions();
+        Engine.NoExceptions();
     }
 
     [Fact]
@@ -162,7 +135,7 @@ public class GameTests
     {
         Engine.Fresh();
         Engine.Load("MainMenu");
-        StartGame(1);
+        Engine.StartGame(1);
 
         // A dialog without a speaker hides the name plate; the next one still finds its text.
         for (int i = 0; i < 2; i++)
@@ -173,7 +146,7 @@ public class GameTests
         }
         Assert.Contains("Starting dialog: LINE1", Debug.lines);
         Assert.False(UIController.Instance.dialogName.activeSelf);
-        NoExceptions();
+        Engine.NoExceptions();
     }
 
     [Fact]
@@ -181,7 +154,7 @@ public class GameTests
     {
         Engine.Fresh();
         Engine.Load("MainMenu");
-        Player player = StartGame(1);
+        Player player = Engine.StartGame(1);
         GlobalHub hub = GlobalHub.Instance;
         hub.setting = GlobalHub.Setting.DEBUG;
 
@@ -191,6 +164,6 @@ public class GameTests
         Assert.Same(hub.areaStartNormal, hub.GetArea());
         Assert.False(hub.areaStartNewFile.gameObject.activeSelf);
         Assert.Equal(hub.GetWorld().transform.position, player.transform.position);
-        NoExceptions();
+        Engine.NoExceptions();
     }
 }

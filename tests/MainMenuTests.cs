@@ -39,11 +39,6 @@ public class MainMenuTests
         return GameObject.Find(name).GetComponent<T>();
     }
 
-    static void NoExceptions()
-    {
-        Assert.DoesNotContain(Debug.lines, l => l.StartsWith("Exception:"));
-    }
-
     // Writes a save with the first cave entered (or not) and this many fellas.
     static void WriteSave(int num, bool entered, int fellas, int cards = 0)
     {
@@ -85,7 +80,7 @@ public class MainMenuTests
         Engine.Frames("", "Escape");
         Assert.Same(title, OpenMenu());
         Assert.Contains("This menu cannot be escaped", Debug.lines);
-        NoExceptions();
+        Engine.NoExceptions();
     }
 
     [Fact]
@@ -99,7 +94,7 @@ public class MainMenuTests
         Assert.Equal(new[] { "FILE_NEW", "5", "FILE_NEW" }, rows.Select(r => r.textDisplayFellaCount.text));
         Assert.True(rows[1].spriteFella.activeSelf);
         Assert.False(rows[0].spriteFella.activeSelf);
-        NoExceptions();
+        Engine.NoExceptions();
     }
 
     [Fact]
@@ -137,7 +132,7 @@ public class MainMenuTests
         Assert.IsType<FileSelectMenu>(OpenMenu());
         Assert.Equal("FILE_NEW", row.textDisplayFellaCount.text);
         Assert.Contains(Debug.lines, l => l.StartsWith("Error: Error loading save"));
-        NoExceptions();
+        Engine.NoExceptions();
     }
 
     [Fact]
@@ -175,7 +170,7 @@ public class MainMenuTests
         Engine.Frames("");
         Assert.Equal(0.9f, PlayerPrefHandler.volumeGlobal, 4);
         Assert.True(PlayerPrefHandler.xAxisInverted);
-        NoExceptions();
+        Engine.NoExceptions();
     }
 
     [Fact]
@@ -236,7 +231,7 @@ public class MainMenuTests
         Engine.Frames("x3");
         Assert.True(crt.enabled);
         Assert.Equal(blits + 3, Graphics.blitCount);
-        NoExceptions();
+        Engine.NoExceptions();
     }
 
     // Issue 3: the save jobs through SaveHandler and FileRow, as the game calls them.
@@ -319,6 +314,6 @@ public class MainMenuTests
         row.Open();
         Assert.False(row.spriteAllFellas.activeSelf);
         Assert.False(row.spriteAllCards.activeSelf);
-        NoExceptions();
+        Engine.NoExceptions();
     }
 }
