@@ -62,11 +62,6 @@ namespace UnityEngine.InputSystem
         {
             return held && !heldBefore;
         }
-
-        public bool WasReleasedThisFrame()
-        {
-            return !held && heldBefore;
-        }
     }
 
     public class Gamepad

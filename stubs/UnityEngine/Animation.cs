@@ -43,10 +43,5 @@ namespace UnityEngine
         {
             ints[name] = value;
         }
-
-        public int GetInteger(string name)
-        {
-            return ints.TryGetValue(name, out int i) ? i : 0;
-        }
     }
 }

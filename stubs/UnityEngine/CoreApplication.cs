@@ -167,11 +167,6 @@ namespace UnityEngine
             Values[key] = JsonSerializer.SerializeToElement(value);
         }
 
-        public static void SetString(string key, string value)
-        {
-            Values[key] = JsonSerializer.SerializeToElement(value);
-        }
-
         public static int GetInt(string key, int defaultValue = 0)
         {
             return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number && e.TryGetInt32(out int v) ? v : defaultValue;
@@ -190,16 +185,6 @@ namespace UnityEngine
         public static bool HasKey(string key)
         {
             return Values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Values.Remove(key);
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
         }
 
         public static void Save()

@@ -86,15 +86,6 @@ namespace UnityEngine
             EngineLoop.QueueDestroy(obj, t);
         }
 
-        public static void DontDestroyOnLoad(Object target)
-        {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null)
-            {
-                go.transform.root.gameObject.keepOnLoad = true;
-            }
-        }
-
         public static T FindObjectOfType<T>() where T : Object
         {
             return FindObjectsOfType<T>().FirstOrDefault();
@@ -198,7 +189,6 @@ namespace UnityEngine
     {
         internal static List<GameObject> all = new List<GameObject>();
         internal List<Component> components = new List<Component>();
-        internal bool keepOnLoad;
         internal bool activeSelfState = true;
 
         public Transform transform { get; private set; }
@@ -476,11 +466,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public bool isActiveAndEnabled
-        {
-            get { return enabledState && gameObject.activeInHierarchy; }
-        }
     }
 
     public class MonoBehaviour : Behaviour
@@ -496,22 +481,6 @@ namespace UnityEngine
             EngineLoop.coroutines.Add(c);
             c.Step();
             return c;
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                routine.done = true;
-            }
-        }
-
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine c in EngineLoop.coroutines.Where(c => c.owner == this))
-            {
-                c.done = true;
-            }
         }
     }
 

@@ -144,21 +144,6 @@ namespace UnityEngine
             return new Vector3(Divide(local.x, s.x), Divide(local.y, s.y), Divide(local.z, s.z));
         }
 
-        public Vector3 TransformDirection(Vector3 d)
-        {
-            return rotation * d;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 d)
-        {
-            return Quaternion.Inverse(rotation) * d;
-        }
-
-        public void Translate(Vector3 translation)
-        {
-            localPosition += localRotation * translation;
-        }
-
         public void Rotate(Vector3 eulers)
         {
             localRotation = localRotation * Quaternion.Euler(eulers);

@@ -236,11 +236,6 @@ namespace UnityEngine
             return (int[])subMeshes[submesh].Clone();
         }
 
-        public void SetTriangles(int[] triangles, int submesh)
-        {
-            subMeshes[submesh] = (int[])triangles.Clone();
-        }
-
         public void GetVertices(List<Vector3> vertices)
         {
             vertices.Clear();

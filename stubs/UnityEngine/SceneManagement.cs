@@ -82,7 +82,7 @@ namespace UnityEngine.SceneManagement
             }
             foreach (GameObject go in GameObject.all.ToArray())
             {
-                if (go.transform.parent == null && !go.keepOnLoad)
+                if (go.transform.parent == null)
                 {
                     EngineLoop.DestroyNow(go);
                 }
