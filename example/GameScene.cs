@@ -56,11 +56,11 @@ public static class GameScene
         }
         footsteps.ftLists = lists.ToArray();
 
-        Transform canvas = Ui("Canvas", null).transform;
+        Transform canvas = SceneParts.Ui("Canvas", null).transform;
         UIController ui = Hud(canvas, prefabs);
         cam.GetComponent<CameraScript>().waterTint = ui.waterTint;
         TutorialPanel(canvas);
-        GameObject darkenBG = Ui("DarkenBG", canvas, typeof(RawImage));
+        GameObject darkenBG = SceneParts.Ui("DarkenBG", canvas, typeof(RawImage));
         darkenBG.SetActive(false);
 
         World world = StartWorld(out Area[] areas, out GameObject[] starts);
@@ -99,24 +99,15 @@ public static class GameScene
         Cutscenes(hub, prefabs);
     }
 
-    // A UI object: its transform is a RectTransform.
-    static GameObject Ui(string name, Transform parent, params Type[] components)
-    {
-        Type[] all = new Type[components.Length + 1];
-        all[0] = typeof(RectTransform);
-        components.CopyTo(all, 1);
-        return SceneParts.Object(name, parent, all);
-    }
-
     static T UiAdd<T>(string name, Transform parent) where T : Component
     {
-        return Ui(name, parent, typeof(T)).GetComponent<T>();
+        return SceneParts.Ui(name, parent, typeof(T)).GetComponent<T>();
     }
 
     // A UI graphic that fades in and out.
     static UIElementFade Fade<T>(string name, Transform parent) where T : MaskableGraphic
     {
-        UIElementFade fade = Ui(name, parent, typeof(T), typeof(UIElementFade)).GetComponent<UIElementFade>();
+        UIElementFade fade = SceneParts.Ui(name, parent, typeof(T), typeof(UIElementFade)).GetComponent<UIElementFade>();
         fade.fullTime = 120;
         fade.fadeTime = 30;
         fade.maxAlpha = 1;
@@ -172,16 +163,16 @@ public static class GameScene
         ui.time.gameObject.SetActive(false);
         ui.clock = UiAdd<Image>("Clock", canvas);
         ui.clock.gameObject.SetActive(false);
-        ui.controls = Ui("Controls", canvas);
+        ui.controls = SceneParts.Ui("Controls", canvas);
 
-        GameObject dialog = Ui("DialogGraphic", canvas, typeof(Image), typeof(DialogGraphic));
+        GameObject dialog = SceneParts.Ui("DialogGraphic", canvas, typeof(Image), typeof(DialogGraphic));
         dialog.transform.localScale = new Vector3(0, 0, 1);
         ui.dialogGraphic = dialog.GetComponent<DialogGraphic>();
         ui.dialogGraphic.appear = SceneParts.Sound("Appear", dialog.transform);
         ui.dialogGraphic.disappear = SceneParts.Sound("Disappear", dialog.transform);
-        GameObject text = Ui("Text", dialog.transform, typeof(TextMeshProUGUI), typeof(TeleType), typeof(AudioSource));
+        GameObject text = SceneParts.Ui("Text", dialog.transform, typeof(TextMeshProUGUI), typeof(TeleType), typeof(AudioSource));
         text.GetComponent<AudioSource>().clip = new AudioClip(0.05f);
-        ui.dialogName = Ui("DialogName", canvas, typeof(Image));
+        ui.dialogName = SceneParts.Ui("DialogName", canvas, typeof(Image));
         UiAdd<TextMeshProUGUI>("Text", ui.dialogName.transform);
         ui.textContinueButton = UiAdd<Image>("ContinueButton", canvas);
         ui.textContinueButton.gameObject.SetActive(false);
@@ -194,7 +185,7 @@ public static class GameScene
     // The tutorial panel and one node a tutorial type.
     static void TutorialPanel(Transform canvas)
     {
-        TutorialHandler tutorials = Ui("TutorialHandler", canvas, typeof(TutorialHandler)).GetComponent<TutorialHandler>();
+        TutorialHandler tutorials = SceneParts.Ui("TutorialHandler", canvas, typeof(TutorialHandler)).GetComponent<TutorialHandler>();
         tutorials.dialogUI = new List<UIElementFade> { Fade<Image>("Panel", tutorials.transform) };
         tutorials.textUIName = Fade<TextMeshProUGUI>("Name", tutorials.transform).GetComponent<TextMeshProUGUI>();
         tutorials.textUIInfo = Fade<TextMeshProUGUI>("Info", tutorials.transform).GetComponent<TextMeshProUGUI>();
@@ -269,8 +260,10 @@ public static class GameScene
         SceneParts.Add<PathNode>("Node", onPath.path.transform);
         onPath.enabled = false;
 
-        // The wall check finds what it touches on Default; on layer 2 it does not find itself.
-        GameObject wall = SceneParts.Object("WallCheck", go.transform, typeof(BoxCollider), typeof(CollisionCheck));
+        // The wall check finds what it touches on Default; on layer 2 it does not find itself. Its
+        // kinematic body lets PLAYER triggers (which look for the CollisionCheck) see it.
+        GameObject wall = SceneParts.Object("WallCheck", go.transform, typeof(BoxCollider), typeof(CollisionCheck), typeof(Rigidbody));
+        wall.GetComponent<Rigidbody>().isKinematic = true;
         wall.layer = 2;
         wall.transform.localPosition = new Vector3(0, 0.5f, 0);
         wall.GetComponent<BoxCollider>().isTrigger = true;
@@ -389,7 +382,7 @@ public static class GameScene
         pause.totalFellas = UiAdd<TextMeshProUGUI>("TotalFellas", page.transform);
         pause.totalNotes = UiAdd<TextMeshProUGUI>("TotalNotes", page.transform);
         pause.totalGratitude = UiAdd<TextMeshProUGUI>("TotalGratitude", page.transform);
-        pause.sageReminder = Ui("SageReminder", page.transform, typeof(TextMeshProUGUI));
+        pause.sageReminder = SceneParts.Ui("SageReminder", page.transform, typeof(TextMeshProUGUI));
         Option<MO_QUIT_GAME>("Quit", page.transform, 0);
 
         CursorPage totals = PageOf<CursorPage>("Totals", pause);
@@ -409,7 +402,7 @@ public static class GameScene
 
     static GameObject Totals(string name, Transform row, out TextMeshProUGUI current, out TextMeshProUGUI max)
     {
-        GameObject totals = Ui(name, row);
+        GameObject totals = SceneParts.Ui(name, row);
         current = UiAdd<TextMeshProUGUI>("Current", totals.transform);
         max = UiAdd<TextMeshProUGUI>("Max", totals.transform);
         return totals;

@@ -1,7 +1,6 @@
 // Builds the "MainMenu" scene in code, as the editor would have saved it: the camera with its CRT
 // filter, the preference and menu handlers, the title, file select, delete, options and loading
 // menus, and the sleeping dragon behind them. Art is blank placeholder.
-using System;
 using TMPro;
 using UnityEngine;
 using UnityEngine.InputSystem;
@@ -35,7 +34,7 @@ public static class MainMenuScene
 
         DragonMainMenu dragon = Dragon();
 
-        Transform canvas = Ui("Canvas", null).transform;
+        Transform canvas = SceneParts.Ui("Canvas", null).transform;
 
         // The menus first, so options can point at any of them.
         GenericMenu title = MenuOf<GenericMenu>("TitleMenu", canvas, input);
@@ -48,7 +47,7 @@ public static class MainMenuScene
         options.escapeMenu = title;
         options.savePrefsOnExit = true;
         LoadingMenu loading = MenuOf<LoadingMenu>("LoadingMenu", canvas, input);
-        Ui("Page", loading.transform, typeof(Page));
+        SceneParts.Ui("Page", loading.transform, typeof(Page));
         menus.startMenu = title;
 
         // Title: start, options, exit.
@@ -70,10 +69,10 @@ public static class MainMenuScene
             row.num = num;
             row.savePrefab = savePrefab;
             row.stringNewFile = SceneParts.Text("FILE_NEW");
-            row.textDisplayFellaCount = Ui("FellaCount", load.transform, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
-            row.spriteFella = Ui("SpriteFella", load.transform, typeof(Image));
-            row.spriteAllFellas = Ui("SpriteAllFellas", load.transform, typeof(Image));
-            row.spriteAllCards = Ui("SpriteAllCards", load.transform, typeof(Image));
+            row.textDisplayFellaCount = SceneParts.Ui("FellaCount", load.transform, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+            row.spriteFella = SceneParts.Ui("SpriteFella", load.transform, typeof(Image));
+            row.spriteAllFellas = SceneParts.Ui("SpriteAllFellas", load.transform, typeof(Image));
+            row.spriteAllCards = SceneParts.Ui("SpriteAllCards", load.transform, typeof(Image));
         }
         Option<MO_CHANGE_MENU>("Delete", page, 3).menuScreen = delete;
 
@@ -92,23 +91,14 @@ public static class MainMenuScene
         Option<MO_VolumeControl>("VolumeDown", page, 1).direction = -1;
         Option<MO_CAMERA_SENSITIVITY>("SensitivityUp", page, 2).direction = 1;
         Option<MO_CAMERA_SENSITIVITY>("SensitivityDown", page, 3).direction = -1;
-        Ui("SensitivityDisplay", page, typeof(TextMeshProUGUI), typeof(CameraSensitivityDisplay));
+        SceneParts.Ui("SensitivityDisplay", page, typeof(TextMeshProUGUI), typeof(CameraSensitivityDisplay));
         Axis("AxisX", page, 4, false);
         Axis("AxisY", page, 5, true);
     }
 
-    // A UI object: its transform is a RectTransform.
-    static GameObject Ui(string name, Transform parent, params Type[] components)
-    {
-        Type[] all = new Type[components.Length + 1];
-        all[0] = typeof(RectTransform);
-        components.CopyTo(all, 1);
-        return SceneParts.Object(name, parent, all);
-    }
-
     static T MenuOf<T>(string name, Transform canvas, PlayerInput input) where T : MenuScreen
     {
-        T menu = Ui(name, canvas, typeof(T)).GetComponent<T>();
+        T menu = SceneParts.Ui(name, canvas, typeof(T)).GetComponent<T>();
         menu.playerInput = input;
         return menu;
     }
@@ -116,17 +106,17 @@ public static class MainMenuScene
     // The menu's one page, with the cursor image.
     static Transform CursorPageOf(MenuScreen menu)
     {
-        CursorPage page = Ui("Page", menu.transform, typeof(CursorPage)).GetComponent<CursorPage>();
-        page.cursorImage = Ui("Cursor", page.transform, typeof(Image)).GetComponent<Image>();
+        CursorPage page = SceneParts.Ui("Page", menu.transform, typeof(CursorPage)).GetComponent<CursorPage>();
+        page.cursorImage = SceneParts.Ui("Cursor", page.transform, typeof(Image)).GetComponent<Image>();
         return page.transform;
     }
 
     // An option at its row on the page; its first child is the background graphic.
     static T Option<T>(string name, Transform page, int row) where T : MenuOption
     {
-        GameObject go = Ui(name, page, typeof(T));
+        GameObject go = SceneParts.Ui(name, page, typeof(T));
         ((RectTransform)go.transform).anchoredPosition = new Vector2(0, -OptionSpacing * row);
-        Image bg = Ui("BG", go.transform, typeof(Image)).GetComponent<Image>();
+        Image bg = SceneParts.Ui("BG", go.transform, typeof(Image)).GetComponent<Image>();
         bg.rectTransform.rect = new Rect(0, 0, 400, 60);
         return go.GetComponent<T>();
     }
@@ -135,7 +125,7 @@ public static class MainMenuScene
     {
         MO_AXIS axis = Option<MO_AXIS>(name, page, row);
         axis.isY = isY;
-        axis.text = Ui("Text", axis.transform, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+        axis.text = SceneParts.Ui("Text", axis.transform, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
         axis.onStr = SceneParts.Text("OPTION_ON");
         axis.offStr = SceneParts.Text("OPTION_OFF");
     }

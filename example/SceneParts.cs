@@ -17,6 +17,17 @@ public static class SceneParts
     }
 
     /// <summary>
+    /// A UI object: its transform is a RectTransform.
+    /// </summary>
+    public static GameObject Ui(string name, Transform parent, params Type[] components)
+    {
+        Type[] all = new Type[components.Length + 1];
+        all[0] = typeof(RectTransform);
+        components.CopyTo(all, 1);
+        return Object(name, parent, all);
+    }
+
+    /// <summary>
     /// A component on a new child object.
     /// </summary>
     public static T Add<T>(string name, Transform parent) where T : Component
