@@ -89,7 +89,8 @@ public class UIController : MonoBehaviour
         }
         else
         {
-            if (reticle.IsConstant())
+            // Already constant in first person: kept, not hidden on the next frame.
+            if (reticle.IsConstant() && !GlobalHub.Instance.player.InFirstPersonMode())
             {
                 reticle.Hide();
             }

@@ -181,6 +181,8 @@ namespace UnityEngine
                     Physics.Step();
                     Time.inFixedTimeStep = false;
                 }
+                // What physics callbacks made starts before its first Update, in this frame.
+                RunStarts();
                 Broadcast("Update");
                 foreach (Coroutine c in coroutines.ToArray())
                 {

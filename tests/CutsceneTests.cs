@@ -1,0 +1,296 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Cutscenes and what they drive: a trigger that plays once, dialog boxes, switches whose state
+/// the save keeps, puzzles and the diorama.
+/// </summary>
+public class CutsceneTests
+{
+    // A cutscene under the area, its events made by fill before it wakes (as a level holds it).
+    static Cutscene MakeCutscene(string name, Action<Transform> fill)
+    {
+        GameObject go = SceneParts.Object(name, GlobalHub.Instance.GetArea().transform);
+        go.SetActive(false);
+        Cutscene cs = go.AddComponent<Cutscene>();
+        cs.npcs = new List<NPC>();
+        cs.flag = "";
+        fill?.Invoke(go.transform);
+        go.SetActive(true);
+        return cs;
+    }
+
+    // A dialog line that waits for the player.
+    static void Line(Transform cutscene, string key)
+    {
+        GameObject line = SceneParts.Object("Dialog", cutscene, typeof(Dialog), typeof(DialogEvent));
+        line.GetComponent<Dialog>().text = SceneParts.Text(key);
+        line.GetComponent<DialogEvent>().autoComplete = false;
+    }
+
+    static void FlagEvent(Transform cutscene, string flag)
+    {
+        SceneParts.Add<CutsceneFlagEvent>("Flag", cutscene).flag = flag;
+    }
+
+    // A component on a box under the area at an offset from the player.
+    static T Box<T>(string name, Player player, Vector3 offset, Vector3 size, bool trigger) where T : Component
+    {
+        GameObject go = SceneParts.Object(name, GlobalHub.Instance.GetArea().transform, typeof(BoxCollider));
+        go.transform.position = player.transform.position + offset;
+        go.GetComponent<BoxCollider>().size = size;
+        go.GetComponent<BoxCollider>().isTrigger = trigger;
+        return go.AddComponent<T>();
+    }
+
+    static int Count(string line)
+    {
+        return Debug.lines.Count(l => l == line);
+    }
+
+    [Fact]
+    public void CutsceneTriggerPlaysOnceAndSetsItsFlag()
+    {
+        Engine.Fresh();
+        Engine.Load("MainMenu");
+        Engine.WriteSave(1, s => { });
+        Player player = Engine.StartGame(1);
+        Cutscene cs = MakeCutscene("Seen", t => FlagEvent(t, "SEEN_RAN"));
+        CutsceneTrigger trigger = Box<CutsceneTrigger>("Trigger", player, new Vector3(0, 1, 3), new Vector3(6, 2, 1), true);
+        trigger.cutscene = cs;
+        trigger.cutscenesRandom = new List<Cutscene>();
+        trigger.setFlag = "SEEN_X";
+
+        // Walk through it: it plays, then control comes back.
+        Engine.Frames("x40 Move=0,1", "x20");
+        Assert.Equal(1, Count("Set cutscene to: Seen"));
+        Assert.True(GlobalHub.Instance.GetSave().GetFlag("SEEN_X").On());
+        Assert.True(GlobalHub.Instance.GetSave().GetFlag("SEEN_RAN").On());
+        Assert.False(GlobalHub.Instance.CutsceneActive());
+
+        // Back through it and in again: nothing more.
+        Engine.Frames("x40 Move=0,-1", "x40 Move=0,1", "x20");
+        Assert.Equal(1, Count("Set cutscene to: Seen"));
+        Engine.NoExceptions();
+    }
+
+    [Fact]
+    public void DialogIgnoresTheOpeningPressThenCompletesThenCloses()
+    {
+        Engine.Fresh();
+        Engine.Load("MainMenu");
+        Engine.WriteSave(1, s => { });
+        Engine.StartGame(1);
+        Cutscene cs = MakeCutscene("Talk", t =>
+        {
+            Line(t, "HELLO_THERE_FRIEND");
+            // A tick after the line, so it waits for the line to close.
+            FlagEvent(t, "AFTER_TALK");
+            t.GetChild(1).GetComponent<Event>().start = 1;
+        });
+        TMPro.TextMeshProUGUI text = UIController.Instance.dialogGraphic.GetComponentInChildren<TMPro.TextMeshProUGUI>();
+        GlobalHub.Instance.SetCutscene(cs);
+
+        // A press as it opens is ignored: still typing.
+        Engine.Frames("", "Interact", "");
+        Assert.True(UIController.Instance.IsDialogActive());
+        Assert.Equal("HELLO_THERE_FRIEND", text.text);
+        Assert.True(text.maxVisibleCharacters < 5, "visible " + text.maxVisibleCharacters);
+
+        // The next press shows the whole line, with the continue prompt.
+        Engine.Frames("x5", "Interact", "");
+        Assert.True(UIController.Instance.IsDialogActive());
+        Assert.Equal(18, text.maxVisibleCharacters);
+        Assert.True(UIController.Instance.textContinueButton.gameObject.activeSelf);
+        Assert.False(GlobalHub.Instance.GetSave().GetFlag("AFTER_TALK").On());
+
+        // The next one closes it; the cutscene goes on to its next event and ends.
+        Engine.Frames("Interact", "x10");
+        Assert.False(UIController.Instance.IsDialogActive());
+        Assert.True(GlobalHub.Instance.GetSave().GetFlag("AFTER_TALK").On());
+        Assert.False(GlobalHub.Instance.CutsceneActive());
+        Engine.NoExceptions();
+    }
+
+    // A button that raises a gate and plays a cutscene setting GATE_UP, loaded by the area.
+    static Raise Gate(Player player, out GenericActivationSwitch button)
+    {
+        Cutscene cs = MakeCutscene("GateOpens", t => FlagEvent(t, "GATE_SEEN"));
+        cs.flag = "GATE_UP";
+        Raise gate = Box<Raise>("Gate", player, new Vector3(3, 1, 3), new Vector3(1, 2, 1), false);
+        gate.flag = "GATE_UP";
+        button = Box<GenericActivationSwitch>("Button", player, new Vector3(0, -0.45f, 3), new Vector3(2, 1, 2), false);
+        button.flag = "GATE_UP";
+        button.activates = new List<Activation> { gate };
+        button.cutscene = cs;
+        GlobalHub.Instance.GetArea().Activate();
+        return gate;
+    }
+
+    [Fact]
+    public void SwitchRaisesAGateThatStaysRaised()
+    {
+        Engine.Fresh();
+        Engine.Load("MainMenu");
+        Engine.WriteSave(1, s => { });
+        Player player = Engine.StartGame(1);
+        GlobalHub hub = GlobalHub.Instance;
+        Vector3 start = player.transform.position;
+        Raise gate = Gate(player, out GenericActivationSwitch button);
+        Vector3 low = gate.transform.position;
+        Vector3 up = low + new Vector3(0, 2.5f, 0);
+
+        // Jump onto the button: it sinks 0.2, the gate rises 2.5, the cutscene saves the flag.
+        Engine.Frames("x10 Move=0,1", "x10 Jump Move=0,1", "x20 Move=0,1", "x300");
+        Assert.Equal(1, Count("Set cutscene to: GateOpens"));
+        Assert.True(hub.GetSave().GetFlag("GATE_UP").On());
+        Assert.Equal(up, gate.transform.position);
+        Assert.Equal(start.y - 0.65f, button.transform.position.y, 3);
+
+        // Warp out and back: the area loads it raised and the pressed button stays down and quiet.
+        Assert.True(hub.StartWarp(hub.areaStartNewFile, hub.positionStartNewFile.transform, false, Quaternion.identity));
+        Engine.Frames("x200");
+        Assert.True(hub.StartWarp(hub.areaStartNormal, hub.positionStartNormal.transform, false, Quaternion.identity));
+        Engine.Frames("x200", "x10 Move=0,1", "x10 Jump Move=0,1", "x20 Move=0,1", "x30");
+        Assert.Same(hub.areaStartNormal, hub.GetArea());
+        Assert.Equal(up, gate.transform.position);
+        Assert.Equal(1, Count("Set cutscene to: GateOpens"));
+        Assert.True(player.transform.position.z > button.transform.position.z - 1, "on the button: " + player.transform.position);
+
+        // Opening the slot again: a fresh gate loads raised from the save.
+        player = Engine.StartGame(1);
+        gate = Gate(player, out button);
+        Engine.Frames("x5");
+        Assert.Equal(start + new Vector3(3, 3.5f, 3), gate.transform.position);
+        Assert.Equal(start.y - 0.65f, button.transform.position.y, 3);
+        Engine.NoExceptions();
+    }
+
+    // An electrode at an offset from the player, the orderCorrect-th to hit.
+    static Electrode MakeElectrode(Player player, Vector3 offset, int order)
+    {
+        GameObject go = SceneParts.Object("Electrode" + order, GlobalHub.Instance.GetArea().transform, typeof(BoxCollider), typeof(Tint));
+        go.transform.position = player.transform.position + offset;
+        go.GetComponent<BoxCollider>().size = new Vector3(0.4f, 2, 0.4f);
+        go.GetComponent<BoxCollider>().center = new Vector3(0, 1, 0);
+        go.SetActive(false);
+        Electrode e = go.AddComponent<Electrode>();
+        e.orderCorrect = order;
+        e.activateSFX = SceneParts.Sound("Hum", go.transform, 1, true);
+        e.lightObj = SceneParts.Object("Light", go.transform);
+        e.lightObj.SetActive(false);
+        SceneParts.Add<SquishNStretch>("Model", go.transform).enabled = false;
+        go.SetActive(true);
+        return e;
+    }
+
+    [Fact]
+    public void ElectrodesHitOutOfOrderResetThenInOrderSucceed()
+    {
+        Engine.Fresh();
+        Engine.Load("MainMenu");
+        Engine.WriteSave(1, s => s.SetFlag("SKILL_ATTACK", true));
+        Player player = Engine.StartGame(1);
+        // North, east, south, west around the player, to be hit in that order.
+        Electrode[] es =
+        {
+            MakeElectrode(player, new Vector3(0, 0, 0.9f), 1), MakeElectrode(player, new Vector3(0.9f, 0, 0), 2),
+            MakeElectrode(player, new Vector3(0, 0, -0.9f), 3), MakeElectrode(player, new Vector3(-0.9f, 0, 0), 4),
+        };
+        Cutscene success = MakeCutscene("ElectrodesDone", t => FlagEvent(t, "ELECTRODES_DONE"));
+        ElectrodeListener listener = SceneParts.Add<ElectrodeListener>("ElectrodeListener", GlobalHub.Instance.GetArea().transform);
+        listener.successCutscene = success;
+        string[] face = { "x4 Move=0,1", "x4 Move=1,0", "x4 Move=0,-1", "x4 Move=-1,0" };
+
+        // East first is wrong: it lights, then 30 ticks later (slowed by the hit's hitlag) all go
+        // off with the bad jingle.
+        Engine.Frames(face[1], "x10", "Action", "x10");
+        Assert.True(es[1].IsActivated(), "east not hit from " + player.transform.position);
+        Engine.Frames("x60");
+        Assert.All(es, e => Assert.False(e.IsActivated()));
+        Assert.False(es[1].lightObj.activeSelf);
+        Assert.True(StockSFX.Instance.jingleBad.isPlaying);
+
+        // North, east, south, west: the success cutscene plays.
+        for (int i = 0; i < 4; i++)
+        {
+            Engine.Frames(face[i], "x10", "Action", "x60");
+            Assert.True(es[i].IsActivated(), "electrode " + i + " not hit from " + player.transform.position);
+        }
+        Engine.Frames("x20");
+        Assert.Equal(1, Count("Set cutscene to: ElectrodesDone"));
+        Assert.True(GlobalHub.Instance.GetSave().GetFlag("ELECTRODES_DONE").On());
+        Assert.True(listener == null);
+        Engine.NoExceptions();
+    }
+
+    [Fact]
+    public void TimedSwitchGoalReachedInTimeSetsTheFlag()
+    {
+        Engine.Fresh();
+        Engine.Load("MainMenu");
+        Engine.WriteSave(1, s => { });
+        Player player = Engine.StartGame(1);
+        GlobalHub hub = GlobalHub.Instance;
+        TimerObj timer = SceneParts.Add<TimerObj>("Timer", hub.GetArea().transform);
+        timer.seconds = 5;
+        Trigger goal = Box<Trigger>("Goal", player, new Vector3(0, 1, 8), new Vector3(4, 2, 1), true);
+        TimedSwitch button = Box<TimedSwitch>("TimedButton", player, new Vector3(0, -0.45f, 3), new Vector3(2, 1, 2), false);
+        button.flag = "RACE_WON";
+        button.timer = timer;
+        button.trig = goal;
+        button.startCutscene = MakeCutscene("RaceStart", t => FlagEvent(t, "RACE_STARTED"));
+        button.endCutscene = MakeCutscene("RaceLost", t => FlagEvent(t, "RACE_LOST"));
+
+        // Jump onto the button: the HUD timer starts.
+        Engine.Frames("x10 Move=0,1", "Jump Move=0,1", "x40 Move=0,1");
+        Assert.True(hub.TimerActive());
+        Assert.True(UIController.Instance.time.gameObject.activeSelf);
+        Assert.Equal("4", UIController.Instance.time.text);
+
+        // Run on to the goal in time: the timer ends, the flag is saved, the good jingle plays.
+        Engine.Frames("x90 Move=0,1", "x5");
+        Assert.True(goal.IsTriggered());
+        Assert.False(hub.TimerActive());
+        Assert.False(UIController.Instance.time.gameObject.activeSelf);
+        Assert.True(hub.GetSave().GetFlag("RACE_WON").On());
+        Assert.True(StockSFX.Instance.jingleGood.isPlaying);
+        Assert.False(hub.GetSave().GetFlag("RACE_LOST").On());
+        Engine.NoExceptions();
+    }
+
+    [Fact]
+    public void DioramaFirstStageWantsTheSphereNorthOfThePrism()
+    {
+        Engine.Fresh();
+        Engine.Load("MainMenu");
+        Engine.WriteSave(1, s => { });
+        Player player = Engine.StartGame(1);
+        DioramaSceneMaster master = Box<DioramaSceneMaster>("Diorama", player, new Vector3(5, 0.5f, 0), new Vector3(1, 1, 1), false);
+        master.failure1 = MakeCutscene("Failure1", t => FlagEvent(t, "DIORAMA_TRIED"));
+        master.success1 = MakeCutscene("Success1", t => FlagEvent(t, "DIORAMA_STAGE1"));
+        DioramaToy prism = Box<DioramaToy>("Prism", player, new Vector3(5, 1.5f, 0), new Vector3(0.3f, 0.3f, 0.3f), false);
+        prism.type = DioramaToy.DioramaToyType.PRISM;
+        DioramaToy sphere = Box<DioramaToy>("Sphere", player, new Vector3(5, 1.5f, 1), new Vector3(0.3f, 0.3f, 0.3f), false);
+        sphere.type = DioramaToy.DioramaToyType.SPHERE;
+        Engine.Frames("x2");
+
+        // The sphere south of the prism (greater z): the failure cutscene.
+        master.Activate();
+        Engine.Frames("x20");
+        Assert.Contains("Scene1 failed: sphere is not north of prism", Debug.lines);
+        Assert.Equal(1, Count("Set cutscene to: Failure1"));
+        Assert.False(GlobalHub.Instance.GetSave().GetFlag("DIORAMA_STAGE1").On());
+
+        // Moved north of it: the first success.
+        sphere.transform.position += new Vector3(0, 0, -2);
+        master.Activate();
+        Engine.Frames("x20");
+        Assert.Equal(1, Count("Set cutscene to: Success1"));
+        Assert.True(GlobalHub.Instance.GetSave().GetFlag("DIORAMA_STAGE1").On());
+        Engine.NoExceptions();
+    }
+}

@@ -1,0 +1,196 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The player's actions on what a level holds: attacking a breakable, shooting a wall, carrying and
+/// throwing seeds, paddling and diving in a pool.
+/// </summary>
+public class PlayerActionTests
+{
+    // A solid box on Default under the current area, at an offset from the player.
+    static GameObject Box(string name, Player player, Vector3 offset, Vector3 size, params Type[] components)
+    {
+        GameObject go = SceneParts.Object(name, GlobalHub.Instance.GetArea().transform, components);
+        go.transform.position = player.transform.position + offset;
+        BoxCollider box = go.AddComponent<BoxCollider>();
+        box.size = size;
+        return go;
+    }
+
+    // Ground whose mesh collider reads as the named material, its top 0.02 above the floor.
+    static void Ground(string material, Player player, Vector3 offset)
+    {
+        GameObject go = SceneParts.Object("Ground" + material, GlobalHub.Instance.GetArea().transform, typeof(MeshRenderer), typeof(MeshCollider));
+        go.transform.position = player.transform.position + offset + new Vector3(0, -0.48f, 0);
+        go.GetComponent<MeshRenderer>().sharedMaterials = new[] { new Material { name = material } };
+        MeshCollider mc = go.GetComponent<MeshCollider>();
+        mc.sharedMesh = new Mesh();
+        mc.boundsSize = new Vector3(6, 1, 10);
+    }
+
+    // A seed lying at the offset, growing its plant on "Grass".
+    static Seed MakeSeed(Player player, Vector3 offset, Transform prefabs)
+    {
+        GameObject go = SceneParts.Object("Seed", GlobalHub.Instance.GetArea().transform, typeof(Rigidbody), typeof(SphereCollider));
+        go.GetComponent<SphereCollider>().radius = 0.2f;
+        go.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
+        go.transform.position = player.transform.position + offset;
+        Seed seed = go.AddComponent<Seed>();
+        seed.acceptedMaterials = new System.Collections.Generic.List<Material> { new Material { name = "Grass" } };
+        seed.acceptedWallMaterials = new System.Collections.Generic.List<Material>();
+        seed.breakParticles = SceneParts.Object("SeedBreak", prefabs, typeof(ParticleSystem));
+        Plant plant = SceneParts.Add<Plant>("Plant", prefabs);
+        plant.gameObject.AddComponent<CapsuleCollider>();
+        plant.grow = SceneParts.Sound("Grow", plant.transform).gameObject.AddComponent<AudioSolo>();
+        plant.shrink = SceneParts.Sound("Shrink", plant.transform).gameObject.AddComponent<AudioSolo>();
+        SceneParts.Add<Animator>("Model", plant.transform);
+        seed.plant = plant.gameObject;
+        return seed;
+    }
+
+    static int Live(string name)
+    {
+        return UnityEngine.Object.FindObjectsOfType<GameObject>().Count(g => g.name == name);
+    }
+
+    [Fact]
+    public void AttackBreaksABreakableOnlyWithTheSkill()
+    {
+        Engine.Fresh();
+        Engine.Load("MainMenu");
+        Engine.WriteSave(1, s => { });
+        Engine.WriteSave(2, s => s.SetFlag("SKILL_ATTACK", true));
+
+        for (int slot = 1; slot <= 2; slot++)
+        {
+            Player player = Engine.StartGame(slot);
+            GameObject particles = SceneParts.Object("Shards", SceneParts.PrefabHolder(), typeof(ParticleSystem));
+            GameObject crate = Box("Crate", player, new Vector3(0, 0.5f, 1f), new Vector3(1, 1, 0.5f), typeof(TwoStateExists));
+            crate.GetComponent<TwoStateExists>().flag = "CRATE_BROKEN";
+            Material mat = new Material { name = "crate" };
+            SceneParts.Add<MeshRenderer>("Mesh", crate.transform).sharedMaterials = new[] { mat };
+            Breakable breakable = crate.AddComponent<Breakable>();
+            breakable.breakParticles = particles;
+            breakable.friends = new Breakable[0];
+
+            // The swing hits from its 10th tick.
+            Engine.Frames("Action");
+            bool flag = false;
+            for (int i = 0; i < 30 && !flag; i++)
+            {
+                Engine.Frames("");
+                flag = GlobalHub.Instance.GetSave().GetFlag("CRATE_BROKEN").On();
+            }
+            if (slot == 1)
+            {
+                // Without the skill the action does nothing.
+                Assert.False(flag);
+                Assert.NotEqual("Attack", player.GetModel().GetComponent<Animator>().CurrentState);
+                Engine.Frames("x300");
+                Assert.True(crate);
+                continue;
+            }
+
+            // Hit: grey and flag set at once; after the break timer it goes, leaving particles.
+            Assert.True(flag);
+            Assert.True(crate);
+            Assert.Equal(Color.grey, crate.GetComponentInChildren<MeshRenderer>().sharedMaterial.GetColor("_Screen"));
+            Assert.NotEqual(Color.grey, mat.GetColor("_Screen"));
+            Engine.Frames("x30");
+            Assert.False(crate);
+            Assert.Equal(1, Live("Shards(Clone)"));
+        }
+        Engine.NoExceptions();
+    }
+
+    [Fact]
+    public void AProjectilePopsOnAWall()
+    {
+        Engine.Fresh();
+        Engine.Load("MainMenu");
+        Engine.WriteSave(1, s => s.SetFlag("SKILL_PROJECTILE", true));
+        Player player = Engine.StartGame(1);
+        GameObject wall = Box("Wall", player, new Vector3(0, 1, 6), new Vector3(10, 2, 1));
+
+        // Hold Shoot to aim, release to fire: the shot flies forward.
+        Engine.Frames("Shoot", "x10 Shoot", "x5");
+        Projectile shot = UnityEngine.Object.FindObjectOfType<Projectile>();
+        Assert.NotNull(shot);
+        Assert.True(shot.transform.position.z > player.transform.position.z + 1);
+
+        // It reaches the wall and pops with particles.
+        Engine.Frames("x20");
+        Assert.Null(UnityEngine.Object.FindObjectOfType<Projectile>());
+        Assert.Equal(1, Live("ProjectileBurst(Clone)"));
+        Assert.True(wall);
+        Engine.NoExceptions();
+    }
+
+    [Fact]
+    public void AThrownSeedGrowsOnGrassAndBreaksOnRock()
+    {
+        Engine.Fresh();
+        Engine.Load("MainMenu");
+        Engine.WriteSave(1, s => { });
+
+        foreach (string ground in new[] { "Grass", "Rock" })
+        {
+            Player player = Engine.StartGame(1);
+            Transform prefabs = SceneParts.PrefabHolder();
+            Ground(ground, player, new Vector3(0, 0, 4));
+            Seed seed = MakeSeed(player, new Vector3(0, 0.2f, 0.6f), prefabs);
+            Engine.Frames("x2");
+
+            // Interact facing the seed picks it up.
+            Engine.Frames("Interact", "x10");
+            Assert.Same(player.transform, seed.transform.parent.parent.parent);
+
+            // Hold Action to wind up, release to throw.
+            Debug.lines.Clear();
+            Engine.Frames("x20 Action", "x90");
+            Assert.False(seed);
+            if (ground == "Grass")
+            {
+                // The plant grows where the seed landed, ahead of the player.
+                Plant plant = UnityEngine.Object.FindObjectOfType<Plant>();
+                Assert.True(plant.transform.position.z > player.transform.position.z + 1.5f);
+                Assert.Equal(0, Live("SeedBreak(Clone)"));
+            }
+            else
+            {
+                Assert.Contains("Material Rock (Instance) is not growable", Debug.lines);
+                Assert.Equal(0, Live("Plant(Clone)"));
+                Assert.Equal(1, Live("SeedBreak(Clone)"));
+            }
+        }
+        Engine.NoExceptions();
+    }
+
+    [Fact]
+    public void WalkingIntoAPoolPaddlesAndRollDives()
+    {
+        Engine.Fresh();
+        Engine.Load("MainMenu");
+        Engine.WriteSave(1, s => { });
+        Player player = Engine.StartGame(1);
+        GameObject pool = Box("Pool", player, new Vector3(0, 0.5f, 3), new Vector3(6, 1, 3));
+        pool.tag = "Water";
+        pool.GetComponent<BoxCollider>().isTrigger = true;
+        Animator anim = player.GetModel().GetComponent<Animator>();
+
+        // Walk in: paddling at the surface.
+        Engine.Frames("x40 Move=0,1", "x5");
+        Assert.True(player.IsPaddling());
+        Assert.False(player.IsUnderwater());
+        Assert.Equal("Paddle", anim.CurrentState);
+
+        // Roll goes under: the music is muffled.
+        Engine.Frames("Roll", "x60");
+        Assert.False(player.IsPaddling());
+        Assert.True(player.IsUnderwater());
+        Assert.True(GlobalHub.Instance.musicHandler.GetComponent<AudioLowPassFilter>().cutoffFrequency < 11000);
+        Engine.NoExceptions();
+    }
+}

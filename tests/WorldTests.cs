@@ -1,0 +1,351 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The world around the player: autosave, warps, music, tutorials, the encyclopedia, hazards,
+/// camera and fog, each driven through the game scene as the example builds it.
+/// </summary>
+public class WorldTests
+{
+    // A trigger box under the current area, a few steps ahead of the player.
+    static T Zone<T>(string name, Player player, float ahead, Vector3 size) where T : Component
+    {
+        GameObject go = SceneParts.Object(name, GlobalHub.Instance.GetArea().transform, typeof(BoxCollider), typeof(T));
+        go.transform.position = player.transform.position + new Vector3(0, 0.5f, ahead);
+        BoxCollider box = go.GetComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = size;
+        return go.GetComponent<T>();
+    }
+
+    // The save on disk, read back as the menu reads it.
+    static Save OnDisk(int num)
+    {
+        Save save = new GameObject("DiskSave", typeof(Save)).GetComponent<Save>();
+        SaveHandler.LoadFile(save, num);
+        save.Initialize();
+        UnityEngine.Object.Destroy(save.gameObject);
+        return save;
+    }
+
+    [Fact]
+    public void CardsAreSavedAtOnceNotesWaitForTheNextSave()
+    {
+        Engine.Fresh();
+        Engine.Load("MainMenu");
+        Engine.WriteSave(1, s => { });
+        Player player = Engine.StartGame(1);
+
+        // A note, then a card, lie on the path ahead.
+        Collectible note = Zone<Collectible>("Note", player, 1.5f, Vector3.one);
+        note.type = Collectible.CollectibleType.NOTE;
+        note.gameObject.AddComponent<TwoStateExists>().flag = "NOTE_TEST";
+        Collectible card = Zone<Collectible>("Card", player, 4f, Vector3.one);
+        card.type = Collectible.CollectibleType.CARD;
+        card.gameObject.AddComponent<TwoStateExists>().flag = "CARD_TEST";
+
+        // The note is counted but not written.
+        Engine.Frames("x12 Move=0,1", "");
+        Assert.Equal(1, GlobalHub.Instance.GetSave().GetCollectible(Collectible.CollectibleType.NOTE));
+        Save disk = OnDisk(1);
+        Assert.Equal(0, disk.GetCollectible(Collectible.CollectibleType.NOTE));
+        Assert.False(disk.GetFlag("NOTE_TEST").On());
+
+        // Past the first-note message, the card writes the file, the note and its flag with it.
+        Engine.Frames("x60", "Interact", "x10", "x40 Move=0,1", "");
+        Assert.True(card == null);
+        disk = OnDisk(1);
+        Assert.Equal(1, disk.GetCollectible(Collectible.CollectibleType.CARD));
+        Assert.Equal(1, disk.GetCollectible(Collectible.CollectibleType.NOTE));
+        Assert.True(disk.GetFlag("CARD_TEST").On());
+        Assert.True(disk.GetFlag("FIRST_CARD").On());
+        Engine.NoExceptions();
+    }
+
+    [Fact]
+    public void WalkingIntoAWarpTriggerTakesThePlayerToTheOtherArea()
+    {
+        Engine.Fresh();
+        Engine.Load("MainMenu");
+        Engine.WriteSave(1, s => { });
+        Player player = Engine.StartGame(1);
+        GlobalHub hub = GlobalHub.Instance;
+        Area to = hub.areaStartNewFile;
+        Destination dest = SceneParts.Add<Destination>("Dest", to.transform);
+        dest.transform.localPosition = new Vector3(5, 0, -5);
+        WarpTrigger warp = Zone<WarpTrigger>("Warp", player, 1.5f, new Vector3(4, 2, 1));
+        warp.area = to;
+        warp.destination = dest;
+        hub.GetSave().SetFlag("WORLD_ENTERED_World", false);
+
+        // Walking in: the warp sound, then the screen darkens as the walk-in goes on.
+        Engine.Frames("x25 Move=0,1");
+        Assert.True(hub.WarpActive(), "at " + player.transform.position);
+        Assert.True(StockSFX.Instance.warpWorld.isPlaying);
+        Engine.Frames("x40");
+        Assert.True(UIController.Instance.screenFade.color.a > 0.5f, "fade " + UIController.Instance.screenFade.color.a);
+
+        // A second warp meanwhile is refused.
+        StockSFX.Instance.warpWorld.Stop();
+        warp.ManualTrigger();
+        Assert.Contains("Warning: Tried to activate warp while warp timer is active", Debug.lines);
+        Assert.False(StockSFX.Instance.warpWorld.isPlaying);
+
+        // Arrival in the other area, then the fade lifts.
+        Engine.Frames("x120");
+        Assert.False(hub.WarpActive());
+        Assert.Same(to, hub.GetArea());
+        Assert.False(hub.areaStartNormal.gameObject.activeSelf);
+        Assert.True(hub.GetWorld().HasBeenEntered());
+        Assert.Equal(dest.transform.position, player.transform.position);
+        Assert.True(UIController.Instance.screenFade.color.a < 0.6f, "fade " + UIController.Instance.screenFade.color.a);
+        Engine.NoExceptions();
+    }
+
+    [Fact]
+    public void AQuietZoneLowersTheMusicUntilThePlayerLeaves()
+    {
+        Engine.Fresh();
+        Engine.Load("MainMenu");
+        Engine.WriteSave(1, s => { });
+        Player player = Engine.StartGame(1);
+        AudioSource music = GlobalHub.Instance.musicHandler.GetComponent<AudioSource>();
+        Engine.Frames("x300");
+        float before = music.volume;
+        QuietTrigger quiet = Zone<QuietTrigger>("Quiet", player, 3f, new Vector3(6, 2, 3));
+        quiet.volumeMusic = 0.2f;
+        quiet.volumeAmbience = 1;
+
+        // In the zone the music fades down.
+        Engine.Frames("x15 Move=0,1", "x300");
+        Assert.Contains(Debug.lines, l => l.StartsWith("Quiet Trigger Quiet enabled"));
+        Assert.True(music.volume < before * 0.5f, before + " -> " + music.volume);
+
+        // Out the far side it comes back.
+        Engine.Frames("x40 Move=0,1", "x480");
+        Assert.Contains(Debug.lines, l => l.StartsWith("Quiet Trigger Quiet disabled"));
+        Assert.True(music.volume > before * 0.9f, before + " -> " + music.volume);
+        Engine.NoExceptions();
+    }
+
+    [Fact]
+    public void AJumpTutorialShowsUntilThePlayerJumps()
+    {
+        Engine.Fresh();
+        Engine.Load("MainMenu");
+        Engine.WriteSave(1, s => { });
+        Player player = Engine.StartGame(1);
+        TutorialHandler tutorials = TutorialHandler.Instance;
+        Image panel = tutorials.dialogUI[0].GetComponent<Image>();
+        TutorialTrigger trigger = Zone<TutorialTrigger>("JumpTutorial", player, 2f, new Vector3(4, 2, 1));
+        trigger.type = TutorialNode.TutorialType.JUMP;
+
+        // Walking through shows the panel with the jump text.
+        Engine.Frames("x15 Move=0,1", "x40");
+        Assert.Equal("TUTORIAL_JUMP_NAME", tutorials.textUIName.text);
+        Assert.Equal("TUTORIAL_JUMP_KEYBOARD", tutorials.textUIInfo.text);
+        Assert.True(panel.color.a > 0.9f, "alpha " + panel.color.a);
+
+        // Jumping completes it: jingle, flag, the panel fades out.
+        Engine.Frames("Jump", "");
+        Assert.True(StockSFX.Instance.jingleGoodShort.isPlaying);
+        Assert.True(GlobalHub.Instance.GetSave().GetFlag("TUTORIAL_JUMP_COMPLETE").On());
+        Engine.Frames("x40");
+        Assert.Equal(0, panel.color.a);
+        Engine.NoExceptions();
+    }
+
+    // An encyclopedia entry: a list row with its background, name box and model.
+    static EncyclopediaEntry Entry(string key, Transform parent, int row)
+    {
+        EncyclopediaEntry entry = SceneParts.Ui("Entry" + key, parent, typeof(EncyclopediaEntry)).GetComponent<EncyclopediaEntry>();
+        ((RectTransform)entry.transform).anchoredPosition = new Vector2(0, -80 * row);
+        SceneParts.Ui("BG", entry.transform, typeof(Image));
+        entry.nameTextbox = SceneParts.Ui("Name", entry.transform, typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
+        entry.nameLocalizedStr = SceneParts.Text("ENC_" + key + "_NAME");
+        entry.entryLocalizedStr = SceneParts.Text("ENC_" + key + "_DESC");
+        entry.model = SceneParts.Object("Model", entry.transform);
+        entry.model.SetActive(false);
+        entry.flag = "ENC_" + key;
+        entry.element = EncyclopediaEntry.Element.FIRE;
+        return entry;
+    }
+
+    [Fact]
+    public void TheEncyclopediaNamesOnlyUnlockedEntriesAndMutesTheMusic()
+    {
+        Engine.Fresh();
+        Engine.Load("MainMenu");
+        Engine.WriteSave(1, s => s.SetFlag("ENC_B", true));
+        Engine.StartGame(1);
+        AudioSource music = GlobalHub.Instance.musicHandler.GetComponent<AudioSource>();
+        AudioSource menuTrack = GlobalHub.Instance.musicHandler.audioMenu;
+        Assert.True(music.volume > 0);
+
+        // The menu on the canvas, as the scene would hold it: a page of three entries.
+        GameObject root = SceneParts.Ui("Encyclopedia", UIController.Instance.transform);
+        root.SetActive(false);
+        Encyclopedia enc = root.AddComponent<Encyclopedia>();
+        enc.playerInput = GlobalHub.Instance.playerInput;
+        enc.nameTextbox = SceneParts.Ui("Name", root.transform, typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
+        enc.descTextbox = SceneParts.Ui("Desc", root.transform, typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
+        enc.imageElement = SceneParts.Ui("Element", root.transform, typeof(RawImage)).GetComponent<RawImage>();
+        enc.texFire = new Texture();
+        enc.defaultEntry = Entry("DEFAULT", root.transform, 0);
+        CursorPage page = SceneParts.Ui("Page", root.transform, typeof(CursorPage)).GetComponent<CursorPage>();
+        page.cursorImage = SceneParts.Ui("Cursor", page.transform, typeof(Image)).GetComponent<Image>();
+        page.parentMenu = enc;
+        EncyclopediaEntry a = Entry("A", page.transform, 0);
+        EncyclopediaEntry b = Entry("B", page.transform, 1);
+        EncyclopediaEntry c = Entry("C", page.transform, 2);
+        root.SetActive(true);
+
+        // Opened: only B is named; the locked first entry shows the default.
+        MenuHandler.Instance.SetMenu(enc);
+        Engine.Frames("x20");
+        Assert.Equal(new[] { "????", "ENC_B_NAME", "????" }, new[] { a.nameTextbox.text, b.nameTextbox.text, c.nameTextbox.text });
+        Assert.Equal("ENC_DEFAULT_NAME", enc.nameTextbox.text);
+        Assert.Equal(0, music.volume);
+        Assert.True(menuTrack.isPlaying && menuTrack.volume > 0);
+
+        // Down to B: its name, text, element and model.
+        Engine.Frames("Move=0,-1", "x5");
+        Assert.Equal("ENC_B_NAME", enc.nameTextbox.text);
+        Assert.Equal("ENC_B_DESC", enc.descTextbox.text);
+        Assert.Same(enc.texFire, enc.imageElement.texture);
+        Assert.True(b.model.activeSelf);
+        Assert.False(enc.defaultEntry.model.activeSelf);
+
+        // Closing it brings the song back and silences the menu track.
+        Engine.Frames("Pause", "x5");
+        Assert.False(MenuHandler.Instance.IsMenuActive());
+        Assert.True(music.volume > 0);
+        Assert.Equal(0, menuTrack.volume);
+        Engine.NoExceptions();
+    }
+
+    [Fact]
+    public void ASentryTracksThenFiresAndACutsceneStopsIt()
+    {
+        Engine.Fresh();
+        Engine.Load("MainMenu");
+        Engine.WriteSave(1, s => { });
+        Player player = Engine.StartGame(1);
+
+        // A sentry off to the side; its range starts a step ahead of the player.
+        ToggleTrigger range = Zone<ToggleTrigger>("SentryRange", player, 3f, new Vector3(6, 2, 3));
+        GameObject go = SceneParts.Object("Sentry", GlobalHub.Instance.GetArea().transform);
+        go.SetActive(false);
+        go.transform.position = player.transform.position + new Vector3(4, 2, 3);
+        Sentry sentry = go.AddComponent<Sentry>();
+        sentry.flag = "SENTRY_OFF";
+        sentry.playerInRangeTrigger = range;
+        sentry.head = SceneParts.Object("Head", go.transform, typeof(MeshRenderer));
+        sentry.head.GetComponent<MeshRenderer>().sharedMaterials = new[] { new Material() };
+        sentry.laser = SceneParts.Object("Laser", sentry.head.transform);
+        sentry.laserFX = SceneParts.Object("LaserFX", sentry.head.transform);
+        sentry.originalPlayerTrackerPosition = SceneParts.Object("Rest", go.transform);
+        sentry.beginTrackingPlayerSFX = SceneParts.Sound("Track", go.transform);
+        sentry.laserSFX = SceneParts.Sound("Laser", go.transform, 1, true);
+        sentry.texActive = new Texture();
+        sentry.texInactive = new Texture();
+        go.SetActive(true);
+        GlobalHub.Instance.GetArea().Activate();
+        Assert.Same(sentry.texActive, sentry.head.GetComponent<MeshRenderer>().materials[0].mainTexture);
+
+        // Walking in: the tracking sound, then after the reaction time the laser.
+        Engine.Frames("x20 Move=0,1");
+        Assert.True(sentry.beginTrackingPlayerSFX.isPlaying);
+        Assert.False(sentry.laserFX.activeSelf);
+        Engine.Frames("x40");
+        Assert.True(sentry.laserFX.activeSelf);
+        Assert.True(sentry.laser.transform.localScale.x > 1, "laser " + sentry.laser.transform.localScale);
+
+        // A dialog stops it: the laser goes out and shrinks.
+        float fired = sentry.laser.transform.localScale.x;
+        UIController.Instance.StartDialogPlainText(SceneParts.Text("HALT"));
+        Engine.Frames("x60");
+        Assert.False(sentry.laserFX.activeSelf);
+        Assert.False(range.IsTriggered());
+        Assert.True(sentry.laser.transform.localScale.x < fired * 0.01f, fired + " -> " + sentry.laser.transform.localScale);
+        Engine.NoExceptions();
+    }
+
+    [Fact]
+    public void FocusPutsTheCameraBehindAndFirstPersonShowsTheReticle()
+    {
+        Engine.Fresh();
+        Engine.Load("MainMenu");
+        Engine.WriteSave(1, s => { });
+        Player player = Engine.StartGame(1);
+        CameraHandler cams = GlobalHub.Instance.cameraHandler;
+        Image reticle = UIController.Instance.reticle.GetComponent<Image>();
+
+        // Holding Focus: the wind-up camera behind the player; letting go hands its pose to the
+        // free look.
+        Engine.Frames("x10 Focus");
+        Assert.True(player.IsCameraBehindPlayer());
+        Assert.True(cams.windUpCam.enabled);
+        cams.windUpCam.transform.position = player.transform.position + new Vector3(0, 1, -3);
+        Engine.Frames("");
+        Assert.False(cams.windUpCam.enabled);
+        Assert.Equal(cams.windUpCam.transform.position, cams.standardCam.transform.position);
+
+        // First person on the ground: the look pose, its camera and a steady reticle.
+        Engine.Frames("FirstPerson", "x10");
+        Assert.True(player.InFirstPersonMode());
+        Assert.True(cams.firstPersonCam.enabled);
+        Assert.Equal("Look", player.GetModel().GetComponent<Animator>().CurrentState);
+        Assert.Equal(1, reticle.color.a);
+
+        // Pressed again it ends and the reticle fades.
+        Engine.Frames("FirstPerson", "x40");
+        Assert.False(player.InFirstPersonMode());
+        Assert.False(cams.firstPersonCam.enabled);
+        Assert.Equal(0, reticle.color.a);
+        Engine.NoExceptions();
+    }
+
+    [Fact]
+    public void TheCameraInWaterGetsWaterFogAndTint()
+    {
+        Engine.Fresh();
+        Engine.Load("MainMenu");
+        Engine.WriteSave(1, s => { });
+        Engine.StartGame(1);
+        Area area = GlobalHub.Instance.GetArea();
+        FogHandlerNormal air = SceneParts.Add<FogHandlerNormal>("Fog", area.transform);
+        air.color = Color.grey;
+        air.density = 0.01f;
+        FogHandlerNormal water = SceneParts.Add<FogHandlerNormal>("WaterFog", area.transform);
+        water.color = Color.blue;
+        water.density = 0.1f;
+        area.normalFog = air;
+        area.waterFog = water;
+        RawImage tint = UIController.Instance.waterTint;
+        Engine.Frames("x2");
+        Assert.Equal(Color.grey, RenderSettings.fogColor);
+        Assert.Equal(0.04f, tint.color.a, 4);
+
+        // A pool around the camera.
+        GameObject pool = SceneParts.Object("Pool", area.transform, typeof(BoxCollider));
+        pool.tag = "Water";
+        pool.GetComponent<BoxCollider>().isTrigger = true;
+        pool.GetComponent<BoxCollider>().size = new Vector3(4, 4, 4);
+        pool.transform.position = GlobalHub.Instance.gCam.transform.position;
+        Engine.Frames("x2");
+        Assert.True(GlobalHub.Instance.cameraScript.IsCameraUnderwater());
+        Assert.Equal(Color.blue, RenderSettings.fogColor);
+        Assert.Equal(0.1f, RenderSettings.fogDensity);
+        Assert.Equal(new Color(0, 0, 1, 0.6f), tint.color);
+
+        // Out of the water: the air's fog again.
+        pool.transform.position += new Vector3(0, -20, 0);
+        Engine.Frames("x2");
+        Assert.False(GlobalHub.Instance.cameraScript.IsCameraUnderwater());
+        Assert.Equal(Color.grey, RenderSettings.fogColor);
+        Assert.Equal(0.04f, tint.color.a, 4);
+        Engine.NoExceptions();
+    }
+}
