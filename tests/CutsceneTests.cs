@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -10,42 +9,6 @@ using Xunit;
 /// </summary>
 public class CutsceneTests
 {
-    // A cutscene under the area, its events made by fill before it wakes (as a level holds it).
-    static Cutscene MakeCutscene(string name, Action<Transform> fill)
-    {
-        GameObject go = SceneParts.Object(name, GlobalHub.Instance.GetArea().transform);
-        go.SetActive(false);
-        Cutscene cs = go.AddComponent<Cutscene>();
-        cs.npcs = new List<NPC>();
-        cs.flag = "";
-        fill?.Invoke(go.transform);
-        go.SetActive(true);
-        return cs;
-    }
-
-    // A dialog line that waits for the player.
-    static void Line(Transform cutscene, string key)
-    {
-        GameObject line = SceneParts.Object("Dialog", cutscene, typeof(Dialog), typeof(DialogEvent));
-        line.GetComponent<Dialog>().text = SceneParts.Text(key);
-        line.GetComponent<DialogEvent>().autoComplete = false;
-    }
-
-    static void FlagEvent(Transform cutscene, string flag)
-    {
-        SceneParts.Add<CutsceneFlagEvent>("Flag", cutscene).flag = flag;
-    }
-
-    // A component on a box under the area at an offset from the player.
-    static T Box<T>(string name, Player player, Vector3 offset, Vector3 size, bool trigger) where T : Component
-    {
-        GameObject go = SceneParts.Object(name, GlobalHub.Instance.GetArea().transform, typeof(BoxCollider));
-        go.transform.position = player.transform.position + offset;
-        go.GetComponent<BoxCollider>().size = size;
-        go.GetComponent<BoxCollider>().isTrigger = trigger;
-        return go.AddComponent<T>();
-    }
-
     static int Count(string line)
     {
         return Debug.lines.Count(l => l == line);
@@ -58,8 +21,8 @@ public class CutsceneTests
         Engine.Load("MainMenu");
         Engine.WriteSave(1, s => { });
         Player player = Engine.StartGame(1);
-        Cutscene cs = MakeCutscene("Seen", t => FlagEvent(t, "SEEN_RAN"));
-        CutsceneTrigger trigger = Box<CutsceneTrigger>("Trigger", player, new Vector3(0, 1, 3), new Vector3(6, 2, 1), true);
+        Cutscene cs = Engine.MakeCutscene("Seen", GlobalHub.Instance.GetArea().transform, t => Engine.FlagEvent(t, "SEEN_RAN"));
+        CutsceneTrigger trigger = Engine.Box<CutsceneTrigger>("Trigger", player, new Vector3(0, 1, 3), new Vector3(6, 2, 1), true);
         trigger.cutscene = cs;
         trigger.cutscenesRandom = new List<Cutscene>();
         trigger.setFlag = "SEEN_X";
@@ -84,11 +47,11 @@ public class CutsceneTests
         Engine.Load("MainMenu");
         Engine.WriteSave(1, s => { });
         Engine.StartGame(1);
-        Cutscene cs = MakeCutscene("Talk", t =>
+        Cutscene cs = Engine.MakeCutscene("Talk", GlobalHub.Instance.GetArea().transform, t =>
         {
-            Line(t, "HELLO_THERE_FRIEND");
+            Engine.Line(t, "HELLO_THERE_FRIEND");
             // A tick after the line, so it waits for the line to close.
-            FlagEvent(t, "AFTER_TALK");
+            Engine.FlagEvent(t, "AFTER_TALK");
             t.GetChild(1).GetComponent<Event>().start = 1;
         });
         TMPro.TextMeshProUGUI text = UIController.Instance.dialogGraphic.GetComponentInChildren<TMPro.TextMeshProUGUI>();
@@ -118,11 +81,11 @@ public class CutsceneTests
     // A button that raises a gate and plays a cutscene setting GATE_UP, loaded by the area.
     static Raise Gate(Player player, out GenericActivationSwitch button)
     {
-        Cutscene cs = MakeCutscene("GateOpens", t => FlagEvent(t, "GATE_SEEN"));
+        Cutscene cs = Engine.MakeCutscene("GateOpens", GlobalHub.Instance.GetArea().transform, t => Engine.FlagEvent(t, "GATE_SEEN"));
         cs.flag = "GATE_UP";
-        Raise gate = Box<Raise>("Gate", player, new Vector3(3, 1, 3), new Vector3(1, 2, 1), false);
+        Raise gate = Engine.Box<Raise>("Gate", player, new Vector3(3, 1, 3), new Vector3(1, 2, 1), false);
         gate.flag = "GATE_UP";
-        button = Box<GenericActivationSwitch>("Button", player, new Vector3(0, -0.45f, 3), new Vector3(2, 1, 2), false);
+        button = Engine.Box<GenericActivationSwitch>("Button", player, new Vector3(0, -0.45f, 3), new Vector3(2, 1, 2), false);
         button.flag = "GATE_UP";
         button.activates = new List<Activation> { gate };
         button.cutscene = cs;
@@ -200,7 +163,7 @@ public class CutsceneTests
             MakeElectrode(player, new Vector3(0, 0, 0.9f), 1), MakeElectrode(player, new Vector3(0.9f, 0, 0), 2),
             MakeElectrode(player, new Vector3(0, 0, -0.9f), 3), MakeElectrode(player, new Vector3(-0.9f, 0, 0), 4),
         };
-        Cutscene success = MakeCutscene("ElectrodesDone", t => FlagEvent(t, "ELECTRODES_DONE"));
+        Cutscene success = Engine.MakeCutscene("ElectrodesDone", GlobalHub.Instance.GetArea().transform, t => Engine.FlagEvent(t, "ELECTRODES_DONE"));
         ElectrodeListener listener = SceneParts.Add<ElectrodeListener>("ElectrodeListener", GlobalHub.Instance.GetArea().transform);
         listener.successCutscene = success;
         string[] face = { "x4 Move=0,1", "x4 Move=1,0", "x4 Move=0,-1", "x4 Move=-1,0" };
@@ -237,13 +200,13 @@ public class CutsceneTests
         GlobalHub hub = GlobalHub.Instance;
         TimerObj timer = SceneParts.Add<TimerObj>("Timer", hub.GetArea().transform);
         timer.seconds = 5;
-        Trigger goal = Box<Trigger>("Goal", player, new Vector3(0, 1, 8), new Vector3(4, 2, 1), true);
-        TimedSwitch button = Box<TimedSwitch>("TimedButton", player, new Vector3(0, -0.45f, 3), new Vector3(2, 1, 2), false);
+        Trigger goal = Engine.Box<Trigger>("Goal", player, new Vector3(0, 1, 8), new Vector3(4, 2, 1), true);
+        TimedSwitch button = Engine.Box<TimedSwitch>("TimedButton", player, new Vector3(0, -0.45f, 3), new Vector3(2, 1, 2), false);
         button.flag = "RACE_WON";
         button.timer = timer;
         button.trig = goal;
-        button.startCutscene = MakeCutscene("RaceStart", t => FlagEvent(t, "RACE_STARTED"));
-        button.endCutscene = MakeCutscene("RaceLost", t => FlagEvent(t, "RACE_LOST"));
+        button.startCutscene = Engine.MakeCutscene("RaceStart", GlobalHub.Instance.GetArea().transform, t => Engine.FlagEvent(t, "RACE_STARTED"));
+        button.endCutscene = Engine.MakeCutscene("RaceLost", GlobalHub.Instance.GetArea().transform, t => Engine.FlagEvent(t, "RACE_LOST"));
 
         // Jump onto the button: the HUD timer starts.
         Engine.Frames("x10 Move=0,1", "Jump Move=0,1", "x40 Move=0,1");
@@ -269,12 +232,12 @@ public class CutsceneTests
         Engine.Load("MainMenu");
         Engine.WriteSave(1, s => { });
         Player player = Engine.StartGame(1);
-        DioramaSceneMaster master = Box<DioramaSceneMaster>("Diorama", player, new Vector3(5, 0.5f, 0), new Vector3(1, 1, 1), false);
-        master.failure1 = MakeCutscene("Failure1", t => FlagEvent(t, "DIORAMA_TRIED"));
-        master.success1 = MakeCutscene("Success1", t => FlagEvent(t, "DIORAMA_STAGE1"));
-        DioramaToy prism = Box<DioramaToy>("Prism", player, new Vector3(5, 1.5f, 0), new Vector3(0.3f, 0.3f, 0.3f), false);
+        DioramaSceneMaster master = Engine.Box<DioramaSceneMaster>("Diorama", player, new Vector3(5, 0.5f, 0), new Vector3(1, 1, 1), false);
+        master.failure1 = Engine.MakeCutscene("Failure1", GlobalHub.Instance.GetArea().transform, t => Engine.FlagEvent(t, "DIORAMA_TRIED"));
+        master.success1 = Engine.MakeCutscene("Success1", GlobalHub.Instance.GetArea().transform, t => Engine.FlagEvent(t, "DIORAMA_STAGE1"));
+        DioramaToy prism = Engine.Box<DioramaToy>("Prism", player, new Vector3(5, 1.5f, 0), new Vector3(0.3f, 0.3f, 0.3f), false);
         prism.type = DioramaToy.DioramaToyType.PRISM;
-        DioramaToy sphere = Box<DioramaToy>("Sphere", player, new Vector3(5, 1.5f, 1), new Vector3(0.3f, 0.3f, 0.3f), false);
+        DioramaToy sphere = Engine.Box<DioramaToy>("Sphere", player, new Vector3(5, 1.5f, 1), new Vector3(0.3f, 0.3f, 0.3f), false);
         sphere.type = DioramaToy.DioramaToyType.SPHERE;
         Engine.Frames("x2");
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -59,5 +60,69 @@ static class Engine
         Load("Game");
         Frames("x150");
         return GlobalHub.Instance.player;
+    }
+
+    /// <summary>
+    /// The player's model animator, whose CurrentState names the pose.
+    /// </summary>
+    public static Animator Anim(Player player)
+    {
+        return player.GetModel().GetComponent<Animator>();
+    }
+
+    /// <summary>
+    /// A box under the current area at an offset from the player: the components asked for, then
+    /// a BoxCollider of the size, a trigger or solid.
+    /// </summary>
+    public static GameObject Box(string name, Player player, Vector3 offset, Vector3 size, bool trigger, params Type[] components)
+    {
+        GameObject go = SceneParts.Object(name, GlobalHub.Instance.GetArea().transform, components);
+        go.transform.position = player.transform.position + offset;
+        BoxCollider box = go.AddComponent<BoxCollider>();
+        box.size = size;
+        box.isTrigger = trigger;
+        return go;
+    }
+
+    /// <summary>
+    /// A box as above with one component added once it is placed, and that component returned.
+    /// </summary>
+    public static T Box<T>(string name, Player player, Vector3 offset, Vector3 size, bool trigger) where T : Component
+    {
+        return Box(name, player, offset, size, trigger).AddComponent<T>();
+    }
+
+    /// <summary>
+    /// A cutscene under the parent (or at the root) as a level holds it: made asleep, its events
+    /// added by fill, then woken.
+    /// </summary>
+    public static Cutscene MakeCutscene(string name, Transform parent, Action<Transform> fill)
+    {
+        GameObject go = SceneParts.Object(name, parent);
+        go.SetActive(false);
+        Cutscene cutscene = go.AddComponent<Cutscene>();
+        cutscene.npcs = new List<NPC>();
+        cutscene.flag = "";
+        fill?.Invoke(go.transform);
+        go.SetActive(true);
+        return cutscene;
+    }
+
+    /// <summary>
+    /// A dialog event under the cutscene showing the key as its text and waiting for the player.
+    /// </summary>
+    public static void Line(Transform cutscene, string key)
+    {
+        GameObject line = SceneParts.Object("Dialog", cutscene, typeof(Dialog), typeof(DialogEvent));
+        line.GetComponent<Dialog>().text = SceneParts.Text(key);
+        line.GetComponent<DialogEvent>().autoComplete = false;
+    }
+
+    /// <summary>
+    /// An event under the cutscene that sets the flag.
+    /// </summary>
+    public static void FlagEvent(Transform cutscene, string flag)
+    {
+        SceneParts.Add<CutsceneFlagEvent>("Flag", cutscene).flag = flag;
     }
 }

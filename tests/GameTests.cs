@@ -70,7 +70,7 @@ public class GameTests
         Assert.True(end.z - start.z > 3, "moved " + (end - start));
         Assert.Equal(start.x, end.x, 3);
         Assert.Equal(start.y, end.y, 3);
-        Assert.Equal("Run", player.GetModel().GetComponent<Animator>().CurrentState);
+        Assert.Equal("Run", Engine.Anim(player).CurrentState);
         Engine.NoExceptions();
     }
 

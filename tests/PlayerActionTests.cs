@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -9,16 +8,6 @@ using Xunit;
 /// </summary>
 public class PlayerActionTests
 {
-    // A solid box on Default under the current area, at an offset from the player.
-    static GameObject Box(string name, Player player, Vector3 offset, Vector3 size, params Type[] components)
-    {
-        GameObject go = SceneParts.Object(name, GlobalHub.Instance.GetArea().transform, components);
-        go.transform.position = player.transform.position + offset;
-        BoxCollider box = go.AddComponent<BoxCollider>();
-        box.size = size;
-        return go;
-    }
-
     // Ground whose mesh collider reads as the named material, its top 0.02 above the floor.
     static void Ground(string material, Player player, Vector3 offset)
     {
@@ -67,7 +56,7 @@ public class PlayerActionTests
         {
             Player player = Engine.StartGame(slot);
             GameObject particles = SceneParts.Object("Shards", SceneParts.PrefabHolder(), typeof(ParticleSystem));
-            GameObject crate = Box("Crate", player, new Vector3(0, 0.5f, 1f), new Vector3(1, 1, 0.5f), typeof(TwoStateExists));
+            GameObject crate = Engine.Box("Crate", player, new Vector3(0, 0.5f, 1f), new Vector3(1, 1, 0.5f), false, typeof(TwoStateExists));
             crate.GetComponent<TwoStateExists>().flag = "CRATE_BROKEN";
             Material mat = new Material { name = "crate" };
             SceneParts.Add<MeshRenderer>("Mesh", crate.transform).sharedMaterials = new[] { mat };
@@ -87,7 +76,7 @@ public class PlayerActionTests
             {
                 // Without the skill the action does nothing.
                 Assert.False(flag);
-                Assert.NotEqual("Attack", player.GetModel().GetComponent<Animator>().CurrentState);
+                Assert.NotEqual("Attack", Engine.Anim(player).CurrentState);
                 Engine.Frames("x300");
                 Assert.True(crate);
                 continue;
@@ -112,7 +101,7 @@ public class PlayerActionTests
         Engine.Load("MainMenu");
         Engine.WriteSave(1, s => s.SetFlag("SKILL_PROJECTILE", true));
         Player player = Engine.StartGame(1);
-        GameObject wall = Box("Wall", player, new Vector3(0, 1, 6), new Vector3(10, 2, 1));
+        GameObject wall = Engine.Box("Wall", player, new Vector3(0, 1, 6), new Vector3(10, 2, 1), false);
 
         // Hold Shoot to aim, release to fire: the shot flies forward.
         Engine.Frames("Shoot", "x10 Shoot", "x5");
@@ -175,10 +164,9 @@ public class PlayerActionTests
         Engine.Load("MainMenu");
         Engine.WriteSave(1, s => { });
         Player player = Engine.StartGame(1);
-        GameObject pool = Box("Pool", player, new Vector3(0, 0.5f, 3), new Vector3(6, 1, 3));
+        GameObject pool = Engine.Box("Pool", player, new Vector3(0, 0.5f, 3), new Vector3(6, 1, 3), true);
         pool.tag = "Water";
-        pool.GetComponent<BoxCollider>().isTrigger = true;
-        Animator anim = player.GetModel().GetComponent<Animator>();
+        Animator anim = Engine.Anim(player);
 
         // Walk in: paddling at the surface.
         Engine.Frames("x40 Move=0,1", "x5");

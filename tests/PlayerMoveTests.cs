@@ -9,22 +9,6 @@ using Xunit;
 /// </summary>
 public class PlayerMoveTests
 {
-    static Animator Anim(Player player)
-    {
-        return player.GetModel().GetComponent<Animator>();
-    }
-
-    // A box under the current area at an offset from the player.
-    static GameObject Box(string name, Player player, Vector3 offset, Vector3 size, bool trigger, params Type[] components)
-    {
-        GameObject go = SceneParts.Object(name, GlobalHub.Instance.GetArea().transform, components);
-        go.transform.position = player.transform.position + offset;
-        BoxCollider box = go.AddComponent<BoxCollider>();
-        box.size = size;
-        box.isTrigger = trigger;
-        return go;
-    }
-
     // Runs frames of one input line, returning the highest the player got.
     static float Peak(Player player, string line, int frames)
     {
@@ -59,7 +43,7 @@ public class PlayerMoveTests
 
         // A pad 2 ahead (its timer runs out first, as in a loaded level): running into it launches
         // the player with a boing.
-        Box("Pad", player, new Vector3(0, 0.5f, 2), new Vector3(1, 1, 1), true, typeof(BounceTrigger));
+        Engine.Box("Pad", player, new Vector3(0, 0.5f, 2), new Vector3(1, 1, 1), true, typeof(BounceTrigger));
         Engine.Frames("x30");
         float top = Peak(player, "Move=0,1", 40);
         Assert.True(top - floor > 5, "rose " + (top - floor));
@@ -69,7 +53,7 @@ public class PlayerMoveTests
         // A platform raised 2 above the floor; the player lands on it and it breaks 30 ticks later.
         Engine.Frames("x30");
         player.transform.position += new Vector3(0, 3, 0);
-        GameObject plat = Box("Platform", player, new Vector3(0, -1.5f, 0), new Vector3(2, 1, 2), false, typeof(BreakOnTouch));
+        GameObject plat = Engine.Box("Platform", player, new Vector3(0, -1.5f, 0), new Vector3(2, 1, 2), false, typeof(BreakOnTouch));
         Land(player);
         Assert.Same(plat.transform, player.transform.parent);
         Engine.Frames("x25");
@@ -93,12 +77,12 @@ public class PlayerMoveTests
 
         // A plain jump, then another just after landing: a high jump with a somersault.
         float first = Peak(player, "x3 Jump", 1);
-        Assert.Equal("JumpStart", Anim(player).CurrentState);
+        Assert.Equal("JumpStart", Engine.Anim(player).CurrentState);
         first = Math.Max(first, Peak(player, "", 20)) - floor;
         Land(player);
         Engine.Frames("");
         float second = Peak(player, "x3 Jump", 1);
-        Assert.Equal("JumpSomersault", Anim(player).CurrentState);
+        Assert.Equal("JumpSomersault", Engine.Anim(player).CurrentState);
         second = Math.Max(second, Peak(player, "", 60)) - floor;
         Assert.True(second > first * 3, first + " then " + second);
         Engine.NoExceptions();
@@ -113,14 +97,8 @@ public class PlayerMoveTests
         Player player = Engine.StartGame(1);
 
         // A sleep trigger around the player, off for now, plays its cutscene (which sets a flag).
-        GameObject go = new GameObject("Dream");
-        go.SetActive(false);
-        Cutscene dream = go.AddComponent<Cutscene>();
-        dream.npcs = new List<NPC>();
-        dream.flag = "";
-        SceneParts.Add<CutsceneFlagEvent>("Flag", go.transform).flag = "DREAMT";
-        go.SetActive(true);
-        GameObject zone = Box("SleepZone", player, new Vector3(0, 0.5f, 0), new Vector3(2, 2, 2), true);
+        Cutscene dream = Engine.MakeCutscene("Dream", null, t => Engine.FlagEvent(t, "DREAMT"));
+        GameObject zone = Engine.Box("SleepZone", player, new Vector3(0, 0.5f, 0), new Vector3(2, 2, 2), true);
         zone.SetActive(false);
         CutsceneTrigger trigger = zone.AddComponent<CutsceneTrigger>();
         trigger.triggerType = Trigger.TriggerType.PLAYER_SLEEP;
@@ -130,7 +108,7 @@ public class PlayerMoveTests
         // Holding Roll still sits; the trigger coming on around a player still awake only logs that
         // entering is no way to set it off.
         Engine.Frames("x60 Roll");
-        Assert.Equal("Sit", Anim(player).CurrentState);
+        Assert.Equal("Sit", Engine.Anim(player).CurrentState);
         zone.SetActive(true);
         Engine.Frames("x5 Roll");
         Assert.Contains("Error: Trigger type PLAYER_SLEEP not found!", Debug.lines);
@@ -138,7 +116,7 @@ public class PlayerMoveTests
 
         // Past 300 ticks of sitting the player sleeps, and a sleep trigger there fires.
         Engine.Frames("x250 Roll");
-        Assert.Equal("Sleep", Anim(player).CurrentState);
+        Assert.Equal("Sleep", Engine.Anim(player).CurrentState);
         Assert.False(GlobalHub.Instance.GetSave().GetFlag("DREAMT").On());
         zone.SetActive(true);
         Engine.Frames("Roll");
@@ -165,7 +143,7 @@ public class PlayerMoveTests
         float peak = player.transform.position.y;
         Engine.Frames("x40 Jump");
         Assert.True(player.IsFlying());
-        Assert.Equal("FlyUpWeakLoop", Anim(player).CurrentState);
+        Assert.Equal("FlyUpWeakLoop", Engine.Anim(player).CurrentState);
         // A plain fall from the peak lands in about 20 frames; held, the weak flap keeps it up.
         Assert.True(player.transform.position.y >= peak, "fell " + (peak - player.transform.position.y));
         Engine.NoExceptions();
@@ -182,7 +160,7 @@ public class PlayerMoveTests
 
         // Attack in the air and keep holding: a dive, then a bounce with a boing on landing.
         Engine.Frames("x3 Jump", "x5", "x12 Action");
-        Assert.Equal("DiveStart", Anim(player).CurrentState);
+        Assert.Equal("DiveStart", Engine.Anim(player).CurrentState);
         Land(player);
         float top = Peak(player, "", 30) - floor;
         Assert.True(top > 2, "bounced " + top);

@@ -9,40 +9,19 @@ using Xunit;
 /// </summary>
 public class StoryTests
 {
-    // A trigger box of the given size standing on the floor at a place, with the components asked
+    // A trigger box standing on the floor at an offset from the player, with the components asked
     // for.
-    static BoxCollider Zone(string name, Transform parent, Vector3 at, Vector3 size, params Type[] components)
+    static BoxCollider Zone(string name, Player player, Vector3 offset, Vector3 size, params Type[] components)
     {
-        GameObject go = SceneParts.Object(name, parent, components);
-        go.transform.position = at;
-        BoxCollider box = go.AddComponent<BoxCollider>();
-        box.size = size;
+        BoxCollider box = Engine.Box(name, player, offset, size, true, components).GetComponent<BoxCollider>();
         box.center = new Vector3(0, size.y / 2, 0);
-        box.isTrigger = true;
         return box;
     }
 
-    // A cutscene as a level holds it: made asleep so it wakes with its events in place.
-    static Cutscene Cutscene(string name, Transform parent, params Type[] events)
-    {
-        GameObject go = new GameObject(name);
-        go.SetActive(false);
-        go.transform.SetParent(parent, false);
-        Cutscene cutscene = go.AddComponent<Cutscene>();
-        cutscene.npcs = new List<NPC>();
-        cutscene.flag = "";
-        SceneParts.Object("Event", go.transform, events);
-        go.SetActive(true);
-        return cutscene;
-    }
-
-    // A cutscene with one dialog that waits for Interact.
+    // A cutscene with one dialog that waits for Interact, its key the name in capitals.
     static Cutscene Message(string name, Transform parent)
     {
-        Cutscene cutscene = Cutscene(name, parent, typeof(Dialog), typeof(DialogEvent));
-        cutscene.GetComponentInChildren<Dialog>(true).text = SceneParts.Text(name.ToUpperInvariant());
-        cutscene.GetComponentInChildren<DialogEvent>(true).autoComplete = false;
-        return cutscene;
+        return Engine.MakeCutscene(name, parent, t => Engine.Line(t, name.ToUpperInvariant()));
     }
 
     [Fact]
@@ -53,14 +32,10 @@ public class StoryTests
         Engine.WriteSave(1, s => { });
         Player player = Engine.StartGame(1);
         GlobalHub hub = GlobalHub.Instance;
-        Transform area = hub.GetArea().transform;
-        Vector3 at = player.transform.position;
 
-        // A checkpoint a step ahead (a kinematic body so the wall check's trigger meets it), a pit
-        // further on.
-        BoxCollider cp = Zone("Checkpoint", area, at + new Vector3(0, 0, 1.5f), new Vector3(4, 1, 0.5f), typeof(Rigidbody), typeof(Checkpoint));
-        cp.GetComponent<Rigidbody>().isKinematic = true;
-        Zone("Pit", area, at + new Vector3(0, 0, 5), new Vector3(4, 1, 1), typeof(Kill));
+        // A checkpoint a step ahead, a pit further on.
+        BoxCollider cp = Zone("Checkpoint", player, new Vector3(0, 0, 1.5f), new Vector3(4, 1, 0.5f), typeof(Checkpoint));
+        Zone("Pit", player, new Vector3(0, 0, 5), new Vector3(4, 1, 1), typeof(Kill));
 
         Engine.Frames("x90 Move=0,1");
         Assert.Contains("Set cutscene to: DeathFall", Debug.lines);
@@ -79,10 +54,10 @@ public class StoryTests
 
         // A hurt box just behind: hurt pose, then (after the hitlag) knocked forward.
         Engine.Frames("x60");
-        Zone("Spikes", area, player.transform.position + new Vector3(0, 0, -0.5f), new Vector3(1, 1, 0.6f), typeof(Hurt));
+        Zone("Spikes", player, new Vector3(0, 0, -0.5f), new Vector3(1, 1, 0.6f), typeof(Hurt));
         Vector3 before = player.transform.position;
         Engine.Frames("", "", "");
-        Assert.Equal("HurtPose", player.GetModel().GetComponent<Animator>().CurrentState);
+        Assert.Equal("HurtPose", Engine.Anim(player).CurrentState);
         Assert.Contains(player.hurtSFX.GetComponentsInChildren<AudioSource>(), s => s.isPlaying);
         Engine.Frames("x60");
         Assert.True(player.transform.position.z - before.z > 0.5f, "moved " + (player.transform.position - before));
@@ -97,16 +72,14 @@ public class StoryTests
         Player player = Engine.StartGame(1);
         GlobalHub hub = GlobalHub.Instance;
         Save save = hub.GetSave();
-        Transform area = hub.GetArea().transform;
-        Vector3 at = player.transform.position;
         // Four fellas already found: the next one reaches Sage.HOVER_REQ.
         save.AddCollectible(Collectible.CollectibleType.FELLA, Sage.HOVER_REQ - 1);
 
         // A note a step ahead, a fella further on with its model and got-item message.
-        BoxCollider note = Zone("Note", area, at + new Vector3(0, 0, 1.5f), new Vector3(1, 1, 0.5f), typeof(TwoStateExists), typeof(Collectible));
+        BoxCollider note = Zone("Note", player, new Vector3(0, 0, 1.5f), new Vector3(1, 1, 0.5f), typeof(TwoStateExists), typeof(Collectible));
         note.GetComponent<Collectible>().type = Collectible.CollectibleType.NOTE;
         note.GetComponent<TwoStateExists>().flag = "NOTE_TEST";
-        GameObject fellaObj = Zone("Fella", area, at + new Vector3(0, 0, 4), new Vector3(1, 1, 0.5f), typeof(TwoStateExists)).gameObject;
+        GameObject fellaObj = Zone("Fella", player, new Vector3(0, 0, 4), new Vector3(1, 1, 0.5f), typeof(TwoStateExists)).gameObject;
         fellaObj.SetActive(false);
         Fella fella = fellaObj.AddComponent<Fella>();
         fella.type = Collectible.CollectibleType.FELLA;
@@ -178,7 +151,7 @@ public class StoryTests
         fh.noteCloud = SceneParts.Object("NoteCloud", go.transform);
         fh.listSFX = new List<AudioSource>();
         fh.noMoreNotesCutscene = Message("NoMoreNotes", null);
-        fh.feedCutscene = Cutscene("Feed", prefabs, typeof(CutsceneFeedEvent));
+        fh.feedCutscene = Engine.MakeCutscene("Feed", prefabs, t => SceneParts.Object("Event", t, typeof(CutsceneFeedEvent)));
         fh.feedCutscene.destroyOnFinish = true;
         CutsceneFeedEvent feed = fh.feedCutscene.GetComponentInChildren<CutsceneFeedEvent>(true);
         feed.fh = fh;

@@ -8,17 +8,6 @@ using Xunit;
 /// </summary>
 public class WorldTests
 {
-    // A trigger box under the current area, a few steps ahead of the player.
-    static T Zone<T>(string name, Player player, float ahead, Vector3 size) where T : Component
-    {
-        GameObject go = SceneParts.Object(name, GlobalHub.Instance.GetArea().transform, typeof(BoxCollider), typeof(T));
-        go.transform.position = player.transform.position + new Vector3(0, 0.5f, ahead);
-        BoxCollider box = go.GetComponent<BoxCollider>();
-        box.isTrigger = true;
-        box.size = size;
-        return go.GetComponent<T>();
-    }
-
     // The save on disk, read back as the menu reads it.
     static Save OnDisk(int num)
     {
@@ -38,10 +27,10 @@ public class WorldTests
         Player player = Engine.StartGame(1);
 
         // A note, then a card, lie on the path ahead.
-        Collectible note = Zone<Collectible>("Note", player, 1.5f, Vector3.one);
+        Collectible note = Engine.Box<Collectible>("Note", player, new Vector3(0, 0.5f, 1.5f), Vector3.one, true);
         note.type = Collectible.CollectibleType.NOTE;
         note.gameObject.AddComponent<TwoStateExists>().flag = "NOTE_TEST";
-        Collectible card = Zone<Collectible>("Card", player, 4f, Vector3.one);
+        Collectible card = Engine.Box<Collectible>("Card", player, new Vector3(0, 0.5f, 4f), Vector3.one, true);
         card.type = Collectible.CollectibleType.CARD;
         card.gameObject.AddComponent<TwoStateExists>().flag = "CARD_TEST";
 
@@ -74,7 +63,7 @@ public class WorldTests
         Area to = hub.areaStartNewFile;
         Destination dest = SceneParts.Add<Destination>("Dest", to.transform);
         dest.transform.localPosition = new Vector3(5, 0, -5);
-        WarpTrigger warp = Zone<WarpTrigger>("Warp", player, 1.5f, new Vector3(4, 2, 1));
+        WarpTrigger warp = Engine.Box<WarpTrigger>("Warp", player, new Vector3(0, 0.5f, 1.5f), new Vector3(4, 2, 1), true);
         warp.area = to;
         warp.destination = dest;
         hub.GetSave().SetFlag("WORLD_ENTERED_World", false);
@@ -113,7 +102,7 @@ public class WorldTests
         AudioSource music = GlobalHub.Instance.musicHandler.GetComponent<AudioSource>();
         Engine.Frames("x300");
         float before = music.volume;
-        QuietTrigger quiet = Zone<QuietTrigger>("Quiet", player, 3f, new Vector3(6, 2, 3));
+        QuietTrigger quiet = Engine.Box<QuietTrigger>("Quiet", player, new Vector3(0, 0.5f, 3f), new Vector3(6, 2, 3), true);
         quiet.volumeMusic = 0.2f;
         quiet.volumeAmbience = 1;
 
@@ -138,7 +127,7 @@ public class WorldTests
         Player player = Engine.StartGame(1);
         TutorialHandler tutorials = TutorialHandler.Instance;
         Image panel = tutorials.dialogUI[0].GetComponent<Image>();
-        TutorialTrigger trigger = Zone<TutorialTrigger>("JumpTutorial", player, 2f, new Vector3(4, 2, 1));
+        TutorialTrigger trigger = Engine.Box<TutorialTrigger>("JumpTutorial", player, new Vector3(0, 0.5f, 2f), new Vector3(4, 2, 1), true);
         trigger.type = TutorialNode.TutorialType.JUMP;
 
         // Walking through shows the panel with the jump text.
@@ -234,7 +223,7 @@ public class WorldTests
         Player player = Engine.StartGame(1);
 
         // A sentry off to the side; its range starts a step ahead of the player.
-        ToggleTrigger range = Zone<ToggleTrigger>("SentryRange", player, 3f, new Vector3(6, 2, 3));
+        ToggleTrigger range = Engine.Box<ToggleTrigger>("SentryRange", player, new Vector3(0, 0.5f, 3f), new Vector3(6, 2, 3), true);
         GameObject go = SceneParts.Object("Sentry", GlobalHub.Instance.GetArea().transform);
         go.SetActive(false);
         go.transform.position = player.transform.position + new Vector3(4, 2, 3);
@@ -296,7 +285,7 @@ public class WorldTests
         Engine.Frames("FirstPerson", "x10");
         Assert.True(player.InFirstPersonMode());
         Assert.True(cams.firstPersonCam.enabled);
-        Assert.Equal("Look", player.GetModel().GetComponent<Animator>().CurrentState);
+        Assert.Equal("Look", Engine.Anim(player).CurrentState);
         Assert.Equal(1, reticle.color.a);
 
         // Pressed again it ends and the reticle fades.
