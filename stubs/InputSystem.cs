@@ -80,8 +80,7 @@ namespace UnityEngine.InputSystem
     ///   Move=0,1      the action has this vector value, held if it is not zero;
     ///   Shoot=1       the action has this float value, held if it is not zero.
     /// An action not named on the line is not held and reads zero. An action is pressed on the
-    /// first frame it is held and released on the first frame after it stops being held. An empty
-    /// line is an idle frame.
+    /// first frame it is held. An empty line is an idle frame.
     /// </summary>
     public static class InputScript
     {
