@@ -125,4 +125,12 @@ static class Engine
     {
         SceneParts.Add<CutsceneFlagEvent>("Flag", cutscene).flag = flag;
     }
+
+    /// <summary>
+    /// A cutscene of one dialog line, keyed by its name, that waits for the player.
+    /// </summary>
+    public static Cutscene Message(string name, Transform parent)
+    {
+        return MakeCutscene(name, parent, t => Line(t, name.ToUpperInvariant()));
+    }
 }

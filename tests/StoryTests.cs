@@ -18,12 +18,6 @@ public class StoryTests
         return box;
     }
 
-    // A cutscene with one dialog that waits for Interact, its key the name in capitals.
-    static Cutscene Message(string name, Transform parent)
-    {
-        return Engine.MakeCutscene(name, parent, t => Engine.Line(t, name.ToUpperInvariant()));
-    }
-
     [Fact]
     public void FallDeathRespawnsAtTheCheckpointAndHurtKnocksBack()
     {
@@ -87,7 +81,7 @@ public class StoryTests
         fella.GetComponent<TwoStateExists>().flag = "FELLA_TEST";
         fella.model = SceneParts.Object("Model", fella.transform, typeof(SkinnedMeshRenderer));
         fella.model.GetComponent<SkinnedMeshRenderer>().sharedMaterial = new Material();
-        fella.cutscene = Message("GotFella", fella.transform);
+        fella.cutscene = Engine.Message("GotFella", fella.transform);
         fella.crySFX = SceneParts.Add<AudioGroup>("Cry", fella.transform);
         SceneParts.Sound("Cry1", fella.crySFX.transform);
         SceneParts.Sound("Cry2", fella.crySFX.transform);
@@ -150,12 +144,12 @@ public class StoryTests
         fh.mouth.sharedMaterial = new Material();
         fh.noteCloud = SceneParts.Object("NoteCloud", go.transform);
         fh.listSFX = new List<AudioSource>();
-        fh.noMoreNotesCutscene = Message("NoMoreNotes", null);
+        fh.noMoreNotesCutscene = Engine.Message("NoMoreNotes", null);
         fh.feedCutscene = Engine.MakeCutscene("Feed", prefabs, t => SceneParts.Object("Event", t, typeof(CutsceneFeedEvent)));
         fh.feedCutscene.destroyOnFinish = true;
         CutsceneFeedEvent feed = fh.feedCutscene.GetComponentInChildren<CutsceneFeedEvent>(true);
         feed.fh = fh;
-        feed.fedCutscene = Message("Fed", null);
+        feed.fedCutscene = Engine.Message("Fed", null);
         go.SetActive(true);
         Engine.Frames("x5");
         Assert.Equal("Whine", fh.model.GetComponent<Animator>().CurrentState);
@@ -203,8 +197,8 @@ public class StoryTests
         npcObj.GetComponent<BoxCollider>().size = new Vector3(1, 2, 0.4f);
         NPCGeneric npc = npcObj.GetComponent<NPCGeneric>();
         Animator anim = SceneParts.Add<Animator>("Model", npcObj.transform);
-        npc.dialog1 = Message("Hello", null);
-        npc.dialog2 = Message("HelloAgain", null);
+        npc.dialog1 = Engine.Message("Hello", null);
+        npc.dialog2 = Engine.Message("HelloAgain", null);
         npc.flagSpoken = "SPOKE_TEST";
         npc.anim1 = "Idle";
         npc.anim2 = "IdleHappy";
@@ -232,8 +226,8 @@ public class StoryTests
         doorObj.GetComponent<BoxCollider>().center = new Vector3(0, 1, 0);
         doorObj.GetComponent<BoxCollider>().size = new Vector3(2, 2, 0.4f);
         EarthDoor door = doorObj.GetComponent<EarthDoor>();
-        door.openCutscene = Message("DoorOpen", null);
-        door.inspectCutscene = Message("DoorInspect", null);
+        door.openCutscene = Engine.Message("DoorOpen", null);
+        door.inspectCutscene = Engine.Message("DoorInspect", null);
         Engine.Frames("x5", "Interact", "");
         Assert.Same(door.openCutscene, hub.GetCutscene());
         Assert.False(save.GetFlag("ITEM_MIMIC_KEY1").On());
