@@ -73,32 +73,17 @@ namespace UnityEngine
             to.WriteLine(line);
         }
 
-        public static void Log(object message)
+        public static void Log(object message, Object context = null)
         {
             Write("", message, Console.Out);
         }
 
-        public static void Log(object message, Object context)
-        {
-            Write("", message, Console.Out);
-        }
-
-        public static void LogWarning(object message)
+        public static void LogWarning(object message, Object context = null)
         {
             Write("Warning: ", message, Console.Error);
         }
 
-        public static void LogWarning(object message, Object context)
-        {
-            Write("Warning: ", message, Console.Error);
-        }
-
-        public static void LogError(object message)
-        {
-            Write("Error: ", message, Console.Error);
-        }
-
-        public static void LogError(object message, Object context)
+        public static void LogError(object message, Object context = null)
         {
             Write("Error: ", message, Console.Error);
         }
@@ -108,27 +93,11 @@ namespace UnityEngine
             Write("Exception: ", exception, Console.Error);
         }
 
-        public static void DrawLine(Vector3 start, Vector3 end)
+        public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0)
         {
         }
 
-        public static void DrawLine(Vector3 start, Vector3 end, Color color)
-        {
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration)
-        {
-        }
-
-        public static void DrawRay(Vector3 start, Vector3 dir)
-        {
-        }
-
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color)
-        {
-        }
-
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration)
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0)
         {
         }
     }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's ParticleSystem (no particles; whether it plays is held): not the engine.
-// A system that does not loop stops playing once its duration has passed in game time.
+// A system stops playing once its duration has passed in game time.
 namespace UnityEngine
 {
     public class ParticleSystem : Component
@@ -11,9 +11,8 @@ namespace UnityEngine
         float countedTo;
         float rate = 10f;
 
-        // Stand-in settings for the builder of a scene: one-shot effects of 5 s unless set to loop.
-        internal bool looping;
-        internal float duration = 5f;
+        // Every system is a one-shot effect of this many seconds.
+        const float duration = 5f;
 
         public bool isPlaying
         {
@@ -22,11 +21,6 @@ namespace UnityEngine
                 Advance();
                 return playing && !paused;
             }
-        }
-
-        public MainModule main
-        {
-            get { return new MainModule(this); }
         }
 
         public EmissionModule emission
@@ -69,35 +63,13 @@ namespace UnityEngine
             if (playing && !paused)
             {
                 elapsed += now - countedTo;
-                if (!looping && elapsed >= duration)
+                if (elapsed >= duration)
                 {
                     playing = false;
                     elapsed = 0f;
                 }
             }
             countedTo = now;
-        }
-
-        public struct MainModule
-        {
-            ParticleSystem system;
-
-            internal MainModule(ParticleSystem system)
-            {
-                this.system = system;
-            }
-
-            public bool loop
-            {
-                get { return system.looping; }
-                set { system.looping = value; }
-            }
-
-            public float duration
-            {
-                get { return system.duration; }
-                set { system.duration = value; }
-            }
         }
 
         public struct EmissionModule
