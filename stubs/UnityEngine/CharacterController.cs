@@ -4,15 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    [Flags]
-    public enum CollisionFlags
-    {
-        None = 0,
-        Sides = 1,
-        Above = 2,
-        Below = 4
-    }
-
     public class ControllerColliderHit
     {
         internal Collider collider;
@@ -29,8 +20,6 @@ namespace UnityEngine
 
         // Movement of the last Move per second.
         public Vector3 velocity { get; private set; }
-        // True when the last Move was stopped going down.
-        public bool isGrounded { get; private set; }
 
         internal override void GetWorldBox(out Vector3 min, out Vector3 max)
         {
@@ -44,12 +33,11 @@ namespace UnityEngine
 
         // Moves along Y, then X, then Z, each stopped at the solid colliders in the way (not
         // triggers, not this object's own), then sends OnControllerColliderHit for each one hit.
-        public CollisionFlags Move(Vector3 motion)
+        public void Move(Vector3 motion)
         {
-            CollisionFlags flags = CollisionFlags.None;
             if (!IsLive())
             {
-                return flags;
+                return;
             }
             Vector3 start = transform.position;
             List<Collider> solids = Physics.SolidsAround(gameObject, null);
@@ -67,14 +55,6 @@ namespace UnityEngine
                 float moved = Physics.Sweep(min, max, axis, d, solids, blockers);
                 if (blockers.Count > 0)
                 {
-                    if (axis == 1)
-                    {
-                        flags |= d < 0f ? CollisionFlags.Below : CollisionFlags.Above;
-                    }
-                    else
-                    {
-                        flags |= CollisionFlags.Sides;
-                    }
                     Vector3 normal = Physics.With(Vector3.zero, axis, d > 0f ? -1f : 1f);
                     foreach (Collider b in blockers)
                     {
@@ -86,7 +66,6 @@ namespace UnityEngine
                     transform.position = transform.position + Physics.With(Vector3.zero, axis, moved);
                 }
             }
-            isGrounded = (flags & CollisionFlags.Below) != 0;
             if (Time.deltaTime > 0f)
             {
                 velocity = (transform.position - start) / Time.deltaTime;
@@ -95,7 +74,6 @@ namespace UnityEngine
             {
                 Messages.Send(gameObject, "OnControllerColliderHit", hit);
             }
-            return flags;
         }
     }
 }

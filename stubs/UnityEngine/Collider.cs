@@ -109,14 +109,13 @@ namespace UnityEngine
     {
         public Mesh sharedMesh;
 
-        // Stand-in only: no mesh data is read, so the mesh's local box is set here by whoever
-        // builds the scene (a unit cube by default).
-        public Vector3 boundsCenter;
+        // Stand-in only: no mesh data is read, so the size of the mesh's local box, centred on
+        // the object, is set here by whoever builds the scene (a unit cube by default).
         public Vector3 boundsSize = new Vector3(1f, 1f, 1f);
 
         internal override void GetWorldBox(out Vector3 min, out Vector3 max)
         {
-            LocalBoxToWorld(boundsCenter, boundsSize * 0.5f, out min, out max);
+            LocalBoxToWorld(Vector3.zero, boundsSize * 0.5f, out min, out max);
         }
     }
 }
