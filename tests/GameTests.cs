@@ -166,4 +166,31 @@ public class GameTests
         Assert.Equal(hub.GetWorld().transform.position, player.transform.position);
         Engine.NoExceptions();
     }
+
+    [Fact]
+    public void AchievementsAtStartFollowTheTotals()
+    {
+        Engine.Fresh();
+        Engine.Load("MainMenu");
+        Steamworks.SteamUserStats.AchievementsSet.Clear();
+
+        // 35 cards and one fella past all of them: neither achievement.
+        Engine.WriteSave(1, s =>
+        {
+            s.AddCollectible(Collectible.CollectibleType.CARD, 35);
+            s.AddCollectible(Collectible.CollectibleType.FELLA, Sage.FLIGHT_REQ + 1);
+        });
+        Engine.StartGame(1);
+        Assert.Empty(Steamworks.SteamUserStats.AchievementsSet);
+
+        // 36 cards and exactly every fella: both.
+        Engine.WriteSave(2, s =>
+        {
+            s.AddCollectible(Collectible.CollectibleType.CARD, 36);
+            s.AddCollectible(Collectible.CollectibleType.FELLA, Sage.FLIGHT_REQ);
+        });
+        Engine.StartGame(2);
+        Assert.Equal(new[] { "allCards", "allFellas" }, Steamworks.SteamUserStats.AchievementsSet);
+        Engine.NoExceptions();
+    }
 }
