@@ -17,10 +17,7 @@ public class CutsceneTests
     [Fact]
     public void CutsceneTriggerPlaysOnceAndSetsItsFlag()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => { });
-        Player player = Engine.StartGame(1);
+        Player player = Engine.StartEmptySave();
         Cutscene cs = Engine.MakeCutscene("Seen", GlobalHub.Instance.GetArea().transform, t => Engine.FlagEvent(t, "SEEN_RAN"));
         CutsceneTrigger trigger = Engine.Box<CutsceneTrigger>("Trigger", player, new Vector3(0, 1, 3), new Vector3(6, 2, 1), true);
         trigger.cutscene = cs;
@@ -96,10 +93,7 @@ public class CutsceneTests
     [Fact]
     public void SwitchRaisesAGateThatStaysRaised()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => { });
-        Player player = Engine.StartGame(1);
+        Player player = Engine.StartEmptySave();
         GlobalHub hub = GlobalHub.Instance;
         Vector3 start = player.transform.position;
         Raise gate = Gate(player, out GenericActivationSwitch button);
@@ -193,10 +187,7 @@ public class CutsceneTests
     [Fact]
     public void TimedSwitchGoalReachedInTimeSetsTheFlag()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => { });
-        Player player = Engine.StartGame(1);
+        Player player = Engine.StartEmptySave();
         GlobalHub hub = GlobalHub.Instance;
         TimerObj timer = SceneParts.Add<TimerObj>("Timer", hub.GetArea().transform);
         timer.seconds = 5;
@@ -228,10 +219,7 @@ public class CutsceneTests
     [Fact]
     public void DioramaFirstStageWantsTheSphereNorthOfThePrism()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => { });
-        Player player = Engine.StartGame(1);
+        Player player = Engine.StartEmptySave();
         DioramaSceneMaster master = Engine.Box<DioramaSceneMaster>("Diorama", player, new Vector3(5, 0.5f, 0), new Vector3(1, 1, 1), false);
         master.failure1 = Engine.MakeCutscene("Failure1", GlobalHub.Instance.GetArea().transform, t => Engine.FlagEvent(t, "DIORAMA_TRIED"));
         master.success1 = Engine.MakeCutscene("Success1", GlobalHub.Instance.GetArea().transform, t => Engine.FlagEvent(t, "DIORAMA_STAGE1"));

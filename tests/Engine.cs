@@ -133,4 +133,16 @@ static class Engine
     {
         return MakeCutscene(name, parent, t => Line(t, name.ToUpperInvariant()));
     }
+
+    /// <summary>
+    /// From a clean data folder and the main menu, opens slot 1 holding an empty save, as most
+    /// game tests begin.
+    /// </summary>
+    public static Player StartEmptySave()
+    {
+        Fresh();
+        Load("MainMenu");
+        WriteSave(1, s => { });
+        return StartGame(1);
+    }
 }

@@ -42,10 +42,7 @@ public class GameClassJobTests
     [Fact]
     public void ASignShowsItsTextThenTheOtherOnceItsFlagIsOn()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => { });
-        Player player = Engine.StartGame(1);
+        Player player = Engine.StartEmptySave();
         InteractTextCheckFlag sign = Engine.Box<InteractTextCheckFlag>("Sign", player, new Vector3(0, 1, 0.8f), new Vector3(1, 2, 0.4f), false);
         sign.text = SceneParts.Text("SIGN_PLAIN");
         sign.text2 = SceneParts.Text("SIGN_FLAGGED");
@@ -148,10 +145,7 @@ public class GameClassJobTests
     [Fact]
     public void APlatformOnAPathCarriesThePlayerToTheNextNode()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => { });
-        Player player = Engine.StartGame(1);
+        Player player = Engine.StartEmptySave();
         Vector3 start = player.transform.position;
 
         // A path of two nodes 4 apart at speed 2, and a platform under the player on it.
@@ -227,10 +221,7 @@ public class GameClassJobTests
     [Fact]
     public void TheLastFellaOfAWorldQueuesItsMessageOnceAndTheSageReminderFollowsHover()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => { });
-        Player player = Engine.StartGame(1);
+        Player player = Engine.StartEmptySave();
         GlobalHub hub = GlobalHub.Instance;
         Save save = hub.GetSave();
         PauseMenu pause = (PauseMenu)MenuHandler.Instance.pauseMenu;
@@ -269,10 +260,7 @@ public class GameClassJobTests
     [Fact]
     public void AnNpcFacesThePlayerDuringACutsceneOnly()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => { });
-        Player player = Engine.StartGame(1);
+        Player player = Engine.StartEmptySave();
         GlobalHub hub = GlobalHub.Instance;
 
         // An NPC to the player's right, looking away along +z.

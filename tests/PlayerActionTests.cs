@@ -160,10 +160,7 @@ public class PlayerActionTests
     [Fact]
     public void WalkingIntoAPoolPaddlesAndRollDives()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => { });
-        Player player = Engine.StartGame(1);
+        Player player = Engine.StartEmptySave();
         GameObject pool = Engine.Box("Pool", player, new Vector3(0, 0.5f, 3), new Vector3(6, 1, 3), true);
         pool.tag = "Water";
         Animator anim = Engine.Anim(player);

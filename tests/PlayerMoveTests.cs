@@ -35,10 +35,7 @@ public class PlayerMoveTests
     [Fact]
     public void BouncePadLaunchesAndABreakingPlatformFalls()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => { });
-        Player player = Engine.StartGame(1);
+        Player player = Engine.StartEmptySave();
         float floor = player.transform.position.y;
 
         // A pad 2 ahead (its timer runs out first, as in a loaded level): running into it launches
@@ -69,10 +66,7 @@ public class PlayerMoveTests
     [Fact]
     public void ASecondJumpInRhythmIsHigher()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => { });
-        Player player = Engine.StartGame(1);
+        Player player = Engine.StartEmptySave();
         float floor = player.transform.position.y;
 
         // A plain jump, then another just after landing: a high jump with a somersault.
@@ -91,10 +85,7 @@ public class PlayerMoveTests
     [Fact]
     public void HoldingRollStillSitsThenSleepsOntoASleepTrigger()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => { });
-        Player player = Engine.StartGame(1);
+        Player player = Engine.StartEmptySave();
 
         // A sleep trigger around the player, off for now, plays its cutscene (which sets a flag).
         Cutscene dream = Engine.MakeCutscene("Dream", null, t => Engine.FlagEvent(t, "DREAMT"));

@@ -21,10 +21,7 @@ public class StoryTests
     [Fact]
     public void FallDeathRespawnsAtTheCheckpointAndHurtKnocksBack()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => { });
-        Player player = Engine.StartGame(1);
+        Player player = Engine.StartEmptySave();
         GlobalHub hub = GlobalHub.Instance;
 
         // A checkpoint a step ahead, a pit further on.
@@ -118,10 +115,7 @@ public class StoryTests
     [Fact]
     public void AHungryFellaIsFedThreeTimesFromTheNotes()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => { });
-        Player player = Engine.StartGame(1);
+        Player player = Engine.StartEmptySave();
         GlobalHub hub = GlobalHub.Instance;
         Save save = hub.GetSave();
         Transform prefabs = SceneParts.PrefabHolder();

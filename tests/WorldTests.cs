@@ -21,10 +21,7 @@ public class WorldTests
     [Fact]
     public void CardsAreSavedAtOnceNotesWaitForTheNextSave()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => { });
-        Player player = Engine.StartGame(1);
+        Player player = Engine.StartEmptySave();
 
         // A note, then a card, lie on the path ahead.
         Collectible note = Engine.Box<Collectible>("Note", player, new Vector3(0, 0.5f, 1.5f), Vector3.one, true);
@@ -55,10 +52,7 @@ public class WorldTests
     [Fact]
     public void WalkingIntoAWarpTriggerTakesThePlayerToTheOtherArea()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => { });
-        Player player = Engine.StartGame(1);
+        Player player = Engine.StartEmptySave();
         GlobalHub hub = GlobalHub.Instance;
         Area to = hub.areaStartNewFile;
         Destination dest = SceneParts.Add<Destination>("Dest", to.transform);
@@ -95,10 +89,7 @@ public class WorldTests
     [Fact]
     public void AQuietZoneLowersTheMusicUntilThePlayerLeaves()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => { });
-        Player player = Engine.StartGame(1);
+        Player player = Engine.StartEmptySave();
         AudioSource music = GlobalHub.Instance.musicHandler.GetComponent<AudioSource>();
         Engine.Frames("x300");
         float before = music.volume;
@@ -121,10 +112,7 @@ public class WorldTests
     [Fact]
     public void AJumpTutorialShowsUntilThePlayerJumps()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => { });
-        Player player = Engine.StartGame(1);
+        Player player = Engine.StartEmptySave();
         TutorialHandler tutorials = TutorialHandler.Instance;
         Image panel = tutorials.dialogUI[0].GetComponent<Image>();
         TutorialTrigger trigger = Engine.Box<TutorialTrigger>("JumpTutorial", player, new Vector3(0, 0.5f, 2f), new Vector3(4, 2, 1), true);
@@ -217,10 +205,7 @@ public class WorldTests
     [Fact]
     public void ASentryTracksThenFiresAndACutsceneStopsIt()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => { });
-        Player player = Engine.StartGame(1);
+        Player player = Engine.StartEmptySave();
 
         // A sentry off to the side; its range starts a step ahead of the player.
         ToggleTrigger range = Engine.Box<ToggleTrigger>("SentryRange", player, new Vector3(0, 0.5f, 3f), new Vector3(6, 2, 3), true);
@@ -264,10 +249,7 @@ public class WorldTests
     [Fact]
     public void FocusPutsTheCameraBehindAndFirstPersonShowsTheReticle()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => { });
-        Player player = Engine.StartGame(1);
+        Player player = Engine.StartEmptySave();
         CameraHandler cams = GlobalHub.Instance.cameraHandler;
         Image reticle = UIController.Instance.reticle.GetComponent<Image>();
 
