@@ -51,14 +51,13 @@ static class Engine
     }
 
     /// <summary>
-    /// Opens the game on a slot, as the menu's load does, and waits until the player can move
-    /// (the start's hitlag, landing fade and hurt pose).
+    /// Opens the game on a slot, as the menu's load does, and runs the first frame.
     /// </summary>
     public static Player StartGame(int num)
     {
         GlobalHub.numSaveFile = num;
         Load("Game");
-        Frames("x150");
+        Frames("");
         return GlobalHub.Instance.player;
     }
 

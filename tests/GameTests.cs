@@ -26,6 +26,12 @@ public class GameTests
         Assert.Same(hub.areaStartNewFile, hub.GetArea());
         Assert.Equal(hub.positionStartNewFile.transform.position, hub.player.transform.position);
         Assert.True(hub.musicHandler.GetComponent<AudioSource>().isPlaying);
+
+        // Control at once: no slow motion or hurt pose at the start.
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal("Idle", Engine.Anim(hub.player).CurrentState);
+        Engine.Frames("x5 Move=0,1");
+        Assert.True(hub.player.transform.position.z > hub.positionStartNewFile.transform.position.z);
         Engine.NoExceptions();
     }
 

@@ -38,10 +38,8 @@ public class PlayerMoveTests
         Player player = Engine.StartEmptySave();
         float floor = player.transform.position.y;
 
-        // A pad 2 ahead (its timer runs out first, as in a loaded level): running into it launches
-        // the player with a boing.
+        // A pad 2 ahead: running into it launches the player with a boing.
         Engine.Box("Pad", player, new Vector3(0, 0.5f, 2), new Vector3(1, 1, 1), true, typeof(BounceTrigger));
-        Engine.Frames("x30");
         float top = Peak(player, "Move=0,1", 40);
         Assert.True(top - floor > 5, "rose " + (top - floor));
         Assert.True(StockSFX.Instance.boing.isPlaying);

@@ -2,7 +2,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The Timer rules that nearly every job rests on: ticks count up, end once, and follow game time.
+/// The Timer rules that nearly every job rests on: new timers are finished, ticks count up, end
+/// once, and follow game time.
 /// </summary>
 public class TimerTests
 {
@@ -11,6 +12,14 @@ public class TimerTests
     {
         Time.timeScale = 1;
         Timer timer = new Timer(2);
+
+        // A new timer is finished and does not cross on its first updates.
+        Assert.False(timer.Active());
+        Assert.Equal(1, timer.GetPercent());
+        timer.Update();
+        Assert.False(timer.JustDeactivated());
+
+        timer.Reset();
         Assert.True(timer.Active());
         timer.Update();
         Assert.False(timer.JustDeactivated());
@@ -36,6 +45,8 @@ public class TimerTests
     {
         Timer game = new Timer(10);
         Timer menu = new Timer(10);
+        game.Reset();
+        menu.Reset();
         try
         {
             Time.timeScale = 0;
@@ -59,6 +70,7 @@ public class TimerTests
     public void PercentKeepsCountingPastMax()
     {
         Timer timer = new Timer(4);
+        timer.Reset();
         for (int i = 0; i < 6; i++)
         {
             timer.Update();

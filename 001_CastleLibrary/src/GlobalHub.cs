@@ -177,8 +177,6 @@ public class GlobalHub : MonoBehaviour {
         areaCurrent.gameObject.SetActive(true);
         areaCurrent.Activate(true);
         warpTimer = new Timer(60);
-        // A new Timer runs; no warp is under way at the start (it would land on no area).
-        warpTimer.End();
         AudioListener.volume = PlayerPrefHandler.volumeGlobal;
        
     }

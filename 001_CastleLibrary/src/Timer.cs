@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Counts ticks (about one frame at 60 fps) up from 0 toward max. A new timer is running. The
-/// counter keeps going past max, so GetPercent can pass 1.
+/// Counts ticks (about one frame at 60 fps) up from 0 toward max. A new timer is finished (counter
+/// at max) until Reset starts it. The counter keeps going past max, so GetPercent can pass 1.
 /// </summary>
 public class Timer
 {
@@ -13,6 +13,7 @@ public class Timer
     public Timer(float max)
     {
         this.max = max;
+        counter = max;
     }
 
     // Game time: mult ticks scaled by Time.timeScale, so it stops while paused and slows in hitlag.
