@@ -104,7 +104,7 @@ public static class MainMenuScene
     }
 
     // The menu's one page, with the cursor image.
-    static Transform CursorPageOf(MenuScreen menu)
+    public static Transform CursorPageOf(MenuScreen menu)
     {
         CursorPage page = SceneParts.Ui("Page", menu.transform, typeof(CursorPage)).GetComponent<CursorPage>();
         page.cursorImage = SceneParts.Ui("Cursor", page.transform, typeof(Image)).GetComponent<Image>();
@@ -112,7 +112,7 @@ public static class MainMenuScene
     }
 
     // An option at its row on the page; its first child is the background graphic.
-    static T Option<T>(string name, Transform page, int row) where T : MenuOption
+    public static T Option<T>(string name, Transform page, int row) where T : MenuOption
     {
         GameObject go = SceneParts.Ui(name, page, typeof(T));
         ((RectTransform)go.transform).anchoredPosition = new Vector2(0, -OptionSpacing * row);

@@ -185,6 +185,56 @@ public class CutsceneTests
     }
 
     [Fact]
+    public void FlamesSnuffedOutOfOrderRelightAndTheNextRoundStartsAfresh()
+    {
+        Player player = Engine.StartEmptySave();
+        Transform area = GlobalHub.Instance.GetArea().transform;
+        FlameHolder.CURRENT_NUM = 0;
+        Flame prefab = SceneParts.Add<Flame>("Flame", SceneParts.PrefabHolder());
+        prefab.friends = new Breakable[0];
+        FlameListener listener = SceneParts.Add<FlameListener>("FlameListener", area);
+        listener.successCutscene = Engine.MakeCutscene("FlamesDone", area, t => Engine.FlagEvent(t, "FLAMES_DONE"));
+        listener.timer = SceneParts.Add<TimerObj>("FlameTimer", area);
+        listener.timer.seconds = 60;
+        // North, east, south, west holders, to be snuffed in that order.
+        FlameHolder[] holders = new FlameHolder[4];
+        for (int i = 0; i < 4; i++)
+        {
+            holders[i] = SceneParts.Add<FlameHolder>("Holder" + i, area);
+            holders[i].flame = prefab;
+            holders[i].correctOrder = i;
+            holders[i].fl = listener;
+        }
+        Engine.Frames("");
+        // A thrown item snuffs a holder's flame.
+        void Snuff(int i)
+        {
+            Object.FindObjectsOfType<Flame>().First(f => f.fh == holders[i]).Whack(Whackable.WhackType.THROW, null);
+            Engine.Frames("x10");
+        }
+
+        // East, north, south, west is wrong: the flames relight with the bad jingle.
+        foreach (int i in new[] { 1, 0, 2, 3 })
+        {
+            Snuff(i);
+        }
+        Engine.Frames("x20");
+        Assert.True(StockSFX.Instance.jingleBad.isPlaying);
+        Assert.Equal(4, Object.FindObjectsOfType<Flame>().Count(f => f.fh != null));
+
+        // North and east alone do not solve it while south and west burn; all four in order do.
+        Snuff(0);
+        Snuff(1);
+        Assert.False(GlobalHub.Instance.GetSave().GetFlag("FLAMES_DONE").On());
+        Snuff(2);
+        Snuff(3);
+        Engine.Frames("x20");
+        Assert.True(GlobalHub.Instance.GetSave().GetFlag("FLAMES_DONE").On());
+        Assert.True(listener == null);
+        Engine.NoExceptions();
+    }
+
+    [Fact]
     public void TimedSwitchGoalReachedInTimeSetsTheFlag()
     {
         Player player = Engine.StartEmptySave();

@@ -80,6 +80,20 @@ public class MainMenuTests
         Engine.Frames("", "Escape");
         Assert.Same(title, OpenMenu());
         Assert.Contains("This menu cannot be escaped", Debug.lines);
+
+        // A menu that opens and updates itself steps down its options the same way.
+        GameObject go = SceneParts.Ui("SelfMenu", title.transform.parent);
+        go.SetActive(false);
+        SelfUpdateMenu self = go.AddComponent<SelfUpdateMenu>();
+        self.playerInput = title.playerInput;
+        Transform selfPage = MainMenuScene.CursorPageOf(self);
+        foreach (string name in new[] { "A", "B", "C" })
+        {
+            MainMenuScene.Option<MO_EXIT_GAME>(name, selfPage, selfPage.childCount - 1);
+        }
+        go.SetActive(true);
+        Engine.Frames("Move=0,-1", "x15", "Move=0,-1");
+        Assert.Equal("C", selfPage.GetComponent<CursorPage>().GetMenuOption().name);
         Engine.NoExceptions();
     }
 

@@ -52,6 +52,20 @@ public class StoryTests
         Assert.Contains(player.hurtSFX.GetComponentsInChildren<AudioSource>(), s => s.isPlaying);
         Engine.Frames("x60");
         Assert.True(player.transform.position.z - before.z > 0.5f, "moved " + (player.transform.position - before));
+
+        // Up again and carrying an item during a dialog, a death is refused as without one: the
+        // item stays held.
+        Engine.Frames("x60");
+        GameObject pot = SceneParts.Object("Pot", hub.GetArea().transform, typeof(Rigidbody), typeof(SphereCollider), typeof(Carryable));
+        pot.GetComponent<SphereCollider>().radius = 0.2f;
+        pot.transform.position = player.transform.position + new Vector3(0, 0.2f, 0) + player.GetModel().transform.forward * 0.6f;
+        Engine.Frames("Interact", "x10");
+        Assert.True(player.IsCarrying());
+        UIController.Instance.StartDialogPlainText(SceneParts.Text("WAIT"));
+        Engine.Frames("x5");
+        player.Die(Kill.KillType.WOUND);
+        Assert.True(player.IsCarrying());
+        Assert.DoesNotContain("Set cutscene to: DeathWound", Debug.lines);
         Engine.NoExceptions();
     }
 

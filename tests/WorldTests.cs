@@ -61,13 +61,18 @@ public class WorldTests
         warp.area = to;
         warp.destination = dest;
         hub.GetSave().SetFlag("WORLD_ENTERED_World", false);
+        // The warp stands in a zone that lowers the music's pitch.
+        Engine.Box<PitchChangeTrigger>("LowPitch", player, new Vector3(0, 0.5f, 1), new Vector3(6, 3, 5), true);
+        AudioSource music = hub.musicHandler.GetComponent<AudioSource>();
 
-        // Walking in: the warp sound, then the screen darkens as the walk-in goes on.
+        // Walking in: the warp sound, then the screen darkens as the walk-in goes on; the zone
+        // holds while the walk-in lifts the player's collider.
         Engine.Frames("x25 Move=0,1");
         Assert.True(hub.WarpActive(), "at " + player.transform.position);
         Assert.True(StockSFX.Instance.warpWorld.isPlaying);
         Engine.Frames("x40");
         Assert.True(UIController.Instance.screenFade.color.a > 0.5f, "fade " + UIController.Instance.screenFade.color.a);
+        Assert.True(music.pitch < 0.6f, "pitch " + music.pitch);
 
         // A second warp meanwhile is refused.
         StockSFX.Instance.warpWorld.Stop();
@@ -83,6 +88,10 @@ public class WorldTests
         Assert.True(hub.GetWorld().HasBeenEntered());
         Assert.Equal(dest.transform.position, player.transform.position);
         Assert.True(UIController.Instance.screenFade.color.a < 0.6f, "fade " + UIController.Instance.screenFade.color.a);
+
+        // The zone stayed behind: the pitch goes back to the area's.
+        Engine.Frames("x150");
+        Assert.Equal(to.pitchChange, music.pitch, 2);
         Engine.NoExceptions();
     }
 

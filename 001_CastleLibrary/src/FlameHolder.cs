@@ -45,7 +45,7 @@ public class FlameHolder : MonoBehaviour, ListenTo {
         // Holders marked correctAlways pass whenever they were lit, in any order.
         if(correctAlways) 
             return notified;
-        return order == correctOrder;
+        return notified && order == correctOrder;
     }
 
 }

@@ -52,6 +52,7 @@ public class MusicHandler : MonoBehaviour
 		flipped = false;
 		bool alreadyPlaying = audioMain.isPlaying;
 		pitchTriggerModifier = 1f;
+		pitchTriggerModifierTarget = 1f;
 
 		// A null clip fades the song out but leaves the clips and pitch as they were.
 		if (clip == null)

@@ -2693,16 +2693,16 @@ public class Player : MonoBehaviour
 
     public void Die(Kill.KillType killType)
     {
+        //prevent dying after defeat cutscene
+        if (!GlobalHub.Instance.PlayerCanAct())
+        {
+            return;
+        }
         //drop
         if (IsCarrying())
         {
             carryableObject.Drop(model.transform.forward);
             ReleaseCarryable(model.transform.forward);
-        }
-        //prevent dying after defeat cutscene
-        else if (!GlobalHub.Instance.PlayerCanAct())
-        {
-            return;
         }
 
         GlobalHub.Instance.StartDeath(killType);

@@ -10,8 +10,9 @@ public class SelfUpdateMenu : Menu
         Open();
     }
 
-    void Update()
+    public override void Update()
     {
+        base.Update();
         MenuUpdate();
     }
 }

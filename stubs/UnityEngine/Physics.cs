@@ -318,8 +318,9 @@ namespace UnityEngine
             }
             foreach (Pair p in previous)
             {
-                // A destroyed collider sends no exit, as in the engine.
-                if (!after.Contains(p.key) && p.a != null && p.b != null)
+                // A destroyed, disabled or deactivated collider sends no exit, as in the engine:
+                // the pair is only dropped.
+                if (!after.Contains(p.key) && p.a.IsLive() && p.b.IsLive())
                 {
                     SendBoth(p, "OnTriggerExit");
                 }
