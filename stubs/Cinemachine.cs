@@ -44,7 +44,6 @@ namespace Cinemachine
     {
         public struct Orbit
         {
-            public float m_Height;
             public float m_Radius;
         }
 
@@ -55,9 +54,9 @@ namespace Cinemachine
         // Top, middle and bottom rigs.
         public Orbit[] m_Orbits = new Orbit[]
         {
-            new Orbit { m_Height = 4.5f, m_Radius = 1.75f },
-            new Orbit { m_Height = 2.5f, m_Radius = 3f },
-            new Orbit { m_Height = 0.4f, m_Radius = 1.3f }
+            new Orbit { m_Radius = 1.75f },
+            new Orbit { m_Radius = 3f },
+            new Orbit { m_Radius = 1.3f }
         };
     }
 

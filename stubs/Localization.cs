@@ -12,10 +12,6 @@ namespace UnityEngine.Localization
     [Serializable]
     public class LocalizedString
     {
-        public LocalizedString()
-        {
-        }
-
         public LocalizedString(string tableReference, string tableEntryReference)
         {
             TableReference = tableReference;

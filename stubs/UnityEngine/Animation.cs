@@ -34,11 +34,6 @@ namespace UnityEngine
             floats[name] = value;
         }
 
-        public float GetFloat(string name)
-        {
-            return floats.TryGetValue(name, out float f) ? f : 0f;
-        }
-
         public void SetInteger(string name, int value)
         {
             ints[name] = value;

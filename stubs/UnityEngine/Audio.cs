@@ -7,11 +7,6 @@ namespace UnityEngine
     {
         public float length { get; private set; }
 
-        // Blank placeholder for missing art: one second of silence.
-        public AudioClip() : this(1f)
-        {
-        }
-
         // Stand-in only: a blank clip of the given length in seconds.
         public AudioClip(float length)
         {

@@ -13,9 +13,7 @@ namespace UnityEngine
 {
     public enum ThreadPriority
     {
-        Low = 0,
         BelowNormal = 1,
-        Normal = 2,
         High = 4
     }
 
@@ -165,21 +163,11 @@ namespace UnityEngine
     {
         public static string ToJson(object obj)
         {
-            return ToJson(obj, false);
-        }
-
-        public static string ToJson(object obj, bool prettyPrint)
-        {
             if (obj == null)
             {
                 return "";
             }
-            return FieldsNode(obj, obj.GetType()).ToJsonString(new JsonSerializerOptions { WriteIndented = prettyPrint });
-        }
-
-        public static T FromJson<T>(string json)
-        {
-            return (T)FromNode(JsonNode.Parse(json), typeof(T), null);
+            return FieldsNode(obj, obj.GetType()).ToJsonString();
         }
 
         public static void FromJsonOverwrite(string json, object objectToOverwrite)

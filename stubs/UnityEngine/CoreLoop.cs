@@ -282,26 +282,6 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal float seconds;
-
-        public WaitForSeconds(float seconds)
-        {
-            this.seconds = seconds;
-        }
-    }
-
-    public sealed class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal float seconds;
-
-        public WaitForSecondsRealtime(float seconds)
-        {
-            this.seconds = seconds;
-        }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
@@ -310,8 +290,7 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Steps once a frame: null waits a frame, WaitForSeconds waits game time, a nested IEnumerator
-    /// runs first, an AsyncOperation waits until done.
+    /// Steps once a frame: null waits a frame, a nested IEnumerator runs first.
     /// </summary>
     public sealed class Coroutine : YieldInstruction
     {
@@ -362,28 +341,7 @@ namespace UnityEngine
                     stack.Push(nested);
                     continue;
                 }
-                if (current is WaitForSeconds w)
-                {
-                    float until = Time.time + w.seconds;
-                    waiting = () => Time.time >= until;
-                }
-                else if (current is WaitForSecondsRealtime r)
-                {
-                    float until = Time.unscaledTime + r.seconds;
-                    waiting = () => Time.unscaledTime >= until;
-                }
-                else if (current is AsyncOperation op)
-                {
-                    waiting = () => op.isDone;
-                }
-                else if (current is Coroutine other)
-                {
-                    waiting = () => other.done;
-                }
-                else
-                {
-                    waiting = () => true;
-                }
+                waiting = () => true;
                 return;
             }
             done = true;

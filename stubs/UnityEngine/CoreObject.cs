@@ -71,19 +71,9 @@ namespace UnityEngine
             return (T)Clone(original, null, true, position, rotation);
         }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Clone(original, parent, true, position, rotation);
-        }
-
         public static void Destroy(Object obj)
         {
             EngineLoop.QueueDestroy(obj, 0);
-        }
-
-        public static void Destroy(Object obj, float t)
-        {
-            EngineLoop.QueueDestroy(obj, t);
         }
 
         public static T FindObjectOfType<T>() where T : Object
@@ -94,11 +84,6 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             return FindObjectsOfType(typeof(T), false).Cast<T>().ToArray();
-        }
-
-        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
-        {
-            return FindObjectsOfType(typeof(T), includeInactive).Cast<T>().ToArray();
         }
 
         public static Object[] FindObjectsOfType(Type type)
@@ -196,10 +181,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, typeof(Transform))
         {
         }
@@ -261,11 +242,6 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string t)
-        {
-            return tag == t;
-        }
-
         internal Component AttachComponent(Type type)
         {
             Component c = (Component)Activator.CreateInstance(type, true);
@@ -297,17 +273,6 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
-        }
-
-        public Component GetComponent(string type)
-        {
-            return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
         }
 
         public T[] GetComponents<T>()
@@ -401,16 +366,6 @@ namespace UnityEngine
             return gameObjectRef.GetComponent(type);
         }
 
-        public Component GetComponent(string type)
-        {
-            return gameObjectRef.GetComponent(type);
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            return gameObjectRef.TryGetComponent(out component);
-        }
-
         public T[] GetComponents<T>()
         {
             return gameObjectRef.GetComponents<T>();
@@ -429,11 +384,6 @@ namespace UnityEngine
         public T GetComponentInParent<T>(bool includeInactive = false)
         {
             return gameObjectRef.GetComponentInParent<T>(includeInactive);
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            return gameObjectRef.GetComponentsInParent<T>(includeInactive);
         }
     }
 

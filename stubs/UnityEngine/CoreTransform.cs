@@ -20,11 +20,6 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public Transform root
-        {
-            get { return parentRef == null ? this : parentRef.root; }
-        }
-
         public int childCount
         {
             get { return children.Count; }
@@ -98,12 +93,6 @@ namespace UnityEngine
             set { localRotation = parentRef == null ? value : Quaternion.Inverse(parentRef.rotation) * value; }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 localEulerAngles
         {
             get { return localRotation.eulerAngles; }
@@ -166,11 +155,6 @@ namespace UnityEngine
             rotation = q * rotation;
         }
 
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position);
-        }
-
         public void LookAt(Vector3 worldPosition)
         {
             Vector3 d = worldPosition - position;
@@ -178,11 +162,6 @@ namespace UnityEngine
             {
                 rotation = Quaternion.LookRotation(d);
             }
-        }
-
-        public Transform Find(string n)
-        {
-            return children.Find(c => c.name == n);
         }
     }
 }

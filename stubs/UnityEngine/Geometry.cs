@@ -59,28 +59,9 @@ namespace UnityEngine
             set { m_Extents = value; }
         }
 
-        public Vector3 min
-        {
-            get { return m_Center - m_Extents; }
-            set { SetMinMax(value, max); }
-        }
-
         public Vector3 max
         {
             get { return m_Center + m_Extents; }
-            set { SetMinMax(min, value); }
-        }
-
-        public void SetMinMax(Vector3 min, Vector3 max)
-        {
-            m_Extents = (max - min) * 0.5f;
-            m_Center = min + m_Extents;
-        }
-
-        // The point of the box nearest to point (point itself when inside).
-        public Vector3 ClosestPoint(Vector3 point)
-        {
-            return Vector3.Max(min, Vector3.Min(max, point));
         }
 
         public override string ToString()

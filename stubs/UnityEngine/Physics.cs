@@ -17,7 +17,7 @@ namespace UnityEngine
         public Vector3 normal { get; internal set; }
         public float distance { get; internal set; }
         public Collider collider { get; internal set; }
-        // Mesh colliders report their first triangle (no mesh data is read); others report -1.
+        // No mesh data is read: always -1.
         public int triangleIndex { get; internal set; }
     }
 
@@ -124,7 +124,7 @@ namespace UnityEngine
                         normal = normal,
                         distance = t,
                         collider = c,
-                        triangleIndex = c is MeshCollider ? 0 : -1
+                        triangleIndex = -1
                     };
                 }
             }

@@ -6,16 +6,9 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        bool enabledState = true;
         Material[] slots = new Material[0];
         // Materials this renderer made from shared ones when `materials` or `material` was read.
         List<Material> instances = new List<Material>();
-
-        public bool enabled
-        {
-            get { return enabledState; }
-            set { enabledState = value; }
-        }
 
         public Material[] sharedMaterials
         {
@@ -156,13 +149,6 @@ namespace UnityEngine
 
     public class Shader : Object
     {
-        // No shaders are compiled here: any name gives a named placeholder.
-        public static Shader Find(string name)
-        {
-            Shader s = new Shader();
-            s.name = name;
-            return s;
-        }
     }
 
     public class Mesh : Object
@@ -185,7 +171,6 @@ namespace UnityEngine
         public Vector3[] vertices
         {
             get { return (Vector3[])vertexList.Clone(); }
-            set { vertexList = value == null ? new Vector3[0] : (Vector3[])value.Clone(); }
         }
 
         public Color32[] colors32
@@ -195,7 +180,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// All submeshes' indices in order; setting it makes one submesh.
+        /// All submeshes' indices in order.
         /// </summary>
         public int[] triangles
         {
@@ -208,27 +193,11 @@ namespace UnityEngine
                 }
                 return all.ToArray();
             }
-            set
-            {
-                subMeshes = new List<int[]>();
-                subMeshes.Add(value == null ? new int[0] : (int[])value.Clone());
-            }
         }
 
         public int subMeshCount
         {
             get { return subMeshes.Count; }
-            set
-            {
-                while (subMeshes.Count < value)
-                {
-                    subMeshes.Add(new int[0]);
-                }
-                if (subMeshes.Count > value)
-                {
-                    subMeshes.RemoveRange(value, subMeshes.Count - value);
-                }
-            }
         }
 
         public int[] GetTriangles(int submesh)
@@ -252,17 +221,6 @@ namespace UnityEngine
     {
         // Blank placeholder for missing art.
         public Texture()
-        {
-        }
-    }
-
-    public class Texture2D : Texture
-    {
-        public Texture2D()
-        {
-        }
-
-        public Texture2D(int width, int height)
         {
         }
     }
