@@ -1,7 +1,8 @@
 // Builds the "Game" scene in code, as the editor would have saved it: the camera, the handlers the
 // hub and the player read (preferences, music, ambience, sounds, footsteps, tutorials, cameras,
 // menus), the HUD, the save, one World with the three start Areas, the player, the cutscenes the
-// hub plays and the hub itself. Art is blank placeholder; prefabs sleep under an inactive holder.
+// hub plays, the hub itself and, after it, the pause menu with the encyclopedia. Art is blank
+// placeholder; prefabs sleep under an inactive holder.
 using System;
 using System.Collections.Generic;
 using Cinemachine;
@@ -73,9 +74,6 @@ public static class GameScene
         menus.menuMove = SceneParts.Sound("MenuMove", menus.transform, 0.1f);
         menus.menuSelect = SceneParts.Sound("MenuSelect", menus.transform, 0.1f);
         menus.menuPageFlip = SceneParts.Sound("MenuPageFlip", menus.transform, 0.1f);
-        PauseMenu pause = PauseMenu(canvas, input, world);
-        menus.pauseMenu = pause;
-        ui.pauseMenu = pause;
 
         GlobalHub hub = SceneParts.Add<GlobalHub>("GlobalHub", null);
         hub.setting = GlobalHub.Setting.RELEASE;
@@ -97,6 +95,12 @@ public static class GameScene
         hub.positionStartNormal = starts[1];
         hub.positionStartCorrupt = starts[2];
         Cutscenes(hub, prefabs);
+
+        // The pause menu has its own canvas, made after the hub: its item icons read the hub's
+        // save when they wake.
+        PauseMenu pause = PauseMenu(SceneParts.Ui("MenuCanvas", null).transform, input, world);
+        menus.pauseMenu = pause;
+        ui.pauseMenu = pause;
     }
 
     static T UiAdd<T>(string name, Transform parent) where T : Component
@@ -227,6 +231,10 @@ public static class GameScene
             area.gameObject.SetActive(false);
             areas[i] = area;
         }
+        // What the world holds, as the totals count it.
+        world.MAX_FELLAS = 3;
+        world.MAX_NOTES = 5;
+        world.MAX_CARDS = 2;
         return world;
     }
 
@@ -370,8 +378,8 @@ public static class GameScene
         return option;
     }
 
-    // The pause menu: the world's name and totals with quit on the first page, the world's row on
-    // the second.
+    // The pause menu: the world's name and totals, a story item's icon, quit and the encyclopedia
+    // on the first page, the world's row on the second.
     static PauseMenu PauseMenu(Transform canvas, PlayerInput input, World world)
     {
         PauseMenu pause = MenuOf<PauseMenu>("PauseMenu", canvas, input);
@@ -383,7 +391,9 @@ public static class GameScene
         pause.totalNotes = UiAdd<TextMeshProUGUI>("TotalNotes", page.transform);
         pause.totalGratitude = UiAdd<TextMeshProUGUI>("TotalGratitude", page.transform);
         pause.sageReminder = SceneParts.Ui("SageReminder", page.transform, typeof(TextMeshProUGUI));
+        UiAdd<Image>("ItemPrincess1", page.transform).gameObject.AddComponent<InventoryScreenItem>().flag = "ITEM_PRINCESS_1";
         Option<MO_QUIT_GAME>("Quit", page.transform, 0);
+        Option<MO_CHANGE_MENU>("Encyclopedia", page.transform, 1).menuScreen = Encyclopedia(canvas, input, pause);
 
         CursorPage totals = PageOf<CursorPage>("Totals", pause);
         TotalsRow row = Option<TotalsRow>("Row" + world.name, totals.transform, 0);
@@ -398,6 +408,45 @@ public static class GameScene
         row.noteTotals = Totals("Notes", row.transform, out row.currentNotes, out row.maxNotes);
         row.cardTotals = Totals("Cards", row.transform, out row.currentCards, out row.maxCards);
         return pause;
+    }
+
+    // The encyclopedia: the chosen entry's name, text and element, one page of entries and the
+    // default entry that locked ones show. Escape goes back to the pause menu.
+    static Encyclopedia Encyclopedia(Transform canvas, PlayerInput input, PauseMenu pause)
+    {
+        Encyclopedia enc = MenuOf<Encyclopedia>("Encyclopedia", canvas, input);
+        enc.escapeMenu = pause;
+        enc.nameTextbox = UiAdd<TextMeshProUGUI>("Name", enc.transform);
+        enc.descTextbox = UiAdd<TextMeshProUGUI>("Desc", enc.transform);
+        enc.imageElement = UiAdd<RawImage>("Element", enc.transform);
+        enc.texEarth = new Texture();
+        enc.texFire = new Texture();
+        enc.texWater = new Texture();
+        enc.texAir = new Texture();
+        enc.texDark = new Texture();
+        enc.texNone = new Texture();
+        enc.defaultEntry = Entry("DEFAULT", enc.transform, 0, EncyclopediaEntry.Element.NONE);
+        CursorPage page = PageOf<CursorPage>("Page", enc);
+        page.parentMenu = enc;
+        Entry("A", page.transform, 0, EncyclopediaEntry.Element.EARTH);
+        Entry("B", page.transform, 1, EncyclopediaEntry.Element.FIRE);
+        Entry("C", page.transform, 2, EncyclopediaEntry.Element.WATER);
+        return enc;
+    }
+
+    // An entry: its row, whose text is its name box, its flag, texts and model, hidden until it
+    // is chosen.
+    static EncyclopediaEntry Entry(string key, Transform parent, int row, EncyclopediaEntry.Element element)
+    {
+        EncyclopediaEntry entry = Option<EncyclopediaEntry>("Entry" + key, parent, row);
+        entry.nameTextbox = entry.text;
+        entry.flag = "ENC_" + key;
+        entry.nameLocalizedStr = SceneParts.Text("ENC_" + key + "_NAME");
+        entry.entryLocalizedStr = SceneParts.Text("ENC_" + key + "_DESC");
+        entry.element = element;
+        entry.model = SceneParts.Object("Model", entry.transform);
+        entry.model.SetActive(false);
+        return entry;
     }
 
     static GameObject Totals(string name, Transform row, out TextMeshProUGUI current, out TextMeshProUGUI max)

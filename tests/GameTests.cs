@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -84,6 +85,7 @@ public class GameTests
             s.AddCollectible(Collectible.CollectibleType.FELLA, 3);
             s.AddCollectible(Collectible.CollectibleType.NOTE, 7);
             s.AddCollectible(Collectible.CollectibleType.GRATITUDE, 2);
+            s.SetFlag("ITEM_PRINCESS_1", true);
         });
         Player player = Engine.StartGame(1);
         PauseMenu pause = (PauseMenu)MenuHandler.Instance.pauseMenu;
@@ -98,6 +100,7 @@ public class GameTests
         Assert.Equal(new[] { "3", "7", "2" }, new[] { pause.totalFellas.text, pause.totalNotes.text, pause.totalGratitude.text });
         Assert.Equal("WORLD_START", pause.worldName.text);
         Assert.Equal("???", pause.GetComponentInChildren<TotalsRow>().worldName.text);
+        Assert.True(pause.GetComponentInChildren<InventoryScreenItem>().GetComponent<Image>().enabled);
 
         // Pause again closes it.
         Engine.Frames("Pause", "");
@@ -110,6 +113,10 @@ public class GameTests
         Engine.Frames("Pause", "");
         Assert.True(hub.WarpActive());
         Assert.False(MenuHandler.Instance.IsMenuActive());
+
+        // A file without the item hides its icon.
+        Engine.StartGame(2);
+        Assert.False(MenuHandler.Instance.pauseMenu.GetComponentInChildren<InventoryScreenItem>().GetComponent<Image>().enabled);
         Engine.NoExceptions();
     }
 

@@ -133,22 +133,6 @@ public class WorldTests
         Engine.NoExceptions();
     }
 
-    // An encyclopedia entry: a list row with its background, name box and model.
-    static EncyclopediaEntry Entry(string key, Transform parent, int row)
-    {
-        EncyclopediaEntry entry = SceneParts.Ui("Entry" + key, parent, typeof(EncyclopediaEntry)).GetComponent<EncyclopediaEntry>();
-        ((RectTransform)entry.transform).anchoredPosition = new Vector2(0, -80 * row);
-        SceneParts.Ui("BG", entry.transform, typeof(Image));
-        entry.nameTextbox = SceneParts.Ui("Name", entry.transform, typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
-        entry.nameLocalizedStr = SceneParts.Text("ENC_" + key + "_NAME");
-        entry.entryLocalizedStr = SceneParts.Text("ENC_" + key + "_DESC");
-        entry.model = SceneParts.Object("Model", entry.transform);
-        entry.model.SetActive(false);
-        entry.flag = "ENC_" + key;
-        entry.element = EncyclopediaEntry.Element.FIRE;
-        return entry;
-    }
-
     [Fact]
     public void TheEncyclopediaNamesOnlyUnlockedEntriesAndMutesTheMusic()
     {
@@ -160,28 +144,14 @@ public class WorldTests
         AudioSource menuTrack = GlobalHub.Instance.musicHandler.audioMenu;
         Assert.True(music.volume > 0);
 
-        // The menu on the canvas, as the scene would hold it: a page of three entries.
-        GameObject root = SceneParts.Ui("Encyclopedia", UIController.Instance.transform);
-        root.SetActive(false);
-        Encyclopedia enc = root.AddComponent<Encyclopedia>();
-        enc.playerInput = GlobalHub.Instance.playerInput;
-        enc.nameTextbox = SceneParts.Ui("Name", root.transform, typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
-        enc.descTextbox = SceneParts.Ui("Desc", root.transform, typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
-        enc.imageElement = SceneParts.Ui("Element", root.transform, typeof(RawImage)).GetComponent<RawImage>();
-        enc.texFire = new Texture();
-        enc.defaultEntry = Entry("DEFAULT", root.transform, 0);
-        CursorPage page = SceneParts.Ui("Page", root.transform, typeof(CursorPage)).GetComponent<CursorPage>();
-        page.cursorImage = SceneParts.Ui("Cursor", page.transform, typeof(Image)).GetComponent<Image>();
-        page.parentMenu = enc;
-        EncyclopediaEntry a = Entry("A", page.transform, 0);
-        EncyclopediaEntry b = Entry("B", page.transform, 1);
-        EncyclopediaEntry c = Entry("C", page.transform, 2);
-        root.SetActive(true);
+        Encyclopedia enc = (Encyclopedia)MenuHandler.Instance.pauseMenu.GetComponentInChildren<MO_CHANGE_MENU>().menuScreen;
+        EncyclopediaEntry[] entries = enc.GetComponentInChildren<CursorPage>().GetComponentsInChildren<EncyclopediaEntry>();
 
-        // Opened: only B is named; the locked first entry shows the default.
-        MenuHandler.Instance.SetMenu(enc);
-        Engine.Frames("x20");
-        Assert.Equal(new[] { "????", "ENC_B_NAME", "????" }, new[] { a.nameTextbox.text, b.nameTextbox.text, c.nameTextbox.text });
+        // Pause, down to the encyclopedia, select: only B is named; the locked first entry shows
+        // the default.
+        Engine.Frames("Pause", "x20", "Move=0,-1", "x20", "Jump", "x20");
+        Assert.True(MenuHandler.Instance.IsEncyclopedia());
+        Assert.Equal(new[] { "????", "ENC_B_NAME", "????" }, new[] { entries[0].nameTextbox.text, entries[1].nameTextbox.text, entries[2].nameTextbox.text });
         Assert.Equal("ENC_DEFAULT_NAME", enc.nameTextbox.text);
         Assert.Equal(0, music.volume);
         Assert.True(menuTrack.isPlaying && menuTrack.volume > 0);
@@ -191,12 +161,13 @@ public class WorldTests
         Assert.Equal("ENC_B_NAME", enc.nameTextbox.text);
         Assert.Equal("ENC_B_DESC", enc.descTextbox.text);
         Assert.Same(enc.texFire, enc.imageElement.texture);
-        Assert.True(b.model.activeSelf);
+        Assert.True(entries[1].model.activeSelf);
         Assert.False(enc.defaultEntry.model.activeSelf);
 
-        // Closing it brings the song back and silences the menu track.
+        // Escape goes back to the pause menu, brings the song back and silences the menu track.
         Engine.Frames("Pause", "x5");
-        Assert.False(MenuHandler.Instance.IsMenuActive());
+        Assert.True(MenuHandler.Instance.IsMenuActive());
+        Assert.False(MenuHandler.Instance.IsEncyclopedia());
         Assert.True(music.volume > 0);
         Assert.Equal(0, menuTrack.volume);
         Engine.NoExceptions();
