@@ -88,9 +88,9 @@ public class GameTests
         Engine.Load("MainMenu");
         Engine.WriteSave(1, s =>
         {
-            s.AddCollectible(Collectible.CollectibleType.FELLA, 3);
-            s.AddCollectible(Collectible.CollectibleType.NOTE, 7);
-            s.AddCollectible(Collectible.CollectibleType.GRATITUDE, 2);
+            s.collectibles[(int)Collectible.CollectibleType.FELLA] = 3;
+            s.collectibles[(int)Collectible.CollectibleType.NOTE] = 7;
+            s.collectibles[(int)Collectible.CollectibleType.GRATITUDE] = 2;
             s.SetFlag("ITEM_PRINCESS_1", true);
         });
         Player player = Engine.StartGame(1);
@@ -190,8 +190,8 @@ public class GameTests
         // 35 cards and one fella past all of them: neither achievement.
         Engine.WriteSave(1, s =>
         {
-            s.AddCollectible(Collectible.CollectibleType.CARD, 35);
-            s.AddCollectible(Collectible.CollectibleType.FELLA, Sage.FLIGHT_REQ + 1);
+            s.collectibles[(int)Collectible.CollectibleType.CARD] = 35;
+            s.collectibles[(int)Collectible.CollectibleType.FELLA] = Sage.FLIGHT_REQ + 1;
         });
         Engine.StartGame(1);
         Assert.Empty(Steamworks.SteamUserStats.AchievementsSet);
@@ -199,8 +199,8 @@ public class GameTests
         // 36 cards and exactly every fella: both.
         Engine.WriteSave(2, s =>
         {
-            s.AddCollectible(Collectible.CollectibleType.CARD, 36);
-            s.AddCollectible(Collectible.CollectibleType.FELLA, Sage.FLIGHT_REQ);
+            s.collectibles[(int)Collectible.CollectibleType.CARD] = 36;
+            s.collectibles[(int)Collectible.CollectibleType.FELLA] = Sage.FLIGHT_REQ;
         });
         Engine.StartGame(2);
         Assert.Equal(new[] { "allCards", "allFellas" }, Steamworks.SteamUserStats.AchievementsSet);

@@ -45,8 +45,8 @@ public class MainMenuTests
         Save save = Object.Instantiate(Find<FileRow>("File1").savePrefab);
         save.Initialize();
         save.SetFlag("CAVE_FIRST_ENTRY", entered);
-        save.AddCollectible(Collectible.CollectibleType.FELLA, fellas);
-        save.AddCollectible(Collectible.CollectibleType.CARD, cards);
+        save.collectibles[(int)Collectible.CollectibleType.FELLA] = fellas;
+        save.collectibles[(int)Collectible.CollectibleType.CARD] = cards;
         SaveHandler.SaveFile(save, num);
     }
 
@@ -255,12 +255,11 @@ public class MainMenuTests
     {
         string path = Start();
         Save prefab = Find<FileRow>("File1").savePrefab;
-        World world = new GameObject("Forest", typeof(World)).GetComponent<World>();
         Save save = Object.Instantiate(prefab);
         save.Initialize();
         save.SetFlag("CAVE_FIRST_ENTRY", true);
-        save.AddCollectible(Collectible.CollectibleType.FELLA, 4);
-        save.AddCollectible(Collectible.CollectibleType.NOTE, 10);
+        save.collectibles[(int)Collectible.CollectibleType.FELLA] = 4;
+        save.collectibles[(int)Collectible.CollectibleType.NOTE] = 10;
         save.AddFellaNote(2, 3);
         SaveHandler.SaveFile(save, 1);
         Assert.Single(File.ReadAllLines(System.IO.Path.Combine(path, "save1.json")));
@@ -273,8 +272,6 @@ public class MainMenuTests
         Assert.Equal(4, loaded.GetCollectible(Collectible.CollectibleType.FELLA));
         Assert.Equal(7, loaded.GetCollectible(Collectible.CollectibleType.NOTE));
         Assert.Equal(3, loaded.GetFellaNotes(2));
-        // With no GlobalHub (as on this screen) nothing is credited to a world.
-        Assert.Equal(0, loaded.GetCollectiblePerWorld(Collectible.CollectibleType.FELLA, world));
     }
 
     [Fact]

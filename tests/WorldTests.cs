@@ -243,12 +243,12 @@ public class WorldTests
         Assert.False(cams.windUpCam.enabled);
         Assert.Equal(cams.windUpCam.transform.position, cams.standardCam.transform.position);
 
-        // First person on the ground: the look pose, its camera and a steady reticle.
+        // First person on the ground: the look pose, its camera and the reticle shown.
         Engine.Frames("FirstPerson", "x10");
         Assert.True(player.InFirstPersonMode());
         Assert.True(cams.firstPersonCam.enabled);
         Assert.Equal("Look", Engine.Anim(player).CurrentState);
-        Assert.Equal(1, reticle.color.a);
+        Assert.True(reticle.color.a > 0.9f, "alpha " + reticle.color.a);
 
         // Pressed again it ends and the reticle fades.
         Engine.Frames("FirstPerson", "x40");

@@ -38,7 +38,6 @@ public class DebugWorldSelect : CursorPage
 				MO_DEBUG_WARP mo = Instantiate(mo_debug_warp_prefab);
 				mo.gameObject.transform.SetParent(this.transform);
 				mo.SetArea(area);
-				// The option warps to the page's origin; nothing else sets it.
 				mo.origin = origin;
 				mo.name = "MO_DW_" + area.name;
 				menuOptions[index] = mo;

@@ -58,11 +58,7 @@ public abstract class NPC : Whackable, Interactable
 
     public void PlayAnimation(string anim)
     {
-        Animator animator = GetComponentInChildren<Animator>();
-        if (animator)
-        {
-            animator.Play(anim);
-        }
+        GetComponentInChildren<Animator>().Play(anim);
     }
 
     public void SetFacePlayer(bool face)
@@ -72,17 +68,9 @@ public abstract class NPC : Whackable, Interactable
 
     private void FacePlayer()
     {
-        if (!GlobalHub.Instance || !GlobalHub.Instance.player)
-        {
-            return;
-        }
         // Turns on the horizontal plane only, so the NPC never tilts up or down.
         Vector3 direction = GlobalHub.Instance.player.transform.position - transform.position;
         direction.y = 0;
-        if (direction.magnitude == 0)
-        {
-            return;
-        }
         Quaternion target = Quaternion.LookRotation(direction);
         transform.rotation = Quaternion.Lerp(transform.rotation, target, Mathf.Clamp01(FACE_SPEED * Time.deltaTime));
     }

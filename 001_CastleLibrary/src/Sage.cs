@@ -14,9 +14,6 @@ public static class Sage
     /// </summary>
     public static bool HasSkill()
     {
-        if (GlobalHub.Instance == null)
-            return false;
-
         int fellas = GlobalHub.Instance.GetSave().GetCollectible(Collectible.CollectibleType.FELLA);
         return Waiting(fellas, HOVER_REQ, "HOVER")
             || Waiting(fellas, DIVE_REQ, "DIVE")

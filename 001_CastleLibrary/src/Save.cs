@@ -4,8 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The save file: flags, collectible totals, per-world counts and the notes fed to each fella.
-/// JsonUtility writes the public fields; Initialize runs after a load to build the lookups.
-/// Works without a GlobalHub, as on the file select screen.
+/// JsonUtility writes the public fields; Initialize runs after a load to build the flag lookup.
+/// Reading works without a GlobalHub, as on the file select screen.
 /// </summary>
 public class Save : MonoBehaviour
 {
@@ -19,41 +19,24 @@ public class Save : MonoBehaviour
         public int[] counts;
     }
 
-    // Room for this many fellas before the array has to grow.
-    private const int FELLA_NOTES_START = 32;
-
     public List<Flag> flags = new List<Flag>();
     // Indexed by (int)Collectible.CollectibleType.
-    public int[] collectibles = new int[0];
+    public int[] collectibles = new int[CollectibleSlots()];
     public List<WorldCounts> worldCounts = new List<WorldCounts>();
-    // Indexed by FellaHatched.index.
+    // Indexed by FellaHatched.index; as long as the highest index fed.
     public int[] fellaNotes = new int[0];
 
     private Dictionary<string, Flag> flagLookup;
 
     /// <summary>
-    /// Runs after the file is loaded (or not found): builds the flag lookup and sizes the arrays.
+    /// Runs after the file is loaded (or not found): builds the flag lookup.
     /// </summary>
     public void Initialize()
     {
-        if (flags == null)
-            flags = new List<Flag>();
         flagLookup = new Dictionary<string, Flag>();
         foreach (Flag flag in flags)
         {
-            // A later entry with the same name wins.
-            if (flag != null && !string.IsNullOrEmpty(flag.name))
-                flagLookup[flag.name] = flag;
-        }
-
-        collectibles = Sized(collectibles, CollectibleSlots());
-        fellaNotes = Sized(fellaNotes, FELLA_NOTES_START);
-        if (worldCounts == null)
-            worldCounts = new List<WorldCounts>();
-        foreach (WorldCounts wc in worldCounts)
-        {
-            if (wc != null)
-                wc.counts = Sized(wc.counts, CollectibleSlots());
+            flagLookup[flag.name] = flag;
         }
     }
 
@@ -80,8 +63,6 @@ public class Save : MonoBehaviour
     {
         if (FlagNotSet(name))
             return new Flag { name = name };
-        if (flagLookup == null)
-            Initialize();
 
         Flag flag;
         if (!flagLookup.TryGetValue(name, out flag))
@@ -103,10 +84,7 @@ public class Save : MonoBehaviour
 
     public int GetCollectible(Collectible.CollectibleType type)
     {
-        int i = (int)type;
-        if (collectibles == null || i >= collectibles.Length)
-            return 0;
-        return collectibles[i];
+        return collectibles[(int)type];
     }
 
     /// <summary>
@@ -115,33 +93,22 @@ public class Save : MonoBehaviour
     /// </summary>
     public void AddCollectible(Collectible.CollectibleType type, int amount)
     {
-        collectibles = Sized(collectibles, CollectibleSlots());
         collectibles[(int)type] += amount;
 
-        if (amount > 0 && GlobalHub.Instance != null)
-        {
-            World world = GlobalHub.Instance.GetWorld();
-            if (world != null)
-                GetWorldCounts(world.name, true).counts[(int)type] += amount;
-        }
+        if (amount > 0)
+            GetWorldCounts(GlobalHub.Instance.GetWorld().name, true).counts[(int)type] += amount;
     }
 
     public int GetCollectiblePerWorld(Collectible.CollectibleType type, World world)
     {
-        if (world == null)
-            return 0;
         WorldCounts wc = GetWorldCounts(world.name, false);
-        int i = (int)type;
-        if (wc == null || wc.counts == null || i >= wc.counts.Length)
-            return 0;
-        return wc.counts[i];
+        return wc == null ? 0 : wc.counts[(int)type];
     }
 
+    // A fella never fed reads 0.
     public int GetFellaNotes(int index)
     {
-        if (fellaNotes == null || index < 0 || index >= fellaNotes.Length)
-            return 0;
-        return fellaNotes[index];
+        return index < fellaNotes.Length ? fellaNotes[index] : 0;
     }
 
     /// <summary>
@@ -149,25 +116,18 @@ public class Save : MonoBehaviour
     /// </summary>
     public void AddFellaNote(int index, int amount)
     {
-        if (index < 0)
-            return;
-        fellaNotes = Sized(fellaNotes, Math.Max(FELLA_NOTES_START, index + 1));
+        if (index >= fellaNotes.Length)
+            Array.Resize(ref fellaNotes, index + 1);
         fellaNotes[index] += amount;
-        collectibles = Sized(collectibles, CollectibleSlots());
         collectibles[(int)Collectible.CollectibleType.NOTE] -= amount;
     }
 
     private WorldCounts GetWorldCounts(string world, bool create)
     {
-        if (worldCounts == null)
-            worldCounts = new List<WorldCounts>();
         foreach (WorldCounts wc in worldCounts)
         {
-            if (wc != null && wc.world == world)
-            {
-                wc.counts = Sized(wc.counts, CollectibleSlots());
+            if (wc.world == world)
                 return wc;
-            }
         }
         if (!create)
             return null;
@@ -184,15 +144,5 @@ public class Save : MonoBehaviour
         foreach (Collectible.CollectibleType type in Enum.GetValues(typeof(Collectible.CollectibleType)))
             slots = Math.Max(slots, (int)type + 1);
         return slots;
-    }
-
-    // The same array if it is long enough, otherwise a longer copy.
-    private static int[] Sized(int[] array, int length)
-    {
-        if (array == null)
-            return new int[length];
-        if (array.Length < length)
-            Array.Resize(ref array, length);
-        return array;
     }
 }

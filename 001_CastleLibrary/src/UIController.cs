@@ -89,8 +89,7 @@ public class UIController : MonoBehaviour
         }
         else
         {
-            // Already constant in first person: kept, not hidden on the next frame.
-            if (reticle.IsConstant() && !GlobalHub.Instance.player.InFirstPersonMode())
+            if (reticle.IsConstant())
             {
                 reticle.Hide();
             }
@@ -153,7 +152,6 @@ public class UIController : MonoBehaviour
         // A missing speaker name hides the name plate and clears its old text.
         if (speakerName != null)
         {
-            // The plate may be hidden by the last dialog, so its text is looked up inactive too.
             dialogName.GetComponentInChildren<TextMeshProUGUI>(true).text = speakerName;
             dialogName.GetComponentInChildren<TextMeshProUGUI>(true).color = setting.color;
             dialogName.SetActive(true);

@@ -44,8 +44,6 @@ public class World : MonoBehaviour, IComparable<World>
     // By name, ordinal, so the debug list has a fixed order.
     public int CompareTo(World other)
     {
-        if (other == null)
-            return 1;
         return string.CompareOrdinal(name, other.name);
     }
 }

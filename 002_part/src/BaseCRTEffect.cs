@@ -13,16 +13,11 @@ public abstract class BaseCRTEffect : MonoBehaviour
     private RenderTexture cameraTexture;
 
     /// <summary>
-    /// Called before the camera renders: per-frame material values, and the camera's target.
+    /// Called before the camera renders: sets the camera's target.
     /// </summary>
     protected void InternalPreRender()
     {
-        if (material != null)
-            material.SetFloat("_EffectTime", Time.time);
-
         Camera cam = GetComponent<Camera>();
-        if (cam == null)
-            return;
         RenderTexture tex = CreateCameraTexture(cam.targetTexture);
         if (tex != cam.targetTexture)
         {
