@@ -4,17 +4,14 @@ using UnityEngine.Localization;
 /// <summary>
 /// Shows a line of plain text when the player interacts.
 /// </summary>
-public class InteractText : MonoBehaviour, Interactable
-{
+public class InteractText : MonoBehaviour, Interactable {
     public LocalizedString text;
 
-    protected virtual LocalizedString GetText()
-    {
+    protected virtual LocalizedString GetText() {
         return text;
     }
 
-    public void Interact()
-    {
+    public void Interact() {
         UIController.Instance.StartDialogPlainText(GetText());
     }
 }

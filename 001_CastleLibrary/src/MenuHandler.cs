@@ -6,102 +6,102 @@ using UnityEngine;
 /// </summary>
 public class MenuHandler : MonoBehaviour
 {
-    public static MenuHandler Instance { get; private set; }
+	public static MenuHandler Instance { get; private set; }
 
-    public AudioSource menuMove;
-    public AudioSource menuSelect;
-    public AudioSource menuPageFlip;
+	public AudioSource menuMove;
+	public AudioSource menuSelect;
+	public AudioSource menuPageFlip;
 
-    // Opened at start when set, as on the main menu.
-    public MenuScreen startMenu;
-    public MenuScreen pauseMenu;
+	// Opened at start when set, as on the main menu.
+	public MenuScreen startMenu;
+	public MenuScreen pauseMenu;
 
-    private MenuScreen menu;
+	private MenuScreen menu;
 
-    public void Awake()
-    {
-        Instance = this;
-    }
+	public void Awake()
+	{
+		Instance = this;
+	}
 
-    public void Start()
-    {
-        if (startMenu)
-        {
-            SetMenu(startMenu);
-        }
-    }
+	public void Start()
+	{
+		if (startMenu)
+		{
+			SetMenu(startMenu);
+		}
+	}
 
-    public void Update()
-    {
-        if (menu)
-        {
-            menu.MenuUpdate();
-        }
-    }
+	public void Update()
+	{
+		if (menu)
+		{
+			menu.MenuUpdate();
+		}
+	}
 
-    /// <summary>
-    /// Closes the open menu and opens m. Escaping passes playSound, since nothing else plays a
-    /// sound for it; options that change menu already get the select sound from Menu.
-    /// </summary>
-    public void SetMenu(MenuScreen m, bool playSound = false)
-    {
-        if (menu)
-        {
-            menu.Close();
-        }
-        menu = m;
-        if (menu)
-        {
-            menu.Open();
-        }
-        if (playSound && menuSelect)
-        {
-            menuSelect.Play();
-        }
-    }
+	/// <summary>
+	/// Closes the open menu and opens m. Escaping passes playSound, since nothing else plays a
+	/// sound for it; options that change menu already get the select sound from Menu.
+	/// </summary>
+	public void SetMenu(MenuScreen m, bool playSound = false)
+	{
+		if (menu)
+		{
+			menu.Close();
+		}
+		menu = m;
+		if (menu)
+		{
+			menu.Open();
+		}
+		if (playSound && menuSelect)
+		{
+			menuSelect.Play();
+		}
+	}
 
-    public void CloseMenu()
-    {
-        if (menu)
-        {
-            menu.Close();
-        }
-        menu = null;
-    }
+	public void CloseMenu()
+	{
+		if (menu)
+		{
+			menu.Close();
+		}
+		menu = null;
+	}
 
-    /// <summary>
-    /// Opens the pause menu, or backs out of the open menu as its own escape would.
-    /// </summary>
-    public void PauseAction()
-    {
-        if (!menu)
-        {
-            if (pauseMenu)
-            {
-                SetMenu(pauseMenu);
-            }
-            return;
-        }
-        menu.Escape();
-    }
+	/// <summary>
+	/// Opens the pause menu, or backs out of the open menu as its own escape would.
+	/// </summary>
+	public void PauseAction()
+	{
+		if (!menu)
+		{
+			if (pauseMenu)
+			{
+				SetMenu(pauseMenu);
+			}
+			return;
+		}
+		menu.Escape();
+	}
 
-    public bool IsMenuActive()
-    {
-        return menu != null;
-    }
+	public bool IsMenuActive()
+	{
+		return menu != null;
+	}
 
-    public bool DoesMenuPauseGameplay()
-    {
-        return menu && menu.pauseWhileActive;
-    }
+	public bool DoesMenuPauseGameplay()
+	{
+		return menu && menu.pauseWhileActive;
+	}
 
-    public bool CanAccessDebugMenu()
-    {
-        return IsMenuActive() && GlobalHub.CheckSetting(GlobalHub.Setting.DEBUG);
-    }
+	public bool CanAccessDebugMenu()
+	{
+		return IsMenuActive() && GlobalHub.CheckSetting(GlobalHub.Setting.DEBUG);
+	}
 
-    public bool IsEncyclopedia()
-    {
-        return menu is Encyclopedia;
-    }
+	public bool IsEncyclopedia()
+	{
+		return menu is Encyclopedia;
+	}
 }
