@@ -50,11 +50,8 @@ public class MenuHandler : MonoBehaviour
 			menu.Close();
 		}
 		menu = m;
-		if (menu)
-		{
-			menu.Open();
-		}
-		if (playSound && menuSelect)
+		menu.Open();
+		if (playSound)
 		{
 			menuSelect.Play();
 		}
@@ -76,10 +73,7 @@ public class MenuHandler : MonoBehaviour
 	{
 		if (!menu)
 		{
-			if (pauseMenu)
-			{
-				SetMenu(pauseMenu);
-			}
+			SetMenu(pauseMenu);
 			return;
 		}
 		menu.Escape();
