@@ -40,10 +40,7 @@ public class CutsceneTests
     [Fact]
     public void DialogIgnoresTheOpeningPressThenCompletesThenCloses()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => { });
-        Engine.StartGame(1);
+        Engine.StartEmptySave();
         Cutscene cs = Engine.MakeCutscene("Talk", GlobalHub.Instance.GetArea().transform, t =>
         {
             Engine.Line(t, "HELLO_THERE_FRIEND");
@@ -147,10 +144,7 @@ public class CutsceneTests
     [Fact]
     public void ElectrodesHitOutOfOrderResetThenInOrderSucceed()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => s.SetFlag("SKILL_ATTACK", true));
-        Player player = Engine.StartGame(1);
+        Player player = Engine.StartWithSave(s => s.SetFlag("SKILL_ATTACK", true));
         // North, east, south, west around the player, to be hit in that order.
         Electrode[] es =
         {

@@ -134,14 +134,22 @@ static class Engine
     }
 
     /// <summary>
-    /// From a clean data folder and the main menu, opens slot 1 holding an empty save, as most
-    /// game tests begin.
+    /// From a clean data folder and the main menu, opens slot 1 holding a save that fill wrote,
+    /// as most game tests begin.
     /// </summary>
-    public static Player StartEmptySave()
+    public static Player StartWithSave(Action<Save> fill)
     {
         Fresh();
         Load("MainMenu");
-        WriteSave(1, s => { });
+        WriteSave(1, fill);
         return StartGame(1);
+    }
+
+    /// <summary>
+    /// As StartWithSave, with an empty save.
+    /// </summary>
+    public static Player StartEmptySave()
+    {
+        return StartWithSave(s => { });
     }
 }

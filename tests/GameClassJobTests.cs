@@ -65,10 +65,7 @@ public class GameClassJobTests
     [Fact]
     public void CarryingAHangGliderGlidesInsteadOfHovering()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => s.SetFlag("SKILL_HOVER", true));
-        Player player = Engine.StartGame(1);
+        Player player = Engine.StartWithSave(s => s.SetFlag("SKILL_HOVER", true));
         GameObject go = SceneParts.Object("Glider", GlobalHub.Instance.GetArea().transform, typeof(Rigidbody), typeof(SphereCollider));
         go.GetComponent<SphereCollider>().radius = 0.2f;
         go.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
@@ -95,10 +92,7 @@ public class GameClassJobTests
     [Fact]
     public void WhackingAShootingStarGrowsItsIceOnce()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => s.SetFlag("SKILL_ATTACK", true));
-        Player player = Engine.StartGame(1);
+        Player player = Engine.StartWithSave(s => s.SetFlag("SKILL_ATTACK", true));
         Transform area = GlobalHub.Instance.GetArea().transform;
 
         // The star spins in its holder just ahead; its ice and fellas wait shrunk to nothing.
@@ -181,10 +175,7 @@ public class GameClassJobTests
     [Fact]
     public void SnuffingCandlesSpinsTheirHolderThenSolvesThePuzzle()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => s.SetFlag("SKILL_ATTACK", true));
-        Player player = Engine.StartGame(1);
+        Player player = Engine.StartWithSave(s => s.SetFlag("SKILL_ATTACK", true));
 
         // A holder with two candles one behind the other ahead; a candle goes when it breaks.
         CandleHolder holder = Engine.Box("Candles", player, new Vector3(0, 0.5f, 1.6f), Vector3.one * 0.1f, true, typeof(Rotate)).AddComponent<CandleHolder>();

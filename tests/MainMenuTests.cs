@@ -42,12 +42,12 @@ public class MainMenuTests
     // Writes a save with the first cave entered (or not) and this many fellas.
     static void WriteSave(int num, bool entered, int fellas, int cards = 0)
     {
-        Save save = Object.Instantiate(Find<FileRow>("File1").savePrefab);
-        save.Initialize();
-        save.SetFlag("CAVE_FIRST_ENTRY", entered);
-        save.collectibles[(int)Collectible.CollectibleType.FELLA] = fellas;
-        save.collectibles[(int)Collectible.CollectibleType.CARD] = cards;
-        SaveHandler.SaveFile(save, num);
+        Engine.WriteSave(num, save =>
+        {
+            save.SetFlag("CAVE_FIRST_ENTRY", entered);
+            save.collectibles[(int)Collectible.CollectibleType.FELLA] = fellas;
+            save.collectibles[(int)Collectible.CollectibleType.CARD] = cards;
+        });
     }
 
     [Fact]

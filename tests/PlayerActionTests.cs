@@ -97,10 +97,7 @@ public class PlayerActionTests
     [Fact]
     public void AProjectilePopsOnAWall()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => s.SetFlag("SKILL_PROJECTILE", true));
-        Player player = Engine.StartGame(1);
+        Player player = Engine.StartWithSave(s => s.SetFlag("SKILL_PROJECTILE", true));
         GameObject wall = Engine.Box("Wall", player, new Vector3(0, 1, 6), new Vector3(10, 2, 1), false);
 
         // Hold Shoot to aim, release to fire: the shot flies forward.

@@ -118,10 +118,7 @@ public class PlayerMoveTests
     [Fact]
     public void JumpAgainAtThePeakHoversWithTheSkill()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => s.SetFlag("SKILL_HOVER", true));
-        Player player = Engine.StartGame(1);
+        Player player = Engine.StartWithSave(s => s.SetFlag("SKILL_HOVER", true));
 
         // Jump, wait for the peak, then Jump again and hold.
         Engine.Frames("x3 Jump");
@@ -141,10 +138,7 @@ public class PlayerMoveTests
     [Fact]
     public void AHeldAirAttackDivesThenBounces()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => { s.SetFlag("SKILL_ATTACK", true); s.SetFlag("SKILL_DIVE", true); });
-        Player player = Engine.StartGame(1);
+        Player player = Engine.StartWithSave(s => { s.SetFlag("SKILL_ATTACK", true); s.SetFlag("SKILL_DIVE", true); });
         float floor = player.transform.position.y;
 
         // Attack in the air and keep holding: a dive, then a bounce with a boing on landing.

@@ -190,10 +190,7 @@ public class StoryTests
     [Fact]
     public void NpcTalksTwiceTakesAWhackAndAKeyOpensTheEarthDoor()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => { s.SetFlag("SKILL_ATTACK", true); s.SetFlag("ITEM_MIMIC_KEY1", true); });
-        Player player = Engine.StartGame(1);
+        Player player = Engine.StartWithSave(s => { s.SetFlag("SKILL_ATTACK", true); s.SetFlag("ITEM_MIMIC_KEY1", true); });
         GlobalHub hub = GlobalHub.Instance;
         Save save = hub.GetSave();
         Vector3 ahead = player.transform.position + new Vector3(0, 0, 0.8f);

@@ -145,10 +145,7 @@ public class WorldTests
     [Fact]
     public void TheEncyclopediaNamesOnlyUnlockedEntriesAndMutesTheMusic()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => s.SetFlag("ENC_B", true));
-        Engine.StartGame(1);
+        Engine.StartWithSave(s => s.SetFlag("ENC_B", true));
         AudioSource music = GlobalHub.Instance.musicHandler.GetComponent<AudioSource>();
         AudioSource menuTrack = GlobalHub.Instance.musicHandler.audioMenu;
         Assert.True(music.volume > 0);
@@ -261,10 +258,7 @@ public class WorldTests
     [Fact]
     public void TheCameraInWaterGetsWaterFogAndTint()
     {
-        Engine.Fresh();
-        Engine.Load("MainMenu");
-        Engine.WriteSave(1, s => { });
-        Engine.StartGame(1);
+        Engine.StartEmptySave();
         Area area = GlobalHub.Instance.GetArea();
         FogHandlerNormal air = SceneParts.Add<FogHandlerNormal>("Fog", area.transform);
         air.color = Color.grey;
