@@ -88,7 +88,7 @@ public class Carryable : MonoBehaviour
         OBV = (OBV.normalized) * hVel;
         OBV.y = yVel;
         GetComponent<Rigidbody>().AddForce(OBV);
-        GetComponent<Rigidbody>().AddForceAtPosition(new Vector3(spinPow, spinPow, spinPow), new Vector3(-0.5f, -0.5f, -0.5f));
+        GetComponent<Rigidbody>().AddForceAtPosition(new Vector3(spinPow, spinPow, spinPow), transform.position + new Vector3(-0.5f, -0.5f, -0.5f));
     }
     public void Drop(Vector3 dir)
     {
@@ -106,8 +106,8 @@ public class Carryable : MonoBehaviour
             GetComponent<Rigidbody>().constraints = thrownConstraints1;
         releaseTimer.Reset();
         expandTimer.Reset();
-        if (GetComponentInChildren<Shadow>())
-            GetComponentInChildren<Shadow>().gameObject.SetActive(true);
+        if (GetComponentInChildren<Shadow>(true))
+            GetComponentInChildren<Shadow>(true).gameObject.SetActive(true);
 
     }
     /// <summary>

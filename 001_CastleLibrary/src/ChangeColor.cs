@@ -15,8 +15,8 @@ public class ChangeColor : ChangeVertexShading
             float percent = dur.GetPercent();
             for (int i = 0; i < originalColors.Length; i++)
             {
-                // Each vertex keeps its current alpha while its color fades toward toColor.
-                byte b = colors[i].a;
+                // Each vertex keeps its original alpha while its color fades toward toColor.
+                byte b = originalColors[i].a;
                 colors[i] = Color32.Lerp(originalColors[i], toColor, percent);
                 colors[i].a = b;
             }

@@ -54,7 +54,8 @@ public class CoffinLid : Bob {
             return;
         }
 
-        NUM_CURRENT++;
+        if (NUM_CURRENT == num)
+            NUM_CURRENT++;
 
         raiseTimer.Reset(sinkDuration);
         StockSFX.Instance.jingleGoodShort.Play();

@@ -27,10 +27,9 @@ public class Config : MonoBehaviour
 
     public void Load()
     {
-        // A key never saved reads as 0, so on first load every option is false even though the
-        // field defaults are true.
-        X_AXIS_INVERTED = PlayerPrefs.GetInt("X_AXIS_INVERTED")==1;
-        Y_AXIS_INVERTED = PlayerPrefs.GetInt("Y_AXIS_INVERTED") == 1;
-        CAMERA_TURN_TRACKING = PlayerPrefs.GetInt("CAMERA_TURN_TRACKING") == 1;
+        // A key never saved reads as 1, the field defaults.
+        X_AXIS_INVERTED = PlayerPrefs.GetInt("X_AXIS_INVERTED", 1)==1;
+        Y_AXIS_INVERTED = PlayerPrefs.GetInt("Y_AXIS_INVERTED", 1) == 1;
+        CAMERA_TURN_TRACKING = PlayerPrefs.GetInt("CAMERA_TURN_TRACKING", 1) == 1;
     }
 }

@@ -26,7 +26,11 @@ public class DebugWorldSelect : CursorPage
 		worldsList.Sort();
 
 		print("DebugWorldSelect " + this.name + " found worlds. Length: " + worldsList.Count);
-		// Fixed room for 64 options; more areas than that would overrun the array.
+		// The options of an earlier opening go. Room for 64 options, doubled when more areas are
+		// found.
+		if (menuOptions != null)
+			foreach (MenuOption old in menuOptions)
+				if (old) Destroy(old.gameObject);
 		menuOptions = new MenuOption[64];
 		int index = 0;
 
@@ -40,6 +44,8 @@ public class DebugWorldSelect : CursorPage
 				mo.SetArea(area);
 				mo.origin = origin;
 				mo.name = "MO_DW_" + area.name;
+				if (index == menuOptions.Length)
+					Array.Resize(ref menuOptions, index * 2);
 				menuOptions[index] = mo;
 				index++;
 			}

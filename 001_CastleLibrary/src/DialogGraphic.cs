@@ -33,6 +33,9 @@ public class DialogGraphic : MonoBehaviour
 
 	public void Close()
 	{
+		// Warps close it too, so the sound plays only when it was open.
+		if (targetScale == scale)
+			disappear.Play();
 		targetScale = new Vector3(0, 0, 1);
 	}
 }

@@ -27,7 +27,7 @@ public class EncyclopediaEntry : MenuOption
 		string nameText;
 		if (visible)
 		{
-			nameText = GetEntryDefn().GetName();
+			nameText = GetEntryDefn()?.GetName() ?? "????";
 		} else
 		{
 			// Locked entries keep their name hidden in the list.

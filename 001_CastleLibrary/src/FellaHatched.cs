@@ -159,6 +159,7 @@ public class FellaHatched : NPC {
                         if(CheckRandom(baseChanceSum + chance.chance)) {
                             SetBehaviour(chance.behaviour);
                             success = true;
+                            break;
                         } else baseChanceSum += chance.chance;
                     }
                     if(!success) 

@@ -479,13 +479,14 @@ public class GlobalHub : MonoBehaviour {
             Debug.LogWarning("Fella cutscene is null");
         }
 
-        // model must be non-null; it is re-parented to the player and reset to the origin with
-        // unit scale.
+        // A spend, or a collect from a cutscene event, has no model to show. Otherwise the model is
+        // re-parented to the player and reset to the origin with unit scale.
+        if (model == null)
+            return;
         cutsceneItemModel = model;
         cutsceneItemModel.transform.SetParent(player.collectibleBase.transform);
         cutsceneItemModel.transform.localPosition = new Vector3(0, 0, 0);
-        // A quaternion of all zeros is not the identity rotation.
-        cutsceneItemModel.transform.localRotation = new Quaternion(0, 0, 0, 0);
+        cutsceneItemModel.transform.localRotation = Quaternion.identity;
         cutsceneItemModel.transform.localScale = new Vector3(1, 1, 1);
         if (cutsceneItemModel.GetComponentInChildren<Animator>()!=null)
             cutsceneItemModel.GetComponentInChildren<Animator>().enabled = false;

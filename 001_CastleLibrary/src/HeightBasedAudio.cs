@@ -17,8 +17,9 @@ public class HeightBasedAudio : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         // Maps player height across minHeight..maxHeight onto 0..1, then adds minVolume; height 50
-        // on 0..100 gives 0.5. Downward mode goes negative and is clamped up to minVolume.
-        float volume = minVolume + (increaseUpward ? 1 : -1) * ((GlobalHub.Instance.player.transform.position.y - minHeight) / (maxHeight - minHeight));
+        // on 0..100 gives 0.5. Downward mode maps it the other way, so height 25 gives 0.75.
+        float height = (GlobalHub.Instance.player.transform.position.y - minHeight) / (maxHeight - minHeight);
+        float volume = minVolume + (increaseUpward ? height : 1 - height);
         volume = Mathf.Clamp(volume, minVolume, maxVolume);
 
         GetComponent<AudioSource>().volume = volume;

@@ -16,6 +16,8 @@ public class LilypadSeed : Carryable
                 GameObject spawned = Instantiate(lilypad, transform);
                 spawned.transform.SetParent(null);
                 Destroy(this.gameObject);
+                // One lilypad a seed, though the destroy waits for the frame's end.
+                released = false;
             }
 
         }

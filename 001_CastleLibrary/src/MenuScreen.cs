@@ -46,7 +46,7 @@ public class MenuScreen : MonoBehaviour
 		pageFlipTimer.UpdateFixed();
 
 		//Scale menu
-		float scaleChange = (scalingUp ? 1 : -1) * MENU_SCALE_SPEED * Time.fixedUnscaledDeltaTime;
+		float scaleChange = (scalingUp ? 1 : -1) * MENU_SCALE_SPEED * Time.unscaledDeltaTime;
 		scaleCurrent += scaleChange;
 		scaleCurrent = Mathf.Clamp(scaleCurrent, 0, 1);
 		transform.localScale = Vector3.one * scaleCurrent;
@@ -132,19 +132,19 @@ public class MenuScreen : MonoBehaviour
 			return;
 		}
 
-		// Without an escape target the whole menu closes and prefs are not saved.
+		//Save prefs
+		if(savePrefsOnExit)
+		{
+			PlayerPrefHandler.Instance.Save();
+		}
+
+		// Without an escape target the whole menu closes.
 		if (escapeMenu == null)
 		{
 			Debug.Log("Escape menu is null", this);
 			//Close the menu
 			MenuHandler.Instance.CloseMenu();
 			return;
-		}
-
-		//Save prefs
-		if(savePrefsOnExit)
-		{
-			PlayerPrefHandler.Instance.Save();
 		}
 
 		MenuHandler.Instance.SetMenu(escapeMenu, true);

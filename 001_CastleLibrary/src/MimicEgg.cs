@@ -89,7 +89,9 @@ public class MimicEgg : Whackable
         Player player = collision.GetComponentInParent<Player>();
         Whackable whackable = collision.GetComponent<Whackable>();
         // Only a reflected egg hurts the sage, and only an unreflected egg breaks at once on the
-        // player. Anything else greys it and breaks it after a delay.
+        // player. Anything else greys it and breaks it after a delay, and a greyed egg hits nothing.
+        if (breakTimerActivated)
+            return;
         if (sage != null && reflected)
         {
             sage.Hit("Hit");

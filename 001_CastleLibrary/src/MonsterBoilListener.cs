@@ -8,8 +8,8 @@ public class MonsterBoilListener : MonoBehaviour
 
     void Start()
     {
-        // The count covers every boil present at Start, including those later loaded as healed.
-        numBoils = FindObjectsOfType<MonsterBoil>().Length;
+        // Boils loaded as healed have already been removed, so the count is added to.
+        numBoils += FindObjectsOfType<MonsterBoil>().Length;
     }
     public void RemoveBoil()
     {

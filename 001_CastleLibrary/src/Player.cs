@@ -167,7 +167,7 @@ public class Player : MonoBehaviour
     {
         if (movingObject == null)
         {
-            transform.rotation = Quaternion.Euler(0, transform.rotation.y, 0);
+            transform.rotation = Quaternion.Euler(0, transform.rotation.eulerAngles.y, 0);
         }
 
         //read input

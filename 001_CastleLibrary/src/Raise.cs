@@ -76,7 +76,7 @@ public class Raise : Activation
         if (raised)
         {
             positionRaised = transform.localPosition;
-            positionStart -= raise;
+            positionStart = positionRaised - raise;
         }
         else
         {        

@@ -9,12 +9,13 @@ public class RaiseMultiple : Raise
     /// </summary>
     public override void Activate()
     {
-        raiseTimer.Reset();
+        HandleActivate();
         raise = raises[raiseIndex];
         if (raiseIndex > 0)
         {
             positionStart += raises[raiseIndex - 1];
         }
+        positionRaised = positionStart + raise;
         raiseIndex++;
     }
 }

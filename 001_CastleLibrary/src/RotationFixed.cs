@@ -12,7 +12,7 @@ public class RotationFixed : MonoBehaviour
     {
         if (setToZero)
         {
-            rot = new Quaternion();
+            rot = Quaternion.identity;
         } else
         {
             rot = transform.rotation;

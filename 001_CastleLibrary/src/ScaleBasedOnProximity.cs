@@ -27,22 +27,21 @@ public class ScaleBasedOnProximity : MonoBehaviour
         switch(positionType)
         {
             case PositionType.X:
-                pos = GlobalHub.Instance.player.transform.position.x;
+                pos = GlobalHub.Instance.player.transform.position.x - transform.position.x;
                 break;
             case PositionType.Y:
-                pos = GlobalHub.Instance.player.transform.position.y;
+                pos = GlobalHub.Instance.player.transform.position.y - transform.position.y;
                 break;
             case PositionType.Z:
-                pos = GlobalHub.Instance.player.transform.position.z;
+                pos = GlobalHub.Instance.player.transform.position.z - transform.position.z;
                 break;
             default:
                 pos = 0;
                 break;
         }
 
-        // The player's chosen axis is always compared against this object's x position, whichever
-        // axis was picked.
-        float distX = pos - transform.position.x - dist2;
+        // The player's position on the chosen axis, measured from this object's.
+        float distX = pos - dist2;
 
         // The scale reaches 1 when distX is 0 or less and falls to 0 when distX equals distStart;
         // with the defaults that is a player 8 to 16 units past this object.

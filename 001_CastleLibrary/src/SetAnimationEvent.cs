@@ -8,7 +8,7 @@ public class SetAnimationEvent : Event {
 
 	protected override void Activate() {
 		if(crossFade)
-			animator.CrossFade(anim, crossFadeTime*Time.deltaTime);
+			animator.CrossFade(anim, crossFadeTime);
 		else
 			animator.Play(anim);
 	}

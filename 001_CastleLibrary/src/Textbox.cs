@@ -29,6 +29,11 @@ public class Textbox{
 	/// </summary>
 	public void Update(){
 		textTimer.Update();
+		// The text ends once its timer has run out, and the end timer starts then.
+		if(!textEnded && !textTimer.Active()){
+			textEnded = true;
+			textEndTimer.Reset();
+		}
 		textEndTimer.Update();
 	}
 	

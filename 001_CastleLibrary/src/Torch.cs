@@ -19,6 +19,16 @@ public class Torch : Activation, ListenTo
         return snuffed;
     }
 
+    /// <summary>
+    /// Relights only once the shared timer has run out; the listener calls this every frame while
+    /// any torch is still lit.
+    /// </summary>
+    public override void Deactivate()
+    {
+        if (timer && !timer.GetTimer().Active())
+            snuffed = false;
+    }
+
     protected override void LoadStateA()
     {
     }

@@ -46,8 +46,7 @@ public class Toss : Activation{
 		durDestroy = new Timer(destroyTime);
 
 		dur.Reset();
-		// Ends the destroy timer right away so the destroy check below cannot pass before landing
-		// resets it.
+		// The destroy timer waits, ended, until landing resets it.
 		durDestroy.End();
 		
 		activated = true;
@@ -64,8 +63,9 @@ public class Toss : Activation{
 		// fail here.
 		if(activated && toToss){
 			dur.Update();
-			// whern done
-			if(!dur.Active()){
+			durDestroy.Update();
+			// whern done, once
+			if(!dur.Active() && !finished){
 				// spawn a land particle if it exists
 				if(landPrefab != null){
 					Instantiate(landPrefab, toToss.transform.position, toToss.transform.rotation).transform.SetParent(null);
@@ -95,7 +95,7 @@ public class Toss : Activation{
 			// update position
 			toToss.transform.position = pos;
 			// if destroying and the destroy timer is up
-			if(durDestroy.Active() && finished && destroyOnFinish){
+			if(!durDestroy.Active() && finished && destroyOnFinish){
 				// destory the tossed object and the toss script
 				Destroy(toToss.gameObject);
 				Destroy(this.gameObject);

@@ -44,7 +44,7 @@ public class Trapdoor : Moving
 	public override void Touch()
 	{
 		// Later touches are ignored, so the sound plays only once.
-		if (!opened)
+		if (!opened && activateOnTouch)
 		{
 			opened = true;
 			openTimer.Reset();

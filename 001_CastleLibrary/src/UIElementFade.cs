@@ -26,7 +26,7 @@ public class UIElementFade : MonoBehaviour
         
         Color c = GetComponent<UnityEngine.UI.MaskableGraphic>().color;
         float alpha;
-        if(!timer.Active() && constant){
+        if(constant){
             alpha = maxAlpha;
         }else if(fadeIn){
             float alpha2 = Mathf.Clamp(fadeTime-timer.GetCounter(), 0, fadeTime);

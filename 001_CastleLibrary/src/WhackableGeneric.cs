@@ -9,13 +9,13 @@ public class WhackableGeneric : Whackable {
 
     void Start()
     {
-        scale = transform.localScale;
         mesh = GetComponent<MeshRenderer>();
         if (mesh == null)
         {
             // Falls back to a child mesh; Update needs one of the two.
             mesh = GetComponentInChildren<MeshRenderer>();
         }
+        scale = mesh.transform.localScale;
     }
 
     void Update()

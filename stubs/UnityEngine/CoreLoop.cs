@@ -271,11 +271,6 @@ namespace UnityEngine
         {
             get { return 1 / 60f; }
         }
-
-        public static float fixedUnscaledDeltaTime
-        {
-            get { return 1 / 60f; }
-        }
     }
 
     public class YieldInstruction
