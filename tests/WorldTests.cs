@@ -3,8 +3,9 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The world around the player: autosave, warps, music, tutorials, the encyclopedia, hazards,
-/// camera and fog, each driven through the game scene as the example builds it.
+/// The world around the player: autosave, warps, music, height sounds, objects scaled by
+/// proximity, tutorials, the encyclopedia, hazards, camera, fog and coffin lids, each driven
+/// through the game scene as the example builds it.
 /// </summary>
 public class WorldTests
 {
@@ -115,6 +116,58 @@ public class WorldTests
         Engine.Frames("x40 Move=0,1", "x480");
         Assert.Contains(Debug.lines, l => l.StartsWith("Quiet Trigger Quiet disabled"));
         Assert.True(music.volume > before * 0.9f, before + " -> " + music.volume);
+        Engine.NoExceptions();
+    }
+
+    [Fact]
+    public void HeightSoundsFollowThePlayersHeightUpOrDown()
+    {
+        Player player = Engine.StartEmptySave();
+        Transform area = GlobalHub.Instance.GetArea().transform;
+        HeightBasedAudio[] sounds = new HeightBasedAudio[2];
+        for (int i = 0; i < 2; i++)
+        {
+            sounds[i] = SceneParts.Object("Height", area, typeof(AudioSource), typeof(HeightBasedAudio)).GetComponent<HeightBasedAudio>();
+            sounds[i].minHeight = player.transform.position.y;
+            sounds[i].maxHeight = player.transform.position.y + 2;
+            sounds[i].increaseUpward = i == 0;
+        }
+        AudioSource up = sounds[0].GetComponent<AudioSource>();
+        AudioSource down = sounds[1].GetComponent<AudioSource>();
+
+        // On the floor: the upward sound is silent, the downward one full.
+        Engine.Frames("x2");
+        Assert.Equal(0, up.volume, 2);
+        Assert.Equal(1, down.volume, 2);
+
+        // Up in a jump: the upward one rises, the downward one falls by as much.
+        Engine.Frames("x3 Jump", "x10");
+        Assert.True(up.volume > 0.1f, "up " + up.volume);
+        Assert.Equal(1 - up.volume, down.volume, 2);
+        Engine.NoExceptions();
+    }
+
+    [Fact]
+    public void AnObjectScalesByThePlayersDistanceOnItsOwnAxis()
+    {
+        Player player = Engine.StartEmptySave();
+
+        // An object far off along x, scaling by the distance on z.
+        ScaleBasedOnProximity grow = SceneParts.Add<ScaleBasedOnProximity>("Grow", GlobalHub.Instance.GetArea().transform);
+        grow.transform.position = player.transform.position + new Vector3(-50, 0, 0);
+        grow.positionType = ScaleBasedOnProximity.PositionType.Z;
+        grow.scaleMul = 1;
+        grow.dist2 = 1;
+        grow.distStart = 2;
+
+        // Level with it on z: full size.
+        Engine.Frames("x2");
+        Assert.Equal(2, grow.transform.localScale.x, 2);
+
+        // Walking on past it along z: back to normal size.
+        Engine.Frames("x40 Move=0,1");
+        Assert.True(player.transform.position.z - grow.transform.position.z > 3, "z " + player.transform.position.z);
+        Assert.Equal(1, grow.transform.localScale.x, 2);
         Engine.NoExceptions();
     }
 
@@ -252,6 +305,39 @@ public class WorldTests
         Assert.False(player.InFirstPersonMode());
         Assert.False(cams.firstPersonCam.enabled);
         Assert.Equal(0, reticle.color.a);
+        Engine.NoExceptions();
+    }
+
+    [Fact]
+    public void CoffinLidsMustBeTouchedInOrder()
+    {
+        Player player = Engine.StartEmptySave();
+
+        // Still lids 1 and 3 side by side under the raised player; lid 2 off to the side.
+        player.transform.position += new Vector3(0, 3, 0);
+        CoffinLid[] lids = new CoffinLid[3];
+        for (int i = 0; i < 3; i++)
+        {
+            lids[i] = Engine.Box<CoffinLid>("Lid" + (i + 1), player, new Vector3(i == 1 ? 4 : 0, -1.5f, i * 1.25f), new Vector3(2, 1, 2), false);
+            lids[i].num = i + 1;
+            lids[i].range = 0;
+        }
+        float top = lids[2].transform.position.y;
+
+        // Landing on lid 1 counts it: the good jingle and it raises.
+        Engine.Frames("x30");
+        Assert.Same(lids[0].transform, player.transform.parent);
+        Assert.True(StockSFX.Instance.jingleGoodShort.isPlaying);
+
+        // Past its raise the player jumps and lands on it again, then drops onto lid 3: refused,
+        // the bad jingle and every lid sinks.
+        Engine.Frames("x330", "Jump", "x60");
+        Assert.Same(lids[0].transform, player.transform.parent);
+        Engine.Frames("x15 Move=0,1", "x30");
+        Assert.Same(lids[2].transform, player.transform.parent);
+        Assert.True(StockSFX.Instance.jingleBad.isPlaying, "bad jingle");
+        Engine.Frames("x60");
+        Assert.True(lids[2].transform.position.y < top - 1, "lid 3 at " + lids[2].transform.position.y);
         Engine.NoExceptions();
     }
 
