@@ -4,8 +4,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Damage and death, collectibles, feeding fellas and talking to NPCs, played in the game scene
-/// with the objects a level would hold placed by the test.
+/// Damage and death, collectibles, feeding fellas, healing boils and talking to NPCs, played in the
+/// game scene with the objects a level would hold placed by the test.
 /// </summary>
 public class StoryTests
 {
@@ -123,6 +123,18 @@ public class StoryTests
         Engine.Frames("x30", "Interact", "x10");
         Assert.False(hub.CutsceneActive());
         Assert.True(hub.HasSkill("HOVER"));
+
+        // Walking into a cutscene that hands over one more fella, with no model to show: counted
+        // and saved.
+        CutsceneTrigger gift = Engine.Box<CutsceneTrigger>("Gift", player, new Vector3(0, 1, 1.5f), new Vector3(4, 2, 0.5f), true);
+        gift.cutscenesRandom = new List<Cutscene>();
+        gift.cutscene = Engine.MakeCutscene("GiveFella", null, t => SceneParts.Add<CutsceneCollectibleEvent>("Give", t).type = Collectible.CollectibleType.FELLA);
+        Engine.Frames("x30 Move=0,1", "x10");
+        Assert.Contains("Set cutscene to: GiveFella", Debug.lines);
+        Assert.False(hub.CutsceneActive());
+        Assert.Equal(Sage.HOVER_REQ + 1, save.GetCollectible(Collectible.CollectibleType.FELLA));
+        Assert.True(SaveHandler.LoadFile(read, 1));
+        Assert.Equal(Sage.HOVER_REQ + 1, read.GetCollectible(Collectible.CollectibleType.FELLA));
         Engine.NoExceptions();
     }
 
@@ -150,6 +162,17 @@ public class StoryTests
         fh.mouth = SceneParts.Add<SkinnedMeshRenderer>("Mouth", fh.model.transform);
         fh.body.sharedMaterial = new Material();
         fh.mouth.sharedMaterial = new Material();
+        fh.texNormal = new Texture { name = "Awake" };
+        fh.texSleep = new Texture { name = "Asleep" };
+        // Once fed it wakes from sleep at its first state change, to the first of its choices,
+        // and a sitting fella stays put.
+        fh.chanceTransitionSleep = 1;
+        fh.chanceTransition = 0;
+        fh.dictChanceOfTransitionTo = new[]
+        {
+            new FellaHatched.ChanceOfTransition { behaviour = FellaHatched.FellaBehaviour.SIT, chance = 1 },
+            new FellaHatched.ChanceOfTransition { behaviour = FellaHatched.FellaBehaviour.SLEEP, chance = 1 },
+        };
         fh.noteCloud = SceneParts.Object("NoteCloud", go.transform);
         fh.listSFX = new List<AudioSource>();
         fh.noMoreNotesCutscene = Engine.Message("NoMoreNotes", null);
@@ -184,6 +207,56 @@ public class StoryTests
         Assert.True(save.GetFlag("GRATITUDE_TEST").On());
         Assert.Equal("FallAsleep", fh.model.GetComponent<Animator>().CurrentState);
         Assert.False(fh.noteCloud.activeSelf);
+
+        // Its state time runs out (240 ticks from its first frame): it sits, the first choice, and
+        // the later one does not override it.
+        Engine.Frames("x120");
+        Assert.Same(fh.texNormal, fh.body.material.mainTexture);
+        Assert.Equal("A_Sit", fh.model.GetComponent<Animator>().CurrentState);
+        Engine.NoExceptions();
+    }
+
+    [Fact]
+    public void APotionHealsTheLastBoilOfALevelLoadedWithTheOtherHealed()
+    {
+        Player player = Engine.StartWithSave(s => s.SetFlag("BOIL_0", true));
+        GlobalHub hub = GlobalHub.Instance;
+
+        // Two boils ahead and their listener, built asleep and woken as an area loads; the first
+        // is healed in the save.
+        GameObject level = SceneParts.Object("Boils", hub.GetArea().transform);
+        level.SetActive(false);
+        MonsterBoilListener listener = SceneParts.Add<MonsterBoilListener>("Listener", level.transform);
+        listener.totalBoils = 2;
+        listener.removeFirstBoilCutscene = Engine.Message("FirstBoil", null);
+        Cutscene allHealed = listener.removeAllBoilsCutscene = Engine.Message("AllBoils", null);
+        MonsterBoil[] boils = new MonsterBoil[2];
+        for (int i = 0; i < 2; i++)
+        {
+            GameObject go = SceneParts.Object("Boil", level.transform, typeof(Hurt), typeof(BounceTrigger), typeof(SphereCollider), typeof(SphereCollider));
+            go.transform.position = player.transform.position + new Vector3(4 * i - 2, 0.5f, 4);
+            go.GetComponents<SphereCollider>()[1].isTrigger = true;
+            go.GetComponent<BounceTrigger>().enabled = false;
+            SceneParts.Add<Animator>("Model", go.transform);
+            SceneParts.Add<ParticleSystem>("Sparkle", go.transform);
+            boils[i] = go.AddComponent<MonsterBoil>();
+            boils[i].listener = listener;
+            boils[i].flag = "BOIL_" + i;
+            boils[i].splortSFX = SceneParts.Sound("Splort", go.transform);
+            boils[i].breakSFX = SceneParts.Sound("Heal", go.transform).gameObject.AddComponent<AudioSolo>();
+        }
+        level.SetActive(true);
+        Engine.Frames("x5");
+        Assert.Equal("IdleHealed", boils[0].GetComponentInChildren<Animator>().CurrentState);
+
+        // A potion splashes on the other: it heals, and the all-boils cutscene plays.
+        GameObject potion = SceneParts.Object("Potion", hub.GetArea().transform, typeof(Rigidbody), typeof(SphereCollider), typeof(PotionHitbox));
+        potion.transform.position = boils[1].transform.position;
+        potion.GetComponent<Rigidbody>().isKinematic = true;
+        Engine.Frames("x10");
+        Assert.Equal("Heal", boils[1].GetComponentInChildren<Animator>().CurrentState);
+        Assert.True(boils[1].GetComponent<BounceTrigger>().enabled);
+        Assert.Same(allHealed, hub.GetCutscene());
         Engine.NoExceptions();
     }
 
