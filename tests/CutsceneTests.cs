@@ -5,7 +5,7 @@ using Xunit;
 
 /// <summary>
 /// Cutscenes and what they drive: a trigger that plays once, dialog boxes, switches whose state
-/// the save keeps, puzzles and the diorama.
+/// the save keeps, multi-step raises and tosses, puzzles and the diorama.
 /// </summary>
 public class CutsceneTests
 {
@@ -123,6 +123,71 @@ public class CutsceneTests
         Engine.NoExceptions();
     }
 
+    // An event under the cutscene that activates a, start ticks after the previous event.
+    static void Activates(Transform cutscene, Activation a, int start)
+    {
+        CutsceneActivationEvent e = SceneParts.Add<CutsceneActivationEvent>("Activate", cutscene);
+        e.activation = a;
+        e.start = start;
+    }
+
+    [Fact]
+    public void MultiStepGateRisesOneStepForEachActivation()
+    {
+        Player player = Engine.StartEmptySave();
+        RaiseMultiple gate = Engine.Box<RaiseMultiple>("StepGate", player, new Vector3(3, 1, 3), new Vector3(1, 2, 1), false);
+        gate.flag = "STEP_GATE";
+        gate.raiseTime = 60;
+        gate.raises = new List<Vector3> { new Vector3(0, 1, 0), new Vector3(0, 2, 0) };
+        GlobalHub.Instance.GetArea().Activate();
+        float low = gate.transform.position.y;
+        Cutscene cs = Engine.MakeCutscene("GateSteps", GlobalHub.Instance.GetArea().transform, t =>
+        {
+            Activates(t, gate, 0);
+            Activates(t, gate, 120);
+        });
+        GlobalHub.Instance.SetCutscene(cs);
+
+        // The cutscene's first activation: once its raise time is over the gate rests one step (1) up.
+        Engine.Frames("x100");
+        Assert.Equal(low + 1, gate.transform.position.y, 3);
+
+        // Its second, 120 ticks later: the gate rises on by the next step (2), to 3 up.
+        Engine.Frames("x100");
+        Assert.Equal(low + 3, gate.transform.position.y, 3);
+        Engine.NoExceptions();
+    }
+
+    [Fact]
+    public void TossedObjectRestsAtItsFinishForItsDestroyTimeThenGoes()
+    {
+        Player player = Engine.StartEmptySave();
+        Transform area = GlobalHub.Instance.GetArea().transform;
+        GameObject rock = Engine.Box("Rock", player, new Vector3(0, 1, 3), Vector3.one, false);
+        Toss toss = SceneParts.Add<Toss>("Toss", area);
+        toss.toToss = rock;
+        toss.start = SceneParts.Object("TossStart", area).transform;
+        toss.start.position = rock.transform.position;
+        toss.finish = SceneParts.Object("TossFinish", area).transform;
+        toss.finish.position = rock.transform.position + new Vector3(2, 0, 3);
+        toss.arcHeight = 2;
+        toss.duration = 20;
+        toss.destroyOnFinish = true;
+        toss.destroyTime = 30;
+        GlobalHub.Instance.SetCutscene(Engine.MakeCutscene("RockThrown", area, t => Activates(t, toss, 0)));
+
+        // The cutscene tosses the rock at once: it lands after 20 ticks and stays at the finish.
+        Engine.Frames("x25");
+        Assert.True(rock != null, "destroyed on landing");
+        Assert.True(Vector3.Distance(toss.finish.position, rock.transform.position) < 0.001f, "at " + rock.transform.position);
+
+        // 30 ticks after landing it is gone, with its toss.
+        Engine.Frames("x30");
+        Assert.True(rock == null);
+        Assert.True(toss == null);
+        Engine.NoExceptions();
+    }
+
     // An electrode at an offset from the player, the orderCorrect-th to hit.
     static Electrode MakeElectrode(Player player, Vector3 offset, int order)
     {
@@ -224,6 +289,44 @@ public class CutsceneTests
         Snuff(3);
         Engine.Frames("x20");
         Assert.True(GlobalHub.Instance.GetSave().GetFlag("FLAMES_DONE").On());
+        Assert.True(listener == null);
+        Engine.NoExceptions();
+    }
+
+    [Fact]
+    public void TorchesRelightWhenTheTimeRunsOutAndSnuffedInTimeSolveThePuzzle()
+    {
+        Player player = Engine.StartEmptySave();
+        Transform area = GlobalHub.Instance.GetArea().transform;
+        TorchListener listener = SceneParts.Add<TorchListener>("TorchListener", area);
+        listener.successCutscene = Engine.MakeCutscene("TorchesDone", area, t => Engine.FlagEvent(t, "TORCHES_DONE"));
+        listener.timer = SceneParts.Add<TimerObj>("TorchTimer", area);
+        listener.timer.seconds = 1;
+        Torch a = SceneParts.Add<Torch>("TorchA", area), b = SceneParts.Add<Torch>("TorchB", area);
+        a.timer = b.timer = listener.timer;
+        // Walls ahead of the player that snuff a, then b, then a again.
+        Torch[] order = { a, b, a };
+        for (int i = 0; i < 3; i++)
+        {
+            Engine.Box<ActivationTrigger>("Snuff" + i, player, new Vector3(0, 1, 2 + 3 * i), new Vector3(6, 2, 1), true).activation = order[i];
+        }
+
+        // Walk through the first wall: a is snuffed and the timer runs.
+        Engine.Frames("x20 Move=0,1");
+        Assert.True(a.Correct());
+        Assert.True(GlobalHub.Instance.TimerActive());
+
+        // Stand while the timer's second runs out: the timer ends and a is lit again.
+        Engine.Frames("x80");
+        Assert.False(GlobalHub.Instance.TimerActive());
+        Assert.False(a.Correct(), "a still snuffed after the time ran out");
+
+        // Snuffing b alone does not solve it; a again in time does.
+        Engine.Frames("x35 Move=0,1");
+        Assert.True(b.Correct());
+        Assert.False(GlobalHub.Instance.GetSave().GetFlag("TORCHES_DONE").On());
+        Engine.Frames("x30 Move=0,1", "x20");
+        Assert.True(GlobalHub.Instance.GetSave().GetFlag("TORCHES_DONE").On());
         Assert.True(listener == null);
         Engine.NoExceptions();
     }

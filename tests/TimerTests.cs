@@ -3,7 +3,7 @@ using Xunit;
 
 /// <summary>
 /// The Timer rules that nearly every job rests on: new timers are finished, ticks count up, end
-/// once, and follow game time.
+/// once, and follow game time; and the dialog text box's wait after its text.
 /// </summary>
 public class TimerTests
 {
@@ -83,5 +83,24 @@ public class TimerTests
         timer.Update();
         Assert.Equal(1, timer.GetPercent(), 4);
         Assert.True(timer.JustDeactivated());
+    }
+
+    [Fact]
+    public void TextboxFinishesSixtyTicksAfterItsTextEnds()
+    {
+        Time.timeScale = 1;
+        Textbox box = new Textbox("HELLO", true);
+
+        // The text ends on the first update, which is also the end wait's first tick: after 59
+        // updates it still waits.
+        for (int i = 0; i < 59; i++)
+        {
+            box.Update();
+        }
+        Assert.False(box.Finished());
+
+        // The 60th update ends the 60-tick wait.
+        box.Update();
+        Assert.True(box.Finished(), "not finished after 60 updates");
     }
 }
