@@ -3,8 +3,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The player's actions on what a level holds: attacking a breakable, shooting a wall, carrying and
-/// throwing seeds, paddling and diving in a pool.
+/// The player's actions on what a level holds: attacking a breakable or a squashable, shooting a
+/// wall, carrying and throwing seeds and other carryables, walking into a color fade, paddling and
+/// diving in a pool.
 /// </summary>
 public class PlayerActionTests
 {
@@ -95,6 +96,30 @@ public class PlayerActionTests
     }
 
     [Fact]
+    public void AnAttackSquashesAChildMeshThatEasesBackToItsOwnScale()
+    {
+        Player player = Engine.StartWithSave(s => s.SetFlag("SKILL_ATTACK", true));
+        GameObject post = Engine.Box("Post", player, new Vector3(0, 0.5f, 1f), new Vector3(1, 1, 0.5f), false, typeof(WhackableGeneric));
+        Transform mesh = SceneParts.Add<MeshRenderer>("Mesh", post.transform).transform;
+        mesh.localScale = new Vector3(2, 2, 2);
+        Engine.Frames("x2");
+
+        // The swing squashes the child mesh relative to its own scale.
+        Engine.Frames("Action");
+        for (int i = 0; i < 30 && mesh.localScale.y <= 2.01f; i++)
+        {
+            Engine.Frames("");
+        }
+        Assert.True(mesh.localScale.y > 2.2f && mesh.localScale.x < 1.9f, "squashed to " + mesh.localScale);
+
+        // It eases back to 2, not to the parent's 1.
+        Engine.Frames("x120");
+        Assert.Equal(2, mesh.localScale.y, 2);
+        Assert.Equal(2, mesh.localScale.x, 2);
+        Engine.NoExceptions();
+    }
+
+    [Fact]
     public void AProjectilePopsOnAWall()
     {
         Player player = Engine.StartWithSave(s => s.SetFlag("SKILL_PROJECTILE", true));
@@ -151,6 +176,56 @@ public class PlayerActionTests
                 Assert.Equal(1, Live("SeedBreak(Clone)"));
             }
         }
+        Engine.NoExceptions();
+    }
+
+    [Fact]
+    public void ACarryableThrownAgainAfterLandingShowsItsShadow()
+    {
+        Player player = Engine.StartEmptySave();
+        GameObject go = SceneParts.Object("Pot", GlobalHub.Instance.GetArea().transform, typeof(Rigidbody), typeof(SphereCollider));
+        go.GetComponent<SphereCollider>().radius = 0.2f;
+        go.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
+        go.transform.position = player.transform.position + new Vector3(0, 0.2f, 0.6f);
+        Carryable pot = go.AddComponent<Carryable>();
+        pot.breaks = false;
+        pot.hVel = 0;
+        Shadow shadow = SceneParts.Add<Shadow>("Shadow", go.transform);
+        shadow.owner = go;
+
+        // Pick it up and throw it: it lands on the floor and its shadow hides.
+        Engine.Frames("x2", "Interact", "x10", "x20 Action", "x60");
+        Assert.False(player.IsCarrying());
+        Assert.False(shadow.gameObject.activeSelf);
+
+        // Walk up to it, pick it up and throw again: the shadow shows while it flies.
+        Engine.Frames("x20 Move=0,1", "x5", "Interact", "x10");
+        Assert.True(player.IsCarrying());
+        Engine.Frames("x20 Action", "x2");
+        Assert.False(player.IsCarrying());
+        Assert.True(shadow.gameObject.activeSelf);
+        Engine.NoExceptions();
+    }
+
+    [Fact]
+    public void WalkingIntoAColorFadeKeepsEachVertexAlpha()
+    {
+        Player player = Engine.StartEmptySave();
+        GameObject wall = SceneParts.Object("Wall", GlobalHub.Instance.GetArea().transform, typeof(MeshCollider));
+        wall.transform.position = player.transform.position + new Vector3(8, 0, 0);
+        Mesh mesh = new Mesh { colors32 = new[] { new Color32(255, 255, 255, 200), new Color32(200, 100, 0, 120) } };
+        wall.GetComponent<MeshCollider>().sharedMesh = mesh;
+        ChangeColor fade = wall.AddComponent<ChangeColor>();
+        Engine.Box<ActivationTrigger>("Zone", player, new Vector3(0, 0.5f, 2), new Vector3(4, 2, 1), true).activation = fade;
+        Engine.Frames("x2");
+
+        // Walk in: the colors fade toward toColor, each vertex keeping its alpha.
+        Engine.Frames("x20 Move=0,1", "x40");
+        Color32 to = fade.toColor;
+        Color32[] colors = mesh.colors32;
+        Assert.True(Mathf.Abs(colors[0].r - to.r) < 10 && Mathf.Abs(colors[1].g - to.g) < 10, "at " + colors[0] + " " + colors[1]);
+        Assert.Equal(200, colors[0].a);
+        Assert.Equal(120, colors[1].a);
         Engine.NoExceptions();
     }
 
