@@ -92,6 +92,19 @@ static class Engine
     }
 
     /// <summary>
+    /// A small body lying still under the current area at an offset from the player, for a
+    /// carryable to be added to.
+    /// </summary>
+    public static GameObject Pickup(string name, Player player, Vector3 offset)
+    {
+        GameObject go = SceneParts.Object(name, GlobalHub.Instance.GetArea().transform, typeof(Rigidbody), typeof(SphereCollider));
+        go.GetComponent<SphereCollider>().radius = 0.2f;
+        go.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
+        go.transform.position = player.transform.position + offset;
+        return go;
+    }
+
+    /// <summary>
     /// A cutscene under the parent (or at the root) as a level holds it: made asleep, its events
     /// added by fill, then woken.
     /// </summary>

@@ -66,10 +66,7 @@ public class GameClassJobTests
     public void CarryingAHangGliderGlidesInsteadOfHovering()
     {
         Player player = Engine.StartWithSave(s => s.SetFlag("SKILL_HOVER", true));
-        GameObject go = SceneParts.Object("Glider", GlobalHub.Instance.GetArea().transform, typeof(Rigidbody), typeof(SphereCollider));
-        go.GetComponent<SphereCollider>().radius = 0.2f;
-        go.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
-        go.transform.position = player.transform.position + new Vector3(0, 0.2f, 0.6f);
+        GameObject go = Engine.Pickup("Glider", player, new Vector3(0, 0.2f, 0.6f));
         go.AddComponent<HangGlider>();
 
         // Pick it up.

@@ -23,10 +23,7 @@ public class PlayerActionTests
     // A seed lying at the offset, growing its plant on "Grass".
     static Seed MakeSeed(Player player, Vector3 offset, Transform prefabs)
     {
-        GameObject go = SceneParts.Object("Seed", GlobalHub.Instance.GetArea().transform, typeof(Rigidbody), typeof(SphereCollider));
-        go.GetComponent<SphereCollider>().radius = 0.2f;
-        go.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
-        go.transform.position = player.transform.position + offset;
+        GameObject go = Engine.Pickup("Seed", player, offset);
         Seed seed = go.AddComponent<Seed>();
         seed.acceptedMaterials = new System.Collections.Generic.List<Material> { new Material { name = "Grass" } };
         seed.acceptedWallMaterials = new System.Collections.Generic.List<Material>();
@@ -183,10 +180,7 @@ public class PlayerActionTests
     public void ACarryableThrownAgainAfterLandingShowsItsShadow()
     {
         Player player = Engine.StartEmptySave();
-        GameObject go = SceneParts.Object("Pot", GlobalHub.Instance.GetArea().transform, typeof(Rigidbody), typeof(SphereCollider));
-        go.GetComponent<SphereCollider>().radius = 0.2f;
-        go.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
-        go.transform.position = player.transform.position + new Vector3(0, 0.2f, 0.6f);
+        GameObject go = Engine.Pickup("Pot", player, new Vector3(0, 0.2f, 0.6f));
         Carryable pot = go.AddComponent<Carryable>();
         pot.breaks = false;
         pot.hVel = 0;
