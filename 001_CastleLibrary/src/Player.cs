@@ -173,8 +173,8 @@ public class Player : MonoBehaviour
         //read input
         Vector2 inputVector = moveAction.ReadValue<Vector2>();
         //dead zone checks
-        hInput = (Mathf.Abs(inputVector.x) < 0.1f) ? 0f : inputVector.x; //read horizontal input 
-        vInput = (Mathf.Abs(inputVector.y) < 0.1f) ? 0f : inputVector.y; //read vertical input 
+        hInput = (Mathf.Abs(inputVector.x) < deadZone) ? 0f : inputVector.x; //read horizontal input 
+        vInput = (Mathf.Abs(inputVector.y) < deadZone) ? 0f : inputVector.y; //read vertical input 
         Vector2 cameraVector = cameraAction.ReadValue<Vector2>();
         cameraVector *= PlayerPrefHandler.cameraSensitivity;
         if (cameraVector.magnitude > 0) {
@@ -264,8 +264,8 @@ public class Player : MonoBehaviour
         // Sparkle emission scales with momentum: 60 particles per second at momentum 1.
         float sparkleModifier = Mathf.Clamp(momentum, 0, 1);
         SetParticles(sparkleFX, AboveMomentumFloor() && !GlobalHub.Instance.InterruptCutsceneActive());
-        var main = sparkleFX.emission;
-        main.rateOverTime = sparkleModifier * 60;
+        var emission = sparkleFX.emission;
+        emission.rateOverTime = sparkleModifier * 60;
 
         //stop bubble sfx if not underwater
         if (!IsUnderwater())
@@ -281,12 +281,12 @@ public class Player : MonoBehaviour
         interactBubble.SetActive(CanInteract() && InteractionPresent());
 
         //grimace
-        Color32 fish = hurtFlashTimer.Active() ? Color.white : Color.black;
+        Color32 screenColor = hurtFlashTimer.Active() ? Color.white : Color.black;
         foreach (Renderer rend in model.GetComponentsInChildren<Renderer>())
         {
             foreach (Material mat in rend.materials)
             {
-                mat.SetColor("_Screen", fish);
+                mat.SetColor("_Screen", screenColor);
             }
         }
 
@@ -455,7 +455,7 @@ public class Player : MonoBehaviour
         {
             // The squash factor comes from the landing timer's counter and max, then is halved.
             // The clamp on the next lines limits it to 0..0.5 on ground and -0.5..0.5 in the air.
-            squishY = 1.3f - (5 - landTimer.GetCounter()) / (float)(landTimer.GetMax());
+            squishY = 1.3f - (5 - landTimer.GetCounter()) / landTimer.GetMax();
             squishY /= 2;
         }
 
@@ -571,7 +571,7 @@ public class Player : MonoBehaviour
             //projectile fire
             else if (IsShootStarted() && newVelocity.y <= 0)
             {
-                newVelocity.y -= 2.8f * Time.deltaTime;
+                newVelocity.y -= shootStartedGravity * Time.deltaTime;
             }
             //roll fall
             else if (!rollJumpTimer.Active() && IsRolling() && newVelocity.y <= 0)
@@ -658,7 +658,7 @@ public class Player : MonoBehaviour
         if (InFirstPersonMode())
         {
             firstPersonCamY = Mathf.Clamp(firstPersonCamY + (vInput * fpsVMod * fpsMod) + 
-                (cyInput * fpsVMod * fpsMod), .3f, 1.1f);
+                (cyInput * fpsVMod * fpsMod), firstPersonCamYMin, firstPersonCamYMax);
         }
         else
         {
@@ -1398,7 +1398,7 @@ public class Player : MonoBehaviour
         Debug.DrawLine(rayControlOrigin, rayControlOrigin + 1 * rayCastControllerCeiling.direction, Color.yellow);
 
         //production (rescaling and rotating model)
-        float camRotMod = 30 * Time.deltaTime;
+        float modelOffsetLerp = 30 * Time.deltaTime;
         if (InFirstPersonMode() || IsThrowing() || IsShooting())
         {
             // In aim states, turn rate follows the larger of camera and stick input, and is
@@ -1419,7 +1419,7 @@ public class Player : MonoBehaviour
             // axis perpendicular to travel.
             model.transform.RotateAround(rotationPosition, -Vector3.Cross(newVelocity, Vector3.up).normalized,
                 newVelocity.magnitude * 75 * Time.deltaTime);
-            model.transform.localPosition = Vector3.Lerp(model.transform.localPosition, new Vector3(0, rollYDisp2, 0), camRotMod);
+            model.transform.localPosition = Vector3.Lerp(model.transform.localPosition, new Vector3(0, rollYDisp2, 0), modelOffsetLerp);
         }
         else
         {
@@ -1442,7 +1442,7 @@ public class Player : MonoBehaviour
                         Quaternion.LookRotation(modelRot, Vector3.up), speed * Time.deltaTime);
                 }
             }
-            model.transform.localPosition = Vector3.Lerp(model.transform.localPosition, new Vector3(0, 0, 0), camRotMod);
+            model.transform.localPosition = Vector3.Lerp(model.transform.localPosition, new Vector3(0, 0, 0), modelOffsetLerp);
         }
 
         //visual offset of hover boots and visual node rotation
@@ -1553,10 +1553,10 @@ public class Player : MonoBehaviour
                 // Ground attacks sweep 9 yaw offsets (tilt × 20°: 0, ±15, ±30, ±45, ±60) at 3
                 // heights. Air attacks use only the first 3. The sweep stops once a surface is hit
                 // or the roll hit cooldown starts.
-                Queue<float> tilts = new Queue<float>(new float[] { 0, maxInputWalkAnim, -.75f, 1.5f, -1.5f, 2.25f, -2.25f, 3, -3 });
+                Queue<float> tilts = new Queue<float>(new float[] { 0, .75f, -.75f, 1.5f, -1.5f, 2.25f, -2.25f, 3, -3 });
                 if (!IsAttackingFromGround())
                 {
-                    tilts = new Queue<float>(new float[] { 0, maxInputWalkAnim, -.75f });
+                    tilts = new Queue<float>(new float[] { 0, .75f, -.75f });
                 }
                 while (tilts.Count > 0 && (!hitSurfaceDuringAttack && !rollHitTimer.Active()))
                 {
@@ -1693,7 +1693,7 @@ public class Player : MonoBehaviour
     private void UpdateGroundProperties()
     {
         //store whether we were grounded on a mover previously
-        bool grounderToHover = movingObject != null;
+        bool wasOnMover = movingObject != null;
         GameObject prevMover = movingObject;
         movingObject = null;
 
@@ -1746,7 +1746,7 @@ public class Player : MonoBehaviour
                     {
                         transform.SetParent(movingObject.transform);
                     }
-                    if (!grounderToHover && m != null)
+                    if (!wasOnMover && m != null)
                     {
                         m.Touch();
                         if (m.parent)
@@ -1909,7 +1909,7 @@ public class Player : MonoBehaviour
                             tint = Color32.Lerp(tint, dye, .7f);
                         }
 
-                        Color32 fish = hurtFlashTimer.Active() ? Color.grey : Color.black;
+                        Color32 screenColor = hurtFlashTimer.Active() ? Color.grey : Color.black;
 
                         foreach (var rend in GetComponentsInChildren<Renderer>())
                         {
@@ -1919,9 +1919,8 @@ public class Player : MonoBehaviour
                             }
                             foreach (Material mat in rend.materials)
                             {
-                                Color32 newTint = tint;
-                                mat.SetColor("_Tint", newTint);
-                                mat.SetColor("_Screen", fish);
+                                mat.SetColor("_Tint", tint);
+                                mat.SetColor("_Screen", screenColor);
                             }
                         }
                         // Only the first ray whose hit mesh has a renderer and a readable mesh
@@ -2138,7 +2137,7 @@ public class Player : MonoBehaviour
         }
         else if (isMoveInput)
         {
-            if (Mathf.Abs(hInput) + Mathf.Abs(vInput) < 0.75f)
+            if (Mathf.Abs(hInput) + Mathf.Abs(vInput) < maxInputWalkAnim)
             {
                 toSet = "Walk";
             }
@@ -2250,7 +2249,7 @@ public class Player : MonoBehaviour
         newSpeed += camForward * GetSpeed(false, newVelocity) * vInput;
         newSpeed += camRight * GetSpeed(true, newVelocity) * hInput;
 
-        //slippery control bonus
+        //control bonus: quick starts on the ground, stronger steering in the air
         if (IsGrounded() && !IsFalling())
         {
             // Grounded input is doubled from rest and fades to normal at speed 1 or more. This
@@ -2348,9 +2347,9 @@ public class Player : MonoBehaviour
         playerToTrunk.y = 0;
         // Beyond 0.3 horizontally from the trunk axis, the player is pulled back toward it at 4
         // units per second. Otherwise climbing sideways would drift off the trunk.
-        bool wayTooClose = Mathf.Abs(playerToTrunk.magnitude) > .3f;
+        bool tooFarFromTrunk = Mathf.Abs(playerToTrunk.magnitude) > .3f;
         playerToTrunk = playerToTrunk.normalized;
-        if (wayTooClose)
+        if (tooFarFromTrunk)
         {
             finalSpeed -= playerToTrunk * 4;
         }
@@ -2544,7 +2543,7 @@ public class Player : MonoBehaviour
         if (wind)
         {
             // Wind raises wind loudness by half the force's magnitude.
-            airVolume += vel.magnitude * 0.5f; //windVolumeMod;
+            airVolume += vel.magnitude * windVolumeMod;
         }
     }
 
@@ -2885,7 +2884,7 @@ public class Player : MonoBehaviour
                         }
                         if (f.makeWindSound)
                         {
-                            airVolume += forcePos.magnitude * 0.5f; //windVolumeMod;
+                            airVolume += forcePos.magnitude * windVolumeMod;
                         }
                     }
                 }
@@ -2941,7 +2940,7 @@ public class Player : MonoBehaviour
             {
                 // Leaving water while rising gives a launch of 4.8 plus the excess over 3.5, up to
                 // +30. Rising at 6 gives 7.3.
-                setVelocity.y = 4.8f + Mathf.Clamp(cc.velocity.y - 3.5f, 0, 30); //jump equal to jump height + half of incoming momentum up to highjump max
+                setVelocity.y = 4.8f + Mathf.Clamp(cc.velocity.y - 3.5f, 0, 30);
                 jumpTimer.End(); //found out of air for sake of animations
             }
         }
@@ -2975,7 +2974,7 @@ public class Player : MonoBehaviour
             }
             else if (IsRolling())
             {
-                speed = lateral ? 9 : rollSpeedStr;
+                speed = lateral ? rollSpeedStrLateral : rollSpeedStr;
             }
             else if (IsAttackBoosting() && attackTimer.GetCounter() < 10)
             {
@@ -3054,7 +3053,8 @@ public class Player : MonoBehaviour
         //momentum speed boost depending on case-scenario (wing-type, rolling, or grounded)
         float momentumModifier;
         // Momentum scales speed by 1 + modifier * momentum. Momentum is clamped to 0..1, so this
-        // at most multiplies speed by 2.5 in water or air-wing states and by 3 on the ground.
+        // at most multiplies speed by 2.5 in water or air-wing states, 4 while rolling, 3 on the
+        // ground and 2 in the air.
         if (IsWingTypeState()) //wings
         {
             momentumModifier = 1.5f;
@@ -3086,8 +3086,7 @@ public class Player : MonoBehaviour
 
         // The result already includes deltaTime, so callers add it to velocity directly. Grounded
         // with momentum 0.5: 64 * (1 + 2 * 0.5) = 128 units per second, times deltaTime.
-        float finalSpeed = godMode * speed * Time.deltaTime;
-        return finalSpeed;
+        return godMode * speed * Time.deltaTime;
     }
 
     /// <summary>
@@ -3114,7 +3113,7 @@ public class Player : MonoBehaviour
                 // Ground roll friction rises with speed from 0.98 toward 0.995. At speed 1.6: 0.98
                 // + 0.015 * (1.6 / 3.2) = 0.9875. From 3.2 upward it holds at 0.995, so fast rolls
                 // keep their speed.
-                x = rollFricPlane + ((rollFricMax - rollFricPlane) * Mathf.Min(1, cc.velocity.magnitude / slowGravityEasy));
+                x = rollFricPlane + ((rollFricMax - rollFricPlane) * Mathf.Min(1, cc.velocity.magnitude / 3.2f));
             }
         }
         else if (IsGrounded())
@@ -3273,7 +3272,7 @@ public class Player : MonoBehaviour
         }
     }
 
-    //used for all instances regarding player forward
+    //ground normal from the last downward ground-check ray
     private Vector3 GetHitNormal()
     {
         return hitNormal;
