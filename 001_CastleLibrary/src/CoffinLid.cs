@@ -7,7 +7,7 @@ public class CoffinLid : Bob {
     public int sinkDuration = 120 * 8 / 3;
     public float sinkSpeed = 1f;
     public float rangeMove = 2f;
-    [Range(1, 4)] public int num;
+    [Range(1, NUM_TOTAL)] public int num;
     private const int NUM_TOTAL = 4;
 
     protected Timer sinkTimer = new Timer(0);

@@ -68,12 +68,9 @@ public class GlobalHub : MonoBehaviour {
     /// (see PlayerCanAct).
     /// </summary>
     Timer cutsceneRemoveControlTimer = new Timer(3);
-    Timer hitlagTimer = new Timer(3.2f), delayListenTimer = new Timer(1f), cutsceneCameraTimer = new Timer(30);
+    Timer hitlagTimer = new Timer(HITLAG_LONG), delayListenTimer = new Timer(1f), cutsceneCameraTimer = new Timer(30);
 
-    /// <summary>
-    /// Length used for HitlagType.LONG, not NORMAL.
-    /// </summary>
-    public const float HITLAG_NORMAL = 3.2f;
+    public const float HITLAG_LONG = 3.2f;
 
     Area areaCurrent, warpToLevel;
     World world;
@@ -171,8 +168,8 @@ public class GlobalHub : MonoBehaviour {
             Debug.Log("Placing player in active map (Should not see this in release version!)");
             areaCurrent = editorArea;
         }
-        // world must be set here before anything calls Collect or StartWarp, since both
-        // dereference it.
+        // world must be set here before anything calls Collect, which dereferences it, or
+        // StartWarp, which compares against it.
         world = areaCurrent.GetComponentInParent<World>();
         areaCurrent.gameObject.SetActive(true);
         areaCurrent.Activate(true);
@@ -526,7 +523,8 @@ public class GlobalHub : MonoBehaviour {
     }
 
     /// <summary>
-    /// Saves before leaving the area, then clears every cutscene so none carries across.
+    /// Saves before leaving the area, then ends the current cutscene and drops the queue; only an
+    /// extension of the current cutscene carries across.
     /// </summary>
     void WarpHelper(Area toLevel, Transform dest) {
         SaveHandler.SaveFile(save, numSaveFile);
@@ -807,7 +805,7 @@ public class GlobalHub : MonoBehaviour {
                 length = 2.1f;
                 break;
             case HitlagType.LONG:
-                length = HITLAG_NORMAL;
+                length = HITLAG_LONG;
                 break;
             case HitlagType.NONE:
                 // NONE borrows the 0.1 deadzone constant as a very short hitlag.

@@ -5,7 +5,7 @@ using UnityEngine;
 public class SaveHandler : MonoBehaviour
 {
     //Used to determine the current save file being used.
-    public int numSaveFileOverwrite=999;
+    public int numSaveFileOverwrite=SAVE_FILE_DEBUG;
 
     /// <summary>
     /// File number 999 means no save slot and is never written by LoadFile.
