@@ -34,7 +34,7 @@ public class CameraHandler : MonoBehaviour
     private List<CinemachineVirtualCameraBase> cams;
     private Timer transitionTimer = new Timer(60f);
 
-    private GameObject contrepreneurs;
+    private GameObject lastCutsceneCamObject;
 
 
     private bool cameraBehindPlayerPrev;
@@ -64,17 +64,17 @@ public class CameraHandler : MonoBehaviour
 
         // Slot 0 holds the current cutscene camera object and slot 1 the previous one, used for
         // blending.
-        GameObject currentContreprenuer = GlobalHub.Instance.GetCutsceneCam()[0];
-        GameObject oldCotreprenuer = GlobalHub.Instance.GetCutsceneCam()[1];
+        GameObject currentCutsceneCamObject = GlobalHub.Instance.GetCutsceneCam()[0];
+        GameObject prevCutsceneCamObject = GlobalHub.Instance.GetCutsceneCam()[1];
 
         // A new cutscene target restarts the blend so the lerp runs from the old object toward it
         // again.
-        if (contrepreneurs!=currentContreprenuer)
+        if (lastCutsceneCamObject!=currentCutsceneCamObject)
         {
             transitionTimer.Reset();
         }
 
-        contrepreneurs = currentContreprenuer;
+        lastCutsceneCamObject = currentCutsceneCamObject;
 
 
         firstPersonCam.enabled = GlobalHub.Instance.player.InFirstPersonMode();
@@ -97,17 +97,17 @@ public class CameraHandler : MonoBehaviour
             windUpCam.enabled = false;
         }
 
-        cutsceneCam.enabled = (currentContreprenuer != null);
+        cutsceneCam.enabled = (currentCutsceneCamObject != null);
         if (cutsceneCam.enabled)
         {
-            if (oldCotreprenuer)
+            if (prevCutsceneCamObject)
             {
-                Vector3 position = Vector3.Lerp(oldCotreprenuer.transform.position, currentContreprenuer.transform.position, transitionTimer.GetPercent());
-                Quaternion rotation = Quaternion.Lerp(oldCotreprenuer.transform.rotation, currentContreprenuer.transform.rotation, transitionTimer.GetPercent());
+                Vector3 position = Vector3.Lerp(prevCutsceneCamObject.transform.position, currentCutsceneCamObject.transform.position, transitionTimer.GetPercent());
+                Quaternion rotation = Quaternion.Lerp(prevCutsceneCamObject.transform.rotation, currentCutsceneCamObject.transform.rotation, transitionTimer.GetPercent());
                 cutsceneCam.ForceCameraPosition(position, rotation);
             } else
             {
-                cutsceneCam.ForceCameraPosition(currentContreprenuer.transform.position, currentContreprenuer.transform.rotation);
+                cutsceneCam.ForceCameraPosition(currentCutsceneCamObject.transform.position, currentCutsceneCamObject.transform.rotation);
             }
         }
 

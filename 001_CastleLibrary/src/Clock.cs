@@ -10,15 +10,15 @@ public class Clock : MonoBehaviour
 	
 	// Update is called once per frame
 	void Update () {
-	    float timescale = 1f;
+	    float volume = 1f;
 		
         // The clock is muted, not stopped, while paused or during an interrupt cutscene. Otherwise
         // its volume is forced to 1.
         if(GlobalHub.Instance.IsPaused() || GlobalHub.Instance.InterruptCutsceneActive())
         {
-            timescale = 0f;
+            volume = 0f;
         }
 
-        GetComponent<AudioSource>().volume = timescale;
+        GetComponent<AudioSource>().volume = volume;
     }
 }

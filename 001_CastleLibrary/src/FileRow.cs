@@ -22,7 +22,7 @@ public class FileRow : MonoBehaviour {
         save.Initialize();
 
         int setFella = save.GetCollectible(Collectible.CollectibleType.FELLA);
-        int setSweet = save.GetCollectible(Collectible.CollectibleType.CARD);
+        int setCard = save.GetCollectible(Collectible.CollectibleType.CARD);
 
         // A file counts as new until its first cave entry flag is set.
         isNewFile = !save.GetFlag("CAVE_FIRST_ENTRY").On();
@@ -37,7 +37,7 @@ public class FileRow : MonoBehaviour {
 
         spriteAllFellas.SetActive(setFella == Sage.FLIGHT_REQ);
         // The all-cards badge needs exactly 36 cards.
-        spriteAllCards.SetActive(setSweet == 36);
+        spriteAllCards.SetActive(setCard == 36);
         
         Destroy(save.gameObject);
     }

@@ -7,22 +7,22 @@ public class AbyssHoopTrigger : Trigger {
     /// <summary>
     /// Set once the hoop is passed, so re-entering it doesn't count again until Deactivate.
     /// </summary>
-    private bool triggered2;
+    private bool passed;
 
     protected override void OnTrigger() {
-        if(triggered2)
+        if(passed)
             return;
 
         Activate();
     }
 
     public void Deactivate() {
-        triggered2 = false;
+        passed = false;
         GetComponentInParent<TintChange>().Deactivate();
     }
 
     private void Activate() {
-        triggered2 = true;
+        passed = true;
         // Tint only if the handler counted the hoop; it refuses once the success flag is saved.
         if(handler.HoopActivate()) {
             GetComponentInParent<TintChange>().Activate();
@@ -37,7 +37,7 @@ public class HoopHandler : MonoBehaviour {
 
     public string flag = "ABYSS_HOOP_SUCCESS";
 
-    private int COUNT;
+    private int hoopsPassed;
 
     private bool started;
     private bool finished;
@@ -49,7 +49,7 @@ public class HoopHandler : MonoBehaviour {
         // Timer ran out mid-run: reset the count and every hoop so the run starts over.
         if(timer && started && !timer.GetTimer().Active()) {
             StockSFX.Instance.jingleBad.Play();
-            COUNT = 0;
+            hoopsPassed = 0;
             foreach(AbyssHoopTrigger t in hoops) {
                 t.Deactivate();
             }
@@ -64,10 +64,10 @@ public class HoopHandler : MonoBehaviour {
 
         StockSFX.Instance.jingleGoodShort.Play();
 
-        COUNT++;
+        hoopsPassed++;
 
         // Passing as many hoops as the list holds finishes the run and stops the timer.
-        if(COUNT >= hoops.Count) {
+        if(hoopsPassed >= hoops.Count) {
             GlobalHub.Instance.SetCutscene(finishCutscene);
             finished = true;
             GlobalHub.Instance.EndTimer();

@@ -55,17 +55,17 @@ public class Path : MonoBehaviour
 
     public Quaternion GetRotationPrev()
     {
-        int placeholder = nodeIndex;
-        if (placeholder > 0)
+        int prevIndex = nodeIndex;
+        if (prevIndex > 0)
         {
-            placeholder -= 1;
+            prevIndex -= 1;
         }
-        if (nodes.Count < placeholder)
+        if (nodes.Count < prevIndex)
         {
             Debug.LogWarning("Failed to get previous rotation of path");
             return new Quaternion();
         }
-        return nodes[placeholder].transform.localRotation;
+        return nodes[prevIndex].transform.localRotation;
     }
 
     public float GetPercent()

@@ -42,9 +42,9 @@ public class PlaySFX : MonoBehaviour
 				{
 					// Shake strength falls linearly with the player's distance from this object.
 					// With max 64, 14 units away gives 50 and 64 or more gives 0.
-					float dist = IMPULSE_STRENGTH_MAX - (GlobalHub.Instance.GetPlayer().transform.position - gameObject.transform.position).magnitude;
-					dist = Mathf.Clamp (dist, 0, IMPULSE_STRENGTH_MAX);
-					impulse.GenerateImpulse (dist);
+					float strength = IMPULSE_STRENGTH_MAX - (GlobalHub.Instance.GetPlayer().transform.position - gameObject.transform.position).magnitude;
+					strength = Mathf.Clamp (strength, 0, IMPULSE_STRENGTH_MAX);
+					impulse.GenerateImpulse (strength);
 				}
 				break;
 			}

@@ -40,12 +40,12 @@ public class ScaleBasedOnProximity : MonoBehaviour
                 break;
         }
 
-        // The player's position on the chosen axis, measured from this object's.
-        float distX = pos - dist2;
+        // How far the player is past dist2 on the chosen axis, measured from this object's position.
+        float dist = pos - dist2;
 
-        // The scale reaches 1 when distX is 0 or less and falls to 0 when distX equals distStart;
+        // The scale reaches 1 when dist is 0 or less and falls to 0 when dist equals distStart;
         // with the defaults that is a player 8 to 16 units past this object.
-        float scaleMod = Mathf.Clamp(((distStart - distX) / distStart), 0, 1);
+        float scaleMod = Mathf.Clamp(((distStart - dist) / distStart), 0, 1);
         scaleMod = CastleLibrary.EaseInAndOut(scaleMod);
         scaleMod *= scaleMul;
 

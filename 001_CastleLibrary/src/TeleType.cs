@@ -19,7 +19,7 @@ public class TeleType : MonoBehaviour
 	private float pitch = 1;
 	private Color color = Color.blue;
 
-	private char nextChar = ' ';
+	private char lastShownChar = ' ';
 	private readonly List<char> stopChars = new List<char>(new char[] { ',', '.', '-', '!', '?', ':', ';' });
 
 	/// <summary>
@@ -56,7 +56,7 @@ public class TeleType : MonoBehaviour
 		// character appears.
 		if (dispCharacterCount > characterCount)
 		{
-			//Close textbox
+			//All characters shown; stop the typing sounds
 			m_textMeshPro.maxVisibleCharacters = characterCount;
 			allCharactersVisible = true;
 			makingSounds = false;
@@ -70,9 +70,9 @@ public class TeleType : MonoBehaviour
 		if (dispCharacterCount > 0)
 			try
 			{
-				// The most recently revealed character. If indexing fails, the previous nextChar
+				// The most recently revealed character. If indexing fails, the previous lastShownChar
 				// is kept.
-				nextChar = m_textMeshPro.text[dispCharacterCount - 1];
+				lastShownChar = m_textMeshPro.text[dispCharacterCount - 1];
 			}
 			catch { }
 
@@ -80,7 +80,7 @@ public class TeleType : MonoBehaviour
 			autoCompleteReady = true;
 
 		// Punctuation runs at quarter speed, which creates a short pause after it.
-		float textSpeedToUse = stopChars.Contains(nextChar) ? 0.25f : 1;
+		float textSpeedToUse = stopChars.Contains(lastShownChar) ? 0.25f : 1;
 		counter += Time.deltaTime * textSpeed * textSpeedToUse; //uses wider scope variable so Text script can skip to end
 
 		// At most one blip per frame. Characters revealed together share a single sound.

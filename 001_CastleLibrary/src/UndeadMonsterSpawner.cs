@@ -57,10 +57,10 @@ public class UndeadMonsterSpawner : Activation
         float dist = minDistance + Random.value * distVariance;
         float spawnX = Random.value;
         float spawnZ = 1 - spawnX;
-        float posN = Mathf.Sign(Random.value - 0.5f);
-        float posR = Mathf.Sign(Random.value - 0.5f);
-        spawnPos.x += spawnX * dist * posN;
-        spawnPos.z += spawnZ * dist * posR;
+        float signX = Mathf.Sign(Random.value - 0.5f);
+        float signZ = Mathf.Sign(Random.value - 0.5f);
+        spawnPos.x += spawnX * dist * signX;
+        spawnPos.z += spawnZ * dist * signZ;
         // Get the height from a raycast
         float y;
         float rayDist = 200;
@@ -76,8 +76,7 @@ public class UndeadMonsterSpawner : Activation
             y = 0;
             print("Couldn't find y position for undead monster");
         }
-        Vector3 spawn = new Vector3(spawnPos.x, y, spawnPos.z);
-        m.transform.position = spawn;
+        m.transform.position = new Vector3(spawnPos.x, y, spawnPos.z);
 
         m.SetNumber(number);
         m.dialogPeaceful = dialogPeaceful;
