@@ -7,7 +7,6 @@ public class RotateUnscaled : MonoBehaviour {
     // Update is called once per frame
     void Update() {
         // Unscaled time keeps it rotating even when the time scale is zero.
-        float _d = Time.unscaledDeltaTime * speed;
-        transform.Rotate(axis, _d);
+        transform.Rotate(axis, Time.unscaledDeltaTime * speed);
     }
 }

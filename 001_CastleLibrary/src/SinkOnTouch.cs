@@ -40,8 +40,7 @@ public class SinkOnTouch : Moving
         percent += Time.deltaTime * sign;
         percent = Mathf.Clamp(percent, 0f, 1f);
 
-        float sd = movement * percent;
-        change.y = sd;
+        change.y = movement * percent;
     }
 
     public override void Touch()

@@ -8,7 +8,6 @@ public class Teleporter : Trigger {
     {
         // Offset from the destination teleporter to this one plus destMod; moving the whole area
         // by it shifts the world, not the player.
-        Vector3 dest = transform.position - destTeleporter.transform.position + destMod;
-        GlobalHub.Instance.GetArea().transform.position += dest;
+        GlobalHub.Instance.GetArea().transform.position += transform.position - destTeleporter.transform.position + destMod;
     }
 }

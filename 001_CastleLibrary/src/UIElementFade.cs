@@ -29,10 +29,10 @@ public class UIElementFade : MonoBehaviour
         if(constant){
             alpha = maxAlpha;
         }else if(fadeIn){
-            float alpha2 = Mathf.Clamp(fadeTime-timer.GetCounter(), 0, fadeTime);
-            alpha = maxAlpha*(((float)fullTime+(float)fadeTime - (float)timer.GetCounter() - alpha2)/(float)fadeTime);
+            float fadeInTicksLeft = Mathf.Clamp(fadeTime-timer.GetCounter(), 0, fadeTime);
+            alpha = maxAlpha*(((float)fullTime+(float)fadeTime - timer.GetCounter() - fadeInTicksLeft)/(float)fadeTime);
         }else{
-            alpha = maxAlpha*(((float)fullTime+(float)fadeTime - (float)timer.GetCounter())/(float)fadeTime);
+            alpha = maxAlpha*(((float)fullTime+(float)fadeTime - timer.GetCounter())/(float)fadeTime);
         }
         // Before the last fadeTime counts the ratio exceeds 1, so clamping holds it at maxAlpha.
         // E.g. fullTime 60, fadeTime 30: counter 60 gives maxAlpha, 90 gives 0.

@@ -29,15 +29,14 @@ public class UndeadMonster : Whackable, Interactable
     {
         this.number = number;
         // Later monsters retarget faster: number 0 every 40 ticks, number 20 or more every 20.
-        int dir = 40 - Mathf.Clamp(number, 0, 20);
-        directionTimer.Reset(dir);
+        directionTimer.Reset(40 - Mathf.Clamp(number, 0, 20));
         // Shifts tint from greenish toward reddish; past 24 the colour channels leave the 0.5-0.75
         // range.
         float color = (number) / 24f;
         GetComponentInChildren<Tint>().tint = new Color(0.5f + color/4f, 0.5f + (1f-color)/4f, 0.5f);
         GetComponentInChildren<Tint>().Apply();
 
-        // Number 0 is 0.64 scale, 16 is 1.14, and 43 or more caps at 2.
+        // Number 0 is 0.64 scale, 16 is 1.14, and 44 or more caps at 2.
         float scale = Mathf.Clamp(0.64f + number / 32f, 0.64f, 2f);
         transform.localScale = new Vector3(scale, scale, scale);
 
