@@ -12,7 +12,7 @@ public class Breakable : Whackable {
     public Breakable[] friends;
     public Cutscene cutsceneOnBreak;
     /// <summary>
-    /// The 4 second delay between breaking and being destroyed.
+    /// The 4-tick delay between breaking and being destroyed.
     /// </summary>
     private Timer breakTimer = new Timer(4f);
     private bool broken;

@@ -24,7 +24,8 @@ public class ClockHand : MonoBehaviour
 			return;
 		}
 		Vector3 eulerAngles = GetComponent<RectTransform>().localRotation.eulerAngles;
-		// With the defaults this is 18 degrees per tick, so a full turn takes 20 ticks.
+		// With the defaults this is 18 degrees every 10 ticks, so a full turn takes 20 steps
+		// (200 ticks).
 		eulerAngles.z += speed;
 		GetComponent<RectTransform>().localRotation = Quaternion.Euler(eulerAngles);
 		timer.Reset(time);

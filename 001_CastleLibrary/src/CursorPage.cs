@@ -46,7 +46,7 @@ public class CursorPage : Page
 		// count.
 		cursorIndexBounds.y = menuOptions.Length - 1;
 		SetCursorImagePosition();
-		// Copying the position here makes the cursor start on the first option instead of sliding
+		// Copying the position here makes the cursor start on the selected option instead of sliding
 		// in.
 		cursorImagePositionPrev = cursorImagePositionCurrent;
 		cursorImage.rectTransform.anchoredPosition = cursorImagePositionCurrent;

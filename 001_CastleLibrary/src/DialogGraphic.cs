@@ -20,8 +20,8 @@ public class DialogGraphic : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-		// Eases about a tenth of the remaining gap per frame at 1 unit of deltaTime, so it slows
-		// near the target.
+		// Eases 10 * deltaTime of the remaining gap per frame (about a sixth at 60 fps), so it
+		// slows near the target.
 		GetComponent<RectTransform>().localScale = Vector3.Lerp(GetComponent<RectTransform>().localScale, targetScale, 10 * Time.deltaTime);
 	}
 

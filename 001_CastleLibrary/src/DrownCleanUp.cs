@@ -8,8 +8,8 @@ public class DrownCleanUp : CleanUp {
 	public TilePairListener tpl;
 	
 	/// <summary>
-	/// Order matters: everything is reset before the listener is re-enabled, so it sees unflipped
-	/// tiles.
+	/// Deactivates the doors and switches and unflips the tile pairs, then calls the listener's
+	/// OnEnable, which only clears its done flag so its cutscene can fire again.
 	/// </summary>
 	public override void Clean(){
 		foreach(Activation a in doors){a.Deactivate();}

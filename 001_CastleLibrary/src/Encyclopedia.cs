@@ -52,7 +52,7 @@ public class Encyclopedia : Menu
 
 	public void SetEntry(EncyclopediaEntry newEntry)
 	{
-		// Staying on the same entry does nothing, so the model is not toggled off and on.
+		// Staying on the same unlocked entry does nothing, so its model is not toggled off and on.
 		if(newEntry == activeEntry)
 		{
 			return;

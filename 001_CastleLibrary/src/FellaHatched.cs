@@ -44,7 +44,8 @@ public class FellaHatched : NPC {
     public float chanceTransition = .5f, chanceTransitionSleep = .1f;
     public ChanceOfTransition[] dictChanceOfTransitionTo;
     /// <summary>
-    /// The first cycle uses 240. Each later expiry resets it with changeStateTime.
+    /// Starts finished, so the first Update already expires it; every expiry, the first included,
+    /// resets it with changeStateTime.
     /// </summary>
     private Timer stateChangeTimer = new Timer(240f);
 

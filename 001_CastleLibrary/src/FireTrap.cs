@@ -84,8 +84,8 @@ public class FireTrap : Activation
                         if (spawn.GetComponentInChildren<SpriteFadeOut>())
                             spawn.GetComponentInChildren<SpriteFadeOut>().enabled = false;
                     }
-                    // Pieces line up along forward, half a unit apart from the origin and scaled
-                    // by the trap's x scale, slightly raised.
+                    // Pieces line up along forward one unit apart, the first half a unit from the
+                    // origin, all scaled by the trap's x scale and slightly raised.
                     spawn.transform.position = transform.position + transform.forward * (counter - 0.5f) * transform.localScale.x + new Vector3(0, 0.075f, 0);
                     // Pieces grow along the line, e.g. counter 3 of 7 gives about 0.71.
                     spawn.transform.localScale = new Vector3(1, 1, 1) * (0.05f + counter / (float)flameLength / 0.65f);

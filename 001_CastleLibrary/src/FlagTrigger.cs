@@ -6,7 +6,8 @@ public class FlagTrigger : Trigger {
     public bool maintain = true;
     protected override void OnTrigger() {
         GlobalHub.Instance.GetSave().SetFlag(flag, setting);
-        // Clearing triggered lets it fire again, so the flag is re-set on every entry.
+        // Clearing triggered keeps IsTriggered() false after each entry; OnTrigger runs on every
+        // entry either way, so the flag is set each time.
         if(maintain) triggered = false;
     }
 }

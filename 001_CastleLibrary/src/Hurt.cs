@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Damages the player each physics step they stay in the trigger.
+/// Calls Player.Hurt each physics step the player stays in the trigger; Player.Hurt ignores the
+/// calls while the player is already hurt or in a cutscene.
 /// </summary>
 public class Hurt : MonoBehaviour
 {

@@ -72,7 +72,8 @@ public class ModelFadeIn : Activation
         }
     }
     /// <summary>
-    /// Load states jump straight to the end alpha without fading.
+    /// Load states jump straight to their state's alpha without fading: A the alpha before the fade,
+    /// B the alpha after it.
     /// </summary>
     protected override void LoadStateA()
     {

@@ -14,9 +14,9 @@ public class Mouth : Trigger
     public ParticleSystem awakenFX;
     public ParticleSystem clampFX;
     /// <summary>
-    /// All timers start together on trigger and finish in length order. SFX and impulse come at 5
-    /// and awakening at 15. The kill hitbox comes at 60 and stays for 30, and the return to the
-    /// path comes at 280.
+    /// All timers but hitboxTimer start together on trigger and finish in length order. SFX and
+    /// impulse come at 5 and awakening at 15. The kill hitbox comes at 60 and stays for 30, and the
+    /// return to the path comes at 280.
     /// </summary>
     private void Update()
     {

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class MusicHandler : MonoBehaviour
 {
-	// Audio sources, found automatically
+	// Audio sources; audioMain is found automatically, the rest are set in inspector
 	public AudioSource audioLullaby;
     public AudioSource audioMenu;
 	public AudioSource audioAlt;

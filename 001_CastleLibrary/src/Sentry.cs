@@ -99,7 +99,7 @@ public class Sentry : Activation
 			if (firingLaser)
 			{
 				/* Resizes the x, y, z SCALE of the laser:
-				 * X: 0 => LASER_X_MULT_ACTIVE
+				 * X: 0 => laserXScaleActive
 				 * T: 500ms from activation => 0 => 500ms from activation...
 				 * Y, Z: 1 => 5 => 1 
 				 */
@@ -130,8 +130,8 @@ public class Sentry : Activation
 					}
 
 					laser.transform.localScale = laserScale * new Vector3(x, yz, yz);
-					// x quickly passes LASER_VOLUME_MAX, so the volume saturates at 0.5 early in
-					// the extension.
+					// With the defaults x starts at 20 * T_BASE = 1, already past LASER_VOLUME_MAX,
+					// so the volume is 0.5 from the first frame of the extension.
 					laserSFX.volume = Mathf.Clamp(x, 0, LASER_VOLUME_MAX);
 				}
 			}

@@ -24,7 +24,7 @@ public class SetAlphaBasedOnPlayerProximity : MonoBehaviour
 		// closer, and 0 at 10 or beyond.
 		a = Mathf.Clamp((mDistance - actualDist) * distMod, 0, 1);
 
-		//Iterate through all the children and change their alphas - if the shader has a tint...
+		//Iterate through this object's renderers and change their alphas - if the shader has a tint...
 		Renderer[] r = GetComponents<Renderer>();
 		foreach (Renderer x in r)
 		{

@@ -5,11 +5,11 @@ using UnityEngine;
 /// HandleWhack.
 /// </summary>
 public abstract class Whackable : MonoBehaviour {
+    /// <summary>
+    /// The gaps in the numbers keep groups apart; types outside the main ones only match the
+    /// single specialWhackType.
+    /// </summary>
     public enum WhackType { ATTACK = 0, THROW = 1, DIVE = 2, ROLL = 3, PROJECTILE = 4, SEED = 10, POTION = 11, TORPEDO = 12, PAINTING_ITEM_KAPPA = 20,
-        /// <summary>
-        /// The gaps in the numbers keep groups apart; types outside the main ones only match the
-        /// single specialWhackType.
-        /// </summary>
         PAINTING_ITEM_MONSTER = 21, PAINTING_ITEM_PRINCESS = 22, PAINTING_ITEM_SAGE = 23, CUTSCENE = 30, NORMAL = ATTACK }; // Specific so can't whack all at once
 
     public bool attackWorks = true;
